@@ -10,7 +10,7 @@ namespace PetaPoco.Framework.Data
     public class Database : NPoco.Database
     {
         public Database(string connectionString)
-            : base(connectionString, NPoco.DatabaseType.SqlServer2012, SqlClientFactory.Instance)
+            : base(connectionString, new SqlServerDatabaseType(), SqlClientFactory.Instance)
         {
         }
 
