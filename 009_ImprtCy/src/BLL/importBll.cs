@@ -466,9 +466,9 @@ namespace ImprtCy.BLL
         /// <returns></returns>
         public static bool SetXlsData(DataTable dt, string saveFileName)
         {
-            // This creates Excel through COM by its CLSID. If Excel is not registered,
-            // CreateInstance throws rather than returning null.
-            Excel.Application objApp = (Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            // This creates Excel through its interop coclass. If Excel is not registered,
+            // the constructor throws rather than returning null.
+            Excel.Application objApp = new Excel.Application();
             if (objApp == null)
             {
                 MessageBox.Show("无法创建Excel对象，可能您的机子未安装Excel", "");
