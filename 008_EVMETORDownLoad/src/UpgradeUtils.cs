@@ -41,8 +41,16 @@ namespace EVMETOR.DownLoad
         public static string DownloadFileNew(string fileName)
         {
             string path = Path.GetTempFileName();
-            using (WebClient client = CreateClient())
-                client.DownloadFile(new Uri(UpdateBaseAddress, "Files/" + fileName), path);
+            try
+            {
+                using (WebClient client = CreateClient())
+                    client.DownloadFile(new Uri(UpdateBaseAddress, "Files/" + fileName), path);
+            }
+            catch
+            {
+                File.Delete(path);
+                throw;
+            }
             return path;
         }
     }
