@@ -2,6 +2,7 @@ using JALVINO.Tool.Common;
 using System;
 using System.Web;
 using JALVINO.Screen.BLL;
+using JALVINO.Screen.Model;
 
 namespace JALVINO.Screen.Manage.Handlers
 {

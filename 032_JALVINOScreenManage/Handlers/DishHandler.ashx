@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="JALVINO.Screen.Manage.Handlers.DishHandler" %>
