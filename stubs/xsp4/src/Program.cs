@@ -129,6 +129,15 @@ namespace Xsp4
         public override void SendKnownResponseHeader(int index, string value) { Reply.Headers.Add(new[] { GetKnownResponseHeaderName(index), value }); }
         public override void SendUnknownResponseHeader(string name, string value) { Reply.Headers.Add(new[] { name, value }); }
         public override void SendResponseFromMemory(byte[] data, int length) { Output.Write(data, 0, length); }
+        public override void SendResponseFromFile(string filename, long offset, long length)
+        {
+            using (FileStream fs = File.OpenRead(filename))
+            {
+                fs.Seek(offset, SeekOrigin.Begin);
+                byte[] data = new byte[length];
+                Output.Write(data, 0, fs.Read(data, 0, data.Length));
+            }
+        }
         public override void FlushResponse(bool finalFlush) { }
         public override void EndOfRequest() { Done.Set(); }
     }
