@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -15,8 +16,6 @@ namespace Enterprise.Tests.ProxyServices
         [Fact]
         public void OrderServiceFromTheContainerPostsToTheLocalPos()
         {
-            ClientServiceContainer.ServiceAssembly = typeof(ProxyOrderService).Assembly;
-            var service = ClientServiceContainer.Instance.GetService<IProxyOrderService>();
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:18391/");
             listener.Start();
@@ -29,18 +28,32 @@ namespace Enterprise.Tests.ProxyServices
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 context.Response.Close();
             });
+            // A domain of its own reads the port from this assembly's config, whatever the web
+            // handler tests did to this domain's configuration.
+            var domain = AppDomain.CreateDomain("pos", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
-                Assert.Equal("done", service.FinishOrderOnBranch("A01", 12.5m, "T9"));
+                domain.DoCallBack(CallFinish);
+                Assert.Equal("done", domain.GetData("answer"));
                 pos.Wait();
                 Assert.Equal("/MircroOrderService/FinishOrderOnBranch {\"tableNo\":\"A01\",\"amount\":12.5,\"tradeno\":\"T9\"}", received);
+                listener.Close();
+                // With the POS gone the failure comes back as the text "false".
+                domain.DoCallBack(CallFinish);
+                Assert.Equal("false", domain.GetData("answer"));
             }
             finally
             {
                 listener.Close();
+                AppDomain.Unload(domain);
             }
-            // With the POS gone the failure comes back as the text "false".
-            Assert.Equal("false", service.FinishOrderOnBranch("A01", 1m, "T9"));
+        }
+
+        static void CallFinish()
+        {
+            ClientServiceContainer.ServiceAssembly = typeof(ProxyOrderService).Assembly;
+            var service = ClientServiceContainer.Instance.GetService<IProxyOrderService>();
+            AppDomain.CurrentDomain.SetData("answer", service.FinishOrderOnBranch("A01", 12.5m, "T9"));
         }
 
         [Fact]
