@@ -104,8 +104,8 @@ namespace EVMETOR.ServerManagement
             this.tcTitle.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 100F));
             this.tcTitle.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.tcTitle.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 20F));
-            this.tcTitle.Controls.Add(this.panWarn, 3, 0);
-            this.tcTitle.Controls.Add(this.panShop, 2, 0);
+            this.tcTitle.Controls.Add(this.panWarn, 4, 0);
+            this.tcTitle.Controls.Add(this.panShop, 3, 0);
             this.tcTitle.Controls.Add(this.panCommn, 2, 0);
             this.tcTitle.Controls.Add(this.panHome, 1, 0);
             this.tcTitle.Dock = System.Windows.Forms.DockStyle.Fill;

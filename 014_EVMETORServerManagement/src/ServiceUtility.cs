@@ -18,7 +18,6 @@ using System.Text.RegularExpressions;
 using System.Web;
 using EVMETOR.Core.Utils;
 using EVMETOR.Core;
-using EVMETOR.Middleware.Model;
 
 namespace EVMETOR.ServerManagement
 {
@@ -687,7 +686,7 @@ namespace EVMETOR.ServerManagement
             _messagesetting.link_net_messname = namenode == null ? "" : namenode.InnerText.Trim();
             _messagesetting.link_net_user = userNode == null ? "" : userNode.InnerText.Trim();
             _messagesetting.link_net_ref = refNode == null ? "http://service.winic.org:8009/sys_port/gateway/?" : refNode.InnerText.Trim();
-            _messagesetting.link_net_pass = passNode == null ? "" : SIEncrypt.DESDecrypt(passNode.InnerText.Trim(), "<des-key>");
+            _messagesetting.link_net_pass = passNode == null ? "" : SIEncrypt.DESDecrypt(passNode.InnerText.Trim(), "111");
             _messagesetting.interval = intervalNode == null ? 60 : intervalNode.InnerText.TryInt() < 5 ? 60 : intervalNode.InnerText.TryInt();
             _messagesetting.link_net_tel = telNode == null ? "" : telNode.InnerText.Trim();
         }

@@ -209,6 +209,8 @@ namespace EVMETOR.ServerManagement.UC
             }
 
             xmlDoc.Save(ServiceUtility._configPath);
+            // 文件中存密文，内存中保留明文供发送短信使用（与 InitMessage 读取后一致）
+            ServiceUtility._messagesetting.link_net_pass = txtpass.Text;
         }
 
         private void btnClear_Click(object sender, EventArgs e)
@@ -226,6 +228,8 @@ namespace EVMETOR.ServerManagement.UC
                 ServiceUtility._messagesetting.Status = false;
                 picRS.Image = ServiceUtility._messagesetting.Status ? Properties.Resources.p_Open : Properties.Resources.p_Close; ;
                 this.SaveConfig();
+                SaveSinglePara("Status", ServiceUtility._messagesetting.Status.ToString());
+                if (MessagePush != null) MessagePush("");
                 MessageBox.Show("清除成功！");
             }
         }
