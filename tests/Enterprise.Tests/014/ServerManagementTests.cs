@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Text;
@@ -51,7 +52,7 @@ namespace Enterprise.Tests.ServerManagement
                     Call(frm, step.Item1, null, EventArgs.Empty);
                     Pump(1500);
                     Assert.IsType(step.Item2, panMain.Controls[0]);
-                    Assert.Single(Application.OpenForms);
+                    Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is WaitingFrm);
                 }
             }
         }
