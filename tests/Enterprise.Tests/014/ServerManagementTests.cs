@@ -50,7 +50,9 @@ namespace Enterprise.Tests.ServerManagement
                     Tuple.Create("btnWarn_Click", typeof(UCMessage)), Tuple.Create("btnHome_Click", typeof(UCHome1)) })
                 {
                     Call(frm, step.Item1, null, EventArgs.Empty);
-                    Pump(1500);
+                    // The shop list loads in the background behind the waiting window: wait for it to close.
+                    var end = DateTime.Now.AddSeconds(20);
+                    do Pump(100); while (DateTime.Now < end && Application.OpenForms.Cast<Form>().Any(f => f is WaitingFrm));
                     Assert.IsType(step.Item2, panMain.Controls[0]);
                     Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is WaitingFrm);
                 }
