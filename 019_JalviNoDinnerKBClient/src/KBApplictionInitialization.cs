@@ -4,6 +4,7 @@ using JalviNo.Dinner.KB.ClientMiddleWare;
 using JalviNo.Dinner.KB.ClientMiddleWare.Config;
 using JalviNo.Dinner.KB.ClientService;
 using JalviNo.Dinner.KB.ClientService.ServiceContainer;
+using ServiceContainer = JalviNo.Dinner.KB.ClientService.ServiceContainer;
 using JalviNo.Dinner.KB.SocketMiddleware.Interface;
 using JalviNo.Dinner.KB.SocketMiddleware.Model;
 using System;

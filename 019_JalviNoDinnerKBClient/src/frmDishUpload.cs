@@ -4,6 +4,7 @@ using JalviNo.Dinner.KB.ClientMiddleWare;
 using JalviNo.Dinner.KB.ClientMiddleWare.Config;
 using JalviNo.Dinner.KB.ClientService;
 using JalviNo.Dinner.KB.ClientService.ServiceContainer;
+using ServiceContainer = JalviNo.Dinner.KB.ClientService.ServiceContainer;
 using JalviNo.Dinner.KB.SocketMiddleware.Interface;
 using JalviNo.Dinner.KB.SocketMiddleware.Model;
 using System;
@@ -144,9 +145,9 @@ namespace JalviNo.Dinner.KB.Client
                     });
 
                     KbdishCookInfo dishCaiPu = null;
-                    // dishCaiPu is filled through ref with the recipe the call returns, and the
+                    // dishCaiPu is filled through out with the recipe the call returns, and the
                     // add/update split is based on it.
-                    var createResult = kbService.DishCookSync(ClientContext.Current.ShopId, AuthToken.app_auth_token, ref dishCaiPu);
+                    var createResult = kbService.DishCookSync(ClientContext.Current.ShopId, AuthToken.app_auth_token, out dishCaiPu);
                     AddListLog($"创建菜谱:{createResult.Data}");
 
                     //同步菜谱菜品明细列表
