@@ -1,9 +1,7 @@
 using EVMETOR.Client.Common;
 using EVMETOR.Core;
 using EVMETOR.Core.Data;
-using EVMETOR.Core.Web.Client;
 using EVMETOR.Food.ThirdAPI.Client;
-using EVMETOR.Middleware.Service;
 
 using Newtonsoft.Json.Linq;
 

@@ -13,7 +13,6 @@ using System.Data.Common;
 
 using EVMETOR.Food.ThirdAPI.Middleware;
 using EVMETOR.Food.ThirdAPI.Middleware.Model.Business;
-using EVMETOR.Middleware.Data;
 using EVMETOR.Middleware.Services.Vip;
 using EVMETOR.Middleware.Services.BaseData;
 using EVMETOR.Middleware.Services.Sys;
@@ -23,13 +22,13 @@ using EVMETOR.Middleware.Models.BaseData;
 using Newtonsoft.Json;
 using EVMETOR.Core;
 using EVMETOR.Core.Utils;
+using EVMETOR.Core.Data;
 using EVMETOR.Core.Data.Mapping;
 using EVMETOR.Middleware;
-using EVMETOR.Middleware.Models;
+using JALVINO.MobilePOS.Model.ServiceModel;
 using EVMETOR.Core.Mvc.RestfulWebService;
 using EVMETOR.Client.Common;
 using EVMETOR.Client.Common.Business;
-using EVMETOR.Client.Common.ApiClient;
 using EVMETOR.Middleware.Models.Sys;
 using EVMETOR.Middleware.Entities.Pos;
 using EVMETOR.Middleware.Models.Pos;
@@ -37,12 +36,10 @@ using EVMETOR.Client.Common.KitchenPrintClass;
 using EVMETOR.Client.Common.SetModels;
 using EVMETOR.Client.Common.Business.BaseData;
 using System.Windows;
-using EVMETOR.Middleware.Models.Vip;
 using EVMETOR.Middleware.Models.SellOff;
 using EVMETOR.Client.Common.Const;
 using AutoMapper;
 using Tasks = System.Threading.Tasks;
-using EVMETOR.Middleware.Models.Reports;
 
 namespace EVMETOR.ThirdAPI
 {
@@ -833,7 +830,7 @@ namespace EVMETOR.ThirdAPI
                 var calculateOrder = ClientConfig.Current.CloneSingle<OrderMasterModel>(orderMaster);
 
                 calculateOrder.Tables[0].OrderDishes = calculateOrder.Tables[0].OrderDishes.Where(d => !d.IsTikTokDish).ToList();
-                checkout.Calcuate(calculateOrder, cashierSetting, "");
+                checkout.Calcuate(calculateOrder);
 
                 #region 活动减免
                 string msg = "";
@@ -1044,7 +1041,7 @@ namespace EVMETOR.ThirdAPI
                                     Memo = "折扣方案:" + selectedProjectDiscount.ProjectName,
                                     Impower = operId,
                                     Reason = string.Empty,
-                                    Type = ((int)OrderDishLogType.DisCount).ToString(),
+                                    Type = ((int)OrderDishLogType.折扣).ToString(),
                                 });
                             }
                         }
@@ -1073,7 +1070,7 @@ namespace EVMETOR.ThirdAPI
                                 Memo = "折扣方案:" + selectedProjectDiscount.ProjectName,
                                 Impower = operId,
                                 Reason = string.Empty,
-                                Type = ((int)OrderDishLogType.DisCount).ToString(),
+                                Type = ((int)OrderDishLogType.折扣).ToString(),
                             });
                         }
                     }
@@ -2395,9 +2392,9 @@ namespace EVMETOR.ThirdAPI
 
                 if (checkout_type == "0")
                 {
-                    foreach (var table in currentOrder.Tables)
+                    foreach (var dishTable in currentOrder.Tables)
                     {
-                        foreach (var item in table.OrderDishes)
+                        foreach (var item in dishTable.OrderDishes)
                         {
                             item.VchComputer = ThirdAPIContext.Current.OperOriginal;   //这里未获取到IP，需要自行取设备名
                         }

@@ -8,7 +8,7 @@ namespace EVMETOR
     /// <summary>
     /// 客户端配置：读取程序目录下 Data/EVMETOR.Client.xml 根节点下的同名元素
     /// </summary>
-    public class ClientConfig
+    public partial class ClientConfig
     {
         private static ClientConfig _current;
 

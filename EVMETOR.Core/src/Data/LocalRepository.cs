@@ -16,7 +16,9 @@ namespace EVMETOR.Core.Data
             var connectionString = "Data Source=" + dataFile + ";Version=3";
             // 本机的 SQLite 不带加密扩展，只有设置了密码才交给驱动
             if (!string.IsNullOrEmpty(password)) connectionString += ";Password=" + password;
-            DatabaseHelper = new SqliteHelper(connectionString);
+            // 非 SQLite 门店的业务数据在 PostgreSQL
+            var pg = GlobalConfig.Current.PGSQLConnectionStrings;
+            DatabaseHelper = ClientConfig.Current.IsSqlite || string.IsNullOrEmpty(pg) ? (IDatabaseHelper)new SqliteHelper(connectionString) : new PGSqlHelper(pg);
         }
 
         public IDatabaseHelper DatabaseHelper { get; private set; }

@@ -29,6 +29,17 @@ namespace EVMETOR.Core.Utils
             }
         }
 
+        /// <summary>
+        /// 会员金额解密（金额密文由 LibRequest 生成）
+        /// </summary>
+        public static decimal MdecryptForVip(string text)
+        {
+            using (var lib = new WebLibrary.LibRequest())
+            {
+                return lib.of_amt_decrypt(text);
+            }
+        }
+
         private static DES CreateDes(string key)
         {
             var bytes = new byte[8];

@@ -7,7 +7,7 @@ namespace JALVINO.MobilePOS.Model.ServiceModel
     /// Value object mapping to table 't_cey_pay_detail'.
     ///</summary>
     [Serializable]
-    public class CheckoutDetailModel
+    public partial class CheckoutDetailModel
     {
         #region 1-Properties mapped to table fields
 

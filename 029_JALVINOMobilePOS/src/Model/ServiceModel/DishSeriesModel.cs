@@ -75,5 +75,10 @@ namespace JALVINO.MobilePOS.Model.ServiceModel
         /// 是否选择
         /// </summary>
         public bool Selected { get; set; }
+
+        /// <summary>
+        /// 是否允许点券点菜，N 为不允许
+        /// </summary>
+        public virtual string DzqFlag { get; set; }
     }
 }

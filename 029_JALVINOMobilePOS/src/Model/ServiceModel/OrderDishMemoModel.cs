@@ -7,7 +7,7 @@ namespace JALVINO.MobilePOS.Model.ServiceModel
     /// it adds to the dish price.
     /// </summary>
     [Serializable]
-    public class OrderDishMemoModel
+    public partial class OrderDishMemoModel
     {
         /// <summary>
         /// 账单号

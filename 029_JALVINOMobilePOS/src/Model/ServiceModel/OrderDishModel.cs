@@ -12,7 +12,7 @@ namespace JALVINO.MobilePOS.Model.ServiceModel
     /// billing.
     /// </summary>
     [Serializable]
-    public class OrderDishModel
+    public partial class OrderDishModel
     {
         /// <summary>
         /// 暂时用不到，给wpf端赋值为自动递增的1，2，3...用于同一张台不能点相同的菜
@@ -417,7 +417,7 @@ namespace JALVINO.MobilePOS.Model.ServiceModel
         /// 计算折扣
         /// </summary>
         /// <returns></returns>
-        internal decimal CalcuateDiscount()
+        public decimal CalcuateDiscount()
         {
             // Returns the amount taken off by IntDiscount. DiscountAmt keeps only the dish part;
             // note discounts are added to the return value alone.

@@ -10,7 +10,7 @@ namespace JALVINO.MobilePOS.Model.ServiceModel
     /// 单据主档实体对象
     /// </summary>
     [Serializable]
-    public class OrderTableModel
+    public partial class OrderTableModel
     {
         public virtual string Billno { get; set; }
 

@@ -95,5 +95,8 @@ namespace JALVINO.MobilePOS.Model.ServiceModel
     {
         public PromotionProModel()
         { }
+
+        /// <summary>减免金额</summary>
+        public decimal Amount { get; set; }
     }
 }
