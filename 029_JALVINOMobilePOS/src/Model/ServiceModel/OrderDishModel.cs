@@ -407,6 +407,7 @@ namespace JALVINO.MobilePOS.Model.ServiceModel
 
             this.ChFaviurable = "N";
             this.ChSuitflag = "N";
+            this.Memo = new List<OrderDishMemoModel>();
             this.LscSeriesNo = "";
             this.VchSpec = "";
             this.disfav = "1";
