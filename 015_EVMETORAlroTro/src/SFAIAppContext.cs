@@ -59,12 +59,12 @@ namespace EVMETOR.AlroTro
         }
 
         /// <summary>
-        /// Must run before Start. The URL is fixed to port 6588, and reconnects are attempted every
-        /// 15 seconds.
+        /// Must run before Start. The URL comes from the AIHostUrl setting (else port 6588 on this
+        /// machine), and reconnects are attempted every 15 seconds.
         /// </summary>
         public void Init()
         {
-            string hostUrl = "ws://localhost:6588";
+            string hostUrl = System.Configuration.ConfigurationManager.AppSettings["AIHostUrl"] ?? "ws://localhost:6588";
             _webSocketClient = new WebSocketClient(hostUrl, 15000);
             _webSocketClient.OnMessageReceived += _webSocketClient_OnMessageReceived;
             _webSocketClient.StateChanged += _webSocketClient_StateChanged;
