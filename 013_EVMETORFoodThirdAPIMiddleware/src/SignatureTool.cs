@@ -51,7 +51,8 @@ namespace EVMETOR.Food.ThirdAPI.Middleware
             byte[] der = Convert.FromBase64String(Regex.Replace(pem, @"-----[^-]+-----|\s", ""));
             int pos = 0;
             ReadHeader(der, ref pos, 0x30);                 // SubjectPublicKeyInfo
-            pos += ReadHeader(der, ref pos, 0x30);          // AlgorithmIdentifier
+            int algorithm = ReadHeader(der, ref pos, 0x30); // AlgorithmIdentifier
+            pos += algorithm;
             ReadHeader(der, ref pos, 0x03);                 // BIT STRING
             pos++;                                          // 未用位数
             ReadHeader(der, ref pos, 0x30);                 // RSAPublicKey

@@ -21,7 +21,7 @@ namespace EVMETOR.ThirdAPI.Start
             var db = new PGSqlHelper(GlobalConfig.Current.PGSQLConnectionStrings);
             db.ExecuteNonQuery(new System.Collections.Generic.Dictionary<string, System.Data.Common.DbParameter[]>
             {
-                { File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql")), null }
+                { File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sql", "schema.sql")), null }
             });
             Singleton<OperatorModel>.Instance = new OperatorModel { VchOperID = "0000" };
             ThirdAPIContext.Current.Init(db);

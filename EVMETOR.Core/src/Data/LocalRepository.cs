@@ -16,9 +16,9 @@ namespace EVMETOR.Core.Data
             var connectionString = "Data Source=" + dataFile + ";Version=3";
             // 本机的 SQLite 不带加密扩展，只有设置了密码才交给驱动
             if (!string.IsNullOrEmpty(password)) connectionString += ";Password=" + password;
-            // 非 SQLite 门店的业务数据在 PostgreSQL
+            // 没有本地数据文件的门店，业务数据在 PostgreSQL
             var pg = GlobalConfig.Current.PGSQLConnectionStrings;
-            DatabaseHelper = ClientConfig.Current.IsSqlite || string.IsNullOrEmpty(pg) ? (IDatabaseHelper)new SqliteHelper(connectionString) : new PGSqlHelper(pg);
+            DatabaseHelper = string.IsNullOrEmpty(dataFile) && !string.IsNullOrEmpty(pg) ? (IDatabaseHelper)new PGSqlHelper(pg) : new SqliteHelper(connectionString);
         }
 
         public IDatabaseHelper DatabaseHelper { get; private set; }
