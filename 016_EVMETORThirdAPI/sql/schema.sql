@@ -28,3 +28,4 @@ create table if not exists cybr_u_checkout_master (ch_payno varchar(20), ch_bill
   dt_operdate timestamp, num_cost numeric(13,2));
 create table if not exists cybr_u_checkout_detail (ch_payno varchar(20), int_flowid int, uuid uuid, ch_paymodeno varchar(4), num_realamount numeric(13,2), num_received numeric(13,2),
   vch_operid varchar(10), dt_operdate timestamp);
+create table if not exists t_wct3_must_dish (ch_branchno varchar(10), ch_dishno varchar(20), vch_spec varchar(20));

@@ -87,10 +87,14 @@ namespace EVMETOR.Client.Common
             return busType == null ? "" : busType.Bustype;
         }
 
-        /// <summary>微餐厅3 必点菜品（本门店没有设置时为空）</summary>
+        /// <summary>微餐厅3 必点菜品（t_wct3_must_dish）</summary>
         public static IList<DishModel> GetWct3MustDishList(string branchNo)
         {
-            return null;
+            using (var db = new PGSqlHelper(GlobalConfig.Current.PGSQLConnectionStrings))
+            {
+                return db.ExecuteQueryAsList<DishModel>("select ch_dishno as ChDishno, vch_spec as VchSpec from t_wct3_must_dish where ch_branchno = @b",
+                    CommandType.Text, new[] { db.CreateParameter("@b", branchNo) });
+            }
         }
 
         /// <summary>消费送礼：由总部营销服务处理，门店端只记日志</summary>
@@ -156,32 +160,5 @@ namespace EVMETOR.Client.Common
         public static Computer Instance { get; } = new Computer();
 
         public string ComputerName { get { return Environment.MachineName; } }
-    }
-
-    /// <summary>
-    /// 收银打印机：本机没有打印机驱动，InitPrinter 报告未就绪，打印只记日志（设备的替代品）
-    /// </summary>
-    public static class GPosDevice
-    {
-        public static bool InitPrinter(bool a, bool b, bool c, string tableno, string kind)
-        {
-            Logger.Log("打印机未就绪：" + tableno + " " + kind);
-            return false;
-        }
-
-        public static void PrintData(OrderMasterModel order, CheckoutMasterModel checkout, string title)
-        {
-            Logger.Log(title + "：" + order.Billno);
-        }
-
-        public static void PrintOrderDish(OrderTempMasterModel order, IList<OrderDishModel> dishes, string title)
-        {
-            Logger.Log(title + "：" + order.Billno);
-        }
-
-        public static void KcPrintOrderDish(OrderMasterModel order, string title)
-        {
-            Logger.Log(title + "：" + order.Billno);
-        }
     }
 }

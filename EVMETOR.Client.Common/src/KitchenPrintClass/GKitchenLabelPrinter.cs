@@ -1,11 +1,9 @@
+// Plain stand-in for the kitchen, dish-out and label printers (none here): the calls only log.
 using EVMETOR.Middleware;
 using JALVINO.MobilePOS.Model.ServiceModel;
 
 namespace EVMETOR.Client.Common.KitchenPrintClass
 {
-    /// <summary>
-    /// 厨打、出品、标签打印机与出品指令：本机没有这些设备，只记日志（设备的替代品）
-    /// </summary>
     public static class GKitchenLabelPrinter
     {
         public static void KitchenPrint(OrderMasterModel order, string title) { Logger.Log(title + "：" + order.Billno); }
