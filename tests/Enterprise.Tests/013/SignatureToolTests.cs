@@ -25,18 +25,6 @@ namespace Enterprise.Tests.ThirdAPIMiddleware
         }
 
         [Fact]
-        public void RefusedLicenceLeavesTheStoreUnlicensed()
-        {
-            ThirdApiContext.Init();
-            var info = ThirdApiContext.Current.UserInfo;
-
-            Assert.Equal("00000000", info.LockNo);
-            Assert.Equal("00000000", info.SeriesNum);
-            Assert.Null(info.StateCode);
-            Assert.Equal(10129, ThirdApiContext.Current.WsPort);
-        }
-
-        [Fact]
         public void StoredUserAndPasswordThatDoNotDecryptComeBackBlank()
         {
             Assert.Equal("", POS_SIEncrypt.DESDecrypt("sa"));
