@@ -16,7 +16,9 @@ namespace EVMETOR.Core.Data
             var connectionString = "Data Source=" + dataFile + ";Version=3";
             // 本机的 SQLite 不带加密扩展，只有设置了密码才交给驱动
             if (!string.IsNullOrEmpty(password)) connectionString += ";Password=" + password;
-            DatabaseHelper = new SqliteHelper(connectionString);
+            // 没有本地数据文件的门店，业务数据在 PostgreSQL
+            var pg = GlobalConfig.Current.PGSQLConnectionStrings;
+            DatabaseHelper = string.IsNullOrEmpty(dataFile) && !string.IsNullOrEmpty(pg) ? (IDatabaseHelper)new PGSqlHelper(pg) : new SqliteHelper(connectionString);
         }
 
         public IDatabaseHelper DatabaseHelper { get; private set; }
