@@ -58,7 +58,6 @@ namespace EvmeTor.Setup
 
       private void InitializeComponent()
       {
-          ComponentResourceManager resources = new ComponentResourceManager(typeof(FrmPassword));
           this.label1 = new Label();
           this.txtSpePwd = new TextBox();
           this.btnOK = new Button();
@@ -114,7 +113,6 @@ namespace EvmeTor.Setup
           base.Controls.Add(this.txtSpePwd);
           base.Controls.Add(this.label1);
           base.FormBorderStyle = FormBorderStyle.FixedSingle;
-          base.Icon = (Icon) resources.GetObject("$this.Icon");
           base.MaximizeBox = false;
           base.MinimizeBox = false;
           base.Name = "FrmPassword";

@@ -1,4 +1,4 @@
-namespace JALVINO.Screen.Install
+namespace EvmeTor.Setup
 {
     partial class FrmBase
     {
@@ -15,16 +15,15 @@ namespace JALVINO.Screen.Install
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmBase));
             this.pnlTitle = new System.Windows.Forms.Panel();
             this.lblTitle = new System.Windows.Forms.Label();
-            this.picClose = new System.Windows.Forms.PictureBox();
+            this.picCloser = new System.Windows.Forms.PictureBox();
             this.pnlBottom = new System.Windows.Forms.Panel();
             this.btnPrevious = new System.Windows.Forms.Button();
             this.btnNext = new System.Windows.Forms.Button();
             this.pnlMain = new System.Windows.Forms.Panel();
             this.pnlTitle.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.picClose)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picCloser)).BeginInit();
             this.pnlBottom.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -32,7 +31,7 @@ namespace JALVINO.Screen.Install
             // 
             this.pnlTitle.BackColor = System.Drawing.SystemColors.ActiveCaption;
             this.pnlTitle.Controls.Add(this.lblTitle);
-            this.pnlTitle.Controls.Add(this.picClose);
+            this.pnlTitle.Controls.Add(this.picCloser);
             this.pnlTitle.Dock = System.Windows.Forms.DockStyle.Top;
             this.pnlTitle.Location = new System.Drawing.Point(0, 0);
             this.pnlTitle.Name = "pnlTitle";
@@ -51,19 +50,19 @@ namespace JALVINO.Screen.Install
             this.lblTitle.TabIndex = 1;
             this.lblTitle.Text = "标题";
             // 
-            // picClose
+            // picCloser
             // 
-            this.picClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.picClose.Image = global::JALVINO.Screen.Install.Properties.Resources.Close;
-            this.picClose.Location = new System.Drawing.Point(675, 0);
-            this.picClose.Name = "picClose";
-            this.picClose.Size = new System.Drawing.Size(25, 25);
-            this.picClose.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
-            this.picClose.TabIndex = 0;
-            this.picClose.TabStop = false;
-            this.picClose.Click += new System.EventHandler(this.picClose_Click);
-            this.picClose.MouseLeave += new System.EventHandler(this.picClose_MouseLeave);
-            this.picClose.MouseHover += new System.EventHandler(this.picClose_MouseHover);
+            this.picCloser.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.picCloser.Image = global::EvmeTor.Setup.Properties.Resources.Close;
+            this.picCloser.Location = new System.Drawing.Point(675, 0);
+            this.picCloser.Name = "picCloser";
+            this.picCloser.Size = new System.Drawing.Size(25, 25);
+            this.picCloser.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
+            this.picCloser.TabIndex = 0;
+            this.picCloser.TabStop = false;
+            this.picCloser.Click += new System.EventHandler(this.picCloser_Click);
+            this.picCloser.MouseLeave += new System.EventHandler(this.picCloser_MouseLeave);
+            this.picCloser.MouseHover += new System.EventHandler(this.picCloser_MouseHover);
             // 
             // pnlBottom
             // 
@@ -110,12 +109,11 @@ namespace JALVINO.Screen.Install
             this.Controls.Add(this.pnlBottom);
             this.Controls.Add(this.pnlTitle);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "FrmBase";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.pnlTitle.ResumeLayout(false);
             this.pnlTitle.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.picClose)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picCloser)).EndInit();
             this.pnlBottom.ResumeLayout(false);
             this.ResumeLayout(false);
         }
@@ -123,7 +121,7 @@ namespace JALVINO.Screen.Install
         private System.Windows.Forms.Panel pnlTitle;
         private System.Windows.Forms.Panel pnlBottom;
         protected System.Windows.Forms.Panel pnlMain;
-        private System.Windows.Forms.PictureBox picClose;
+        protected System.Windows.Forms.PictureBox picCloser;
         protected System.Windows.Forms.Button btnPrevious;
         protected System.Windows.Forms.Label lblTitle;
         protected System.Windows.Forms.Button btnNext;

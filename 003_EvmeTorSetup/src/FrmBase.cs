@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace JALVINO.Screen.Install
+namespace EvmeTor.Setup
 {
     public partial class FrmBase : Form
     {
@@ -11,23 +11,24 @@ namespace JALVINO.Screen.Install
         public FrmBase()
         {
             InitializeComponent();
+            lblTitle.Text = SetupConfig.title;
         }
 
 
-        private void picClose_MouseHover(object sender, EventArgs e)
+        private void picCloser_MouseHover(object sender, EventArgs e)
         {
-            this.picClose.Image = global::JALVINO.Screen.Install.Properties.Resources.Close_hover;
+            this.picCloser.Image = global::EvmeTor.Setup.Properties.Resources.Close_hover;
         }
 
-        private void picClose_MouseLeave(object sender, EventArgs e)
+        private void picCloser_MouseLeave(object sender, EventArgs e)
         {
-            this.picClose.Image = global::JALVINO.Screen.Install.Properties.Resources.Close;
+            this.picCloser.Image = global::EvmeTor.Setup.Properties.Resources.Close;
         }
 
-        private void picClose_Click(object sender, EventArgs e)
+        private void picCloser_Click(object sender, EventArgs e)
         {
             // Earlier wizard pages are only hidden, so Application.Exit is what ends them all.
-            if (InsHelper.MsgInfo.Confirm("是否退出程序?") == System.Windows.Forms.DialogResult.Yes)
+            if (MessageBox.Show("是否退出程序?", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
             {
                 Application.Exit();
             }

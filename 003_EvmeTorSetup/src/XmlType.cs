@@ -1,0 +1,8 @@
+namespace EvmeTor.Setup
+{
+    public enum XmlType
+    {
+        WebConfig,
+        XmlFile
+    }
+}
