@@ -243,6 +243,11 @@ namespace JALVINO.Screen.Install
         }
 
         /// <summary>
+        /// Files and folders created by this install, in order, for RollBack.
+        /// </summary>
+        private List<string> _installed = new List<string>();
+
+        /// <summary>
         /// Called from UI-thread callbacks; it queues its work on the UI thread again. The
         /// countdown sleeps 100 ms per step on the UI thread, so a failure at 60 freezes the window
         /// for about 6 seconds before the tables are dropped and the application exits.
@@ -259,10 +264,24 @@ namespace JALVINO.Screen.Install
                     Thread.Sleep(100);
                 }
 
-                // Only the four screen tables are dropped here; copied files, the config file and
-                // any created site remain.
+                // Files and folders that this install created are removed,
+                // then the four screen tables are dropped; any created site remains.
+                for (int i = _installed.Count - 1; i >= 0; i--)
+                {
+                    if (File.Exists(_installed[i]))
+                        File.Delete(_installed[i]);
+                    else if (Directory.Exists(_installed[i]) && Directory.GetFileSystemEntries(_installed[i]).Length == 0)
+                        Directory.Delete(_installed[i]);
+                }
                 List<string> scriptList = RollBackSqlScript();
-                ExceSql(scriptList);
+                try
+                {
+                    ExceSql(scriptList);
+                }
+                catch (Exception ex)
+                {
+                    Logger.Error(ex.Message);
+                }
 
                 MsgInfo.Information("回滚成功。程序即将关闭！请检查后重新安装！");
                 Thread.Sleep(200);
@@ -304,6 +323,8 @@ namespace JALVINO.Screen.Install
             root.AppendChild(weburl);
 
             xmlDocument.AppendChild(root);
+            if (!File.Exists(configPath))
+                _installed.Add(configPath);
             xmlDocument.Save(configPath);
 
             Logger.Info("配置文件保存成功");
@@ -487,7 +508,7 @@ namespace JALVINO.Screen.Install
                            ('initialize_date'
                            ,'{0}'
                            ,'首次登陆系统初始化时间')
-                        END", DateEncryption(Convert.ToDateTime(obj))));
+                        END", JALVINO.Tool.Common.CryptionHelper.DateEncryption(Convert.ToDateTime(obj))));
 
             return stringList;
         }
@@ -584,6 +605,7 @@ namespace JALVINO.Screen.Install
             if (!Directory.Exists(newPath))
             {
                 Directory.CreateDirectory(newPath);
+                _installed.Add(newPath);
             }
 
             DirectoryInfo di = new DirectoryInfo(oldPath);
@@ -617,6 +639,8 @@ namespace JALVINO.Screen.Install
                         continue;
                     }
 
+                    if (!File.Exists(t1))
+                        _installed.Add(t1);
                     fi.CopyTo(t1, true);
                 }
             }

@@ -8,7 +8,7 @@ namespace EVMETOR.Core.Utils
     /// <summary>
     /// 加解密辅助类
     /// </summary>
-    public static class SIEncrypt
+    public static partial class SIEncrypt
     {
         /// <summary>
         /// DES 加密，结果为 Base64；密钥取前 8 字节（不足补零），同时作为向量
