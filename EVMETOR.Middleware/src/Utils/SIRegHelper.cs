@@ -9,11 +9,10 @@ namespace EVMETOR.Middleware.Utils
     {
         public static string GetRegistryKey(string keyPath, string name, string defaultValue)
         {
-            using (var key = Registry.LocalMachine.OpenSubKey(keyPath.Replace(@"HKEY_LOCAL_MACHINE\", "")))
-            {
-                var value = key == null ? null : key.GetValue(name);
-                return value == null ? defaultValue : value.ToString();
-            }
+            // 完整路径（HKEY_LOCAL_MACHINE\...）按根键读取，其余按 HKEY_LOCAL_MACHINE 下的子键
+            var value = keyPath.StartsWith("HKEY_", System.StringComparison.OrdinalIgnoreCase) ? Registry.GetValue(keyPath, name, null)
+                : Registry.LocalMachine.OpenSubKey(keyPath)?.GetValue(name);
+            return value == null ? defaultValue : value.ToString();
         }
     }
 }
