@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Xml;
-using EVMETOR.Core.Utils;
 using ICSharpCode.SharpZipLib.Zip;
 using JALVINO.Screen.Install;
 using JALVINO.Screen.Install.InsHelper;
@@ -82,7 +81,7 @@ namespace Enterprise.Tests.ScreenInstall
                 Assert.Equal("HSK9", doc.SelectSingleNode("/Configuration/ProductName").InnerText);
                 string pwd = doc.SelectSingleNode("/Configuration/Password").InnerText;
                 Assert.NotEqual("secret", pwd);
-                Assert.Equal("secret", SIEncrypt.DESDecrypt(pwd, "DES_KEY_PLACEHOLDER"));
+                Assert.Equal("secret", JALVINO.Tool.Common.LockHelper.DESDecrypt(pwd));
             }
             finally
             {
