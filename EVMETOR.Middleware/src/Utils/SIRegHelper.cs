@@ -5,7 +5,7 @@ namespace EVMETOR.Middleware.Utils
     /// <summary>
     /// 注册表读取（HKEY_LOCAL_MACHINE）
     /// </summary>
-    public static class SIRegHelper
+    public static partial class SIRegHelper
     {
         public static string GetRegistryKey(string keyPath, string name, string defaultValue)
         {
