@@ -11,6 +11,8 @@ namespace Jalvino.V2Https
         public string random_str_a { get; set; }
         public string random_str_b { get; set; }
         public string code { get; set; }
+        public string return_code { get; set; }
+        public string result_code { get; set; }
 
     }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Security.Cryptography;
-using ThoughtWorks.QRCode.Codec;
 
 using System.Collections.Generic;
 

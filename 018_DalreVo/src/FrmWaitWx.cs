@@ -449,7 +449,7 @@ namespace DalreVo
             JSSettings.DefaultValueHandling = DefaultValueHandling.Ignore;
 
             string protocol = "https";
-            string domain = "apiw.paygateway.example";
+            string domain = GParam.domain_name;
             string apiname = "/api/V2OrderQuery";
 
             var requestURL = protocol + "://" + domain + apiname;
