@@ -4,7 +4,6 @@ namespace JALVINO.MobilePOS.BLL
     using System.Data;
     using JALVINO.MobilePOS.ServiceModel;
     using JALVINO.MobilePOS.DAL;
-    using JALVINO.MobilePOS.ServiceModel.Sync;
     using JALVINO.MobilePOS.Common;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;

@@ -26,7 +26,12 @@ namespace JALVINO.MobilePOS.Common
         /// 快餐王6
         /// </summary>
         [Description("快餐王6")]
-        issfoodv6 = 3
+        issfoodv6 = 3,
+        [Description("移动POS")]
+        PosMobile = 4,
+        XSK = 5,
+        JALVINO = 6,
+        CookBook = 7
     }
     #endregion
 }

@@ -27,7 +27,7 @@ namespace JALVINO.MobilePOS.DAL
         private DataTable GetBillNos(string numType, string createDate, string branchNo)
         {
             string cmdText = "select * from base_BillNo where NumType = @NumType and CreateDate=@CreateDate and BranchNo=@BranchNo";
-            return this._helper.FillTable(cmdText, new SqlParameter("@NumType", numType), new SqlParameter("@CreateDate", createDate), new SqlParameter("@BranchNo", branchNo));
+            return this._helper.FillTable(cmdText, new SqlParameter[] { new SqlParameter("@NumType", numType), new SqlParameter("@CreateDate", createDate), new SqlParameter("@BranchNo", branchNo) });
         }
 
         /// <summary>
@@ -97,13 +97,13 @@ namespace JALVINO.MobilePOS.DAL
         private void Insert(BillNo billNo)
         {
             string cmdText = "INSERT INTO base_BillNo(NumType,CreateDate,CurrentIndex,BranchNo) values(@NumType,@CreateDate,@CurrentIndex,@BranchNo)";
-            this._helper.Excute(cmdText, new SqlParameter("@NumType", billNo.NumType), new SqlParameter("@CreateDate", billNo.CreateDate), new SqlParameter("@CurrentIndex", billNo.CurrentIndex), new SqlParameter("@BranchNo", billNo.BranchNo));
+            this._helper.Excute(cmdText, new SqlParameter[] { new SqlParameter("@NumType", billNo.NumType), new SqlParameter("@CreateDate", billNo.CreateDate), new SqlParameter("@CurrentIndex", billNo.CurrentIndex), new SqlParameter("@BranchNo", billNo.BranchNo) });
         }
 
         private void Modify(BillNo billNo)
         {
             string cmdText = "update base_BillNo set CurrentIndex = @CurrentIndex where NumType = @NumType and  CreateDate=@CreateDate and BranchNo = @BranchNo";
-            this._helper.Excute(cmdText, new SqlParameter("@NumType", billNo.NumType), new SqlParameter("@CreateDate", billNo.CreateDate), new SqlParameter("@CurrentIndex", billNo.CurrentIndex), new SqlParameter("@BranchNo", billNo.BranchNo));
+            this._helper.Excute(cmdText, new SqlParameter[] { new SqlParameter("@NumType", billNo.NumType), new SqlParameter("@CreateDate", billNo.CreateDate), new SqlParameter("@CurrentIndex", billNo.CurrentIndex), new SqlParameter("@BranchNo", billNo.BranchNo) });
         }
     }
 }

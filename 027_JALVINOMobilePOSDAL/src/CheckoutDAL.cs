@@ -315,7 +315,7 @@ namespace JALVINO.MobilePOS.DAL
                 #region 付款方式
 
                 PayModeModel payMode = null;
-                var longList = payModeDAL.GetMobilePosPayMode().ToList();
+                var longList = payModeDAL.GetMobilePosPayMode().ToList<PayModeModel>();
                 if (checkoutDetail.PayModeNo.Trim().Equals("WW1"))
                 {
                     payMode = longList.Where(p => p.Paymodeno.Equals("WW")).SingleOrDefault();
@@ -426,7 +426,7 @@ namespace JALVINO.MobilePOS.DAL
                 }
                 else if (payMode.Paymodeno.Equals("WW"))
                 {
-                    var payModeDb = payModeDAL.GetMobilePosPayMode().ToList().Where(p => p.Paymodeno.Equals("WW")).SingleOrDefault();
+                    var payModeDb = payModeDAL.GetMobilePosPayMode().ToList<PayModeModel>().Where(p => p.Paymodeno.Equals("WW")).SingleOrDefault();
                     checkoutDetail.DtOperdate = DateTime.Now;
                     checkoutDetail.FlowID = checkout.Details.Count + 1;
                     checkoutDetail.PayMode = payModeDb;
@@ -446,7 +446,7 @@ namespace JALVINO.MobilePOS.DAL
                 }
                 else if (payMode.Paymodeno.Equals("Z3"))
                 {
-                    var payModeDb = payModeDAL.GetMobilePosPayMode().ToList().Where(p => p.Paymodeno.Equals("02")).SingleOrDefault();
+                    var payModeDb = payModeDAL.GetMobilePosPayMode().ToList<PayModeModel>().Where(p => p.Paymodeno.Equals("02")).SingleOrDefault();
                     var status = new MemberStatusChangedModel()
                     {
                         OperID = operId,
@@ -648,7 +648,7 @@ namespace JALVINO.MobilePOS.DAL
                     vch_operid3 = string.Empty,
                     ch_consult = row["ch_consult"].ToString(),
                     vch_memberno = row["vch_memberno"] == null ? "" : row["vch_memberno"].ToString(),
-                    OrderDishMemos = orderDishMemo.Where(x => x.IntId == Convert.ToInt32(row["int_id"])).ToList(),
+                    OrderDishMemos = orderDishMemo.Where(x => x.int_id == Convert.ToInt32(row["int_id"])).ToList(),
                     ch_allowanceflag = row["ch_allowanceflag"].ToString(),
                     ch_mcountflag = row["ch_mcountflag"].ToString(),
                     CheckoutDetail = new List<object>()

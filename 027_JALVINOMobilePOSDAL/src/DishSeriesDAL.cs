@@ -46,19 +46,19 @@ namespace JALVINO.MobilePOS.DAL
             }
             // Recipe mode is rejected before any SQL is built, so only the custom and original
             // branches below can set the query.
-            if (displayMode == DishSeriesDisplayMode.Recipe)
+            if (displayMode == DishSeriesDisplayMode.Cookbook)
             {
                 throw new ArgumentException(string.Format(@"当前对接的产品:[{0}]菜品类别展示不支持菜谱模式!", "美食家星食客3"));
             }
             string sql = string.Empty;
-            if (displayMode == DishSeriesDisplayMode.CustomCategory)
+            if (displayMode == DishSeriesDisplayMode.Custom)
             {
                 // Choosed is 1 when this device has a download row of type 1 for the category,
                 // otherwise 0. The left join keeps every custom category in the result.
                 sql = @"select a.ch_seriesno as No,a.vch_seriesname as Name, (case when b.ipadUId is null or ltrim(b.ipadUId) = '' then 0 else 1 end) as Choosed 
                     from t_ipad_dish_series a left join t_ipad_down_detail b on b.ch_seriesno = a.ch_seriesno and b.ipadUId = @deviceId and b.intType = 1 ";
             }
-            if (displayMode == DishSeriesDisplayMode.OriginalCategory)
+            if (displayMode == DishSeriesDisplayMode.Original)
             {
                 // Type 0 rows mark original categories. Numbers are trimmed on both sides because
                 // the original table may hold padded values.
@@ -122,28 +122,28 @@ namespace JALVINO.MobilePOS.DAL
             // The return value of this call is discarded; only UsePadDishSeries selects the mode.
             mobileDeviceDAL.GetSystemSetting("ipad_chafing_dish", "0");
             string chafingDishFlag2 = mobileDeviceDAL.GetSystemSetting("UsePadDishSeries", "N");
-            DishSeriesDisplayMode displayMode = DishSeriesDisplayMode.OriginalCategory;
+            DishSeriesDisplayMode displayMode = DishSeriesDisplayMode.Original;
             // Only an exact "Y" selects custom categories; any other value, including the default
             // "N", falls back to the original ones.
             if (chafingDishFlag2.Equals("Y"))
             {
-                displayMode = DishSeriesDisplayMode.CustomCategory;
+                displayMode = DishSeriesDisplayMode.Custom;
             }
             else
             {
-                displayMode = DishSeriesDisplayMode.OriginalCategory;
+                displayMode = DishSeriesDisplayMode.Original;
             }
-            if (displayMode == DishSeriesDisplayMode.Recipe)
+            if (displayMode == DishSeriesDisplayMode.Cookbook)
             {
                 throw new InvalidOperationException(string.Format(@"设置无效!当前对接的产品:[{0}]菜品类别展示不支持菜谱模式!", "星食客美食家3"));
             }
             string sql = string.Empty;
-            if (displayMode == DishSeriesDisplayMode.CustomCategory)
+            if (displayMode == DishSeriesDisplayMode.Custom)
             {
                 // Inner join, so only the categories this device has chosen are returned.
                 sql = @"select LTrim(RTrim(a.ch_seriesno)) as No,a.vch_seriesname as Name from t_ipad_dish_series a join t_ipad_down_detail b on LTrim(RTrim(b.ch_seriesno)) = LTrim(RTrim(a.ch_seriesno)) and b.ipadUId = @deviceId and b.intType = 1 ";
             }
-            if (displayMode == DishSeriesDisplayMode.OriginalCategory)
+            if (displayMode == DishSeriesDisplayMode.Original)
             {
                 sql = @"select LTrim(RTrim(a.ch_seriesno)) as No,a.vch_seriesname as Name from  t_ipad_down_detail b join cybr_bt_dish_series a on LTrim(RTrim(a.ch_seriesno)) = LTrim(RTrim(b.ch_seriesno)) 
                     where b.iPadUid = @deviceId and b.intType = 0 order by a.ch_seriesno ";

@@ -1894,6 +1894,39 @@ namespace JALVINO.MobilePOS.DAL
         }
 
         /// <summary>
+        /// 查询会员卡类的充值赠送规则
+        /// </summary>
+        public string QueryDepositPresent<T>(T request) where T : Request<MemberQueryDepositPresent>
+        {
+            var response = new Response<List<MemberQueryDepositPresentResponse>>();
+            try
+            {
+                if (!GetLock())
+                {
+                    return new Response<MemberQueryDepositPresentResponse>().ToFailed(_systemBusyMsg);
+                }
+                string sql = @"SELECT d.num_begin AS realamount, d.num_deposit AS deposit,
+                                ISNULL((SELECT TOP 1 i.num_deposit FROM t_hq_m_type_integral i WHERE i.ch_typeno = d.ch_typeno AND i.num_begin = d.num_begin), 0) AS point,
+                                '充' + CONVERT(VARCHAR(20), d.num_begin) + '送' + CONVERT(VARCHAR(20), d.num_deposit) AS memo
+                            FROM t_hq_m_type_deposit d JOIN t_hq_m_member m ON LTRIM(RTRIM(m.ch_typeno)) = LTRIM(RTRIM(d.ch_typeno))
+                            WHERE m.vch_memberno = @memberno AND LEFT(d.ch_depositno, 2) NOT IN ('MZ','MD','MB')
+                            ORDER BY d.num_begin";
+                response.Data = _helper.FillTable(sql, new SqlParameter[] { new SqlParameter("@memberno", SqlValue(request.Data.ch_memberno)) }).ToList<MemberQueryDepositPresentResponse>().ToList();
+                ReleaseLock();
+                if (response.Data.Count == 0)
+                {
+                    return response.ToFailed("查无充值赠送！");
+                }
+                return response.ToSuccess("操作成功", response.Data);
+            }
+            catch (Exception ex)
+            {
+                ReleaseLock();
+                return response.ToFailed("查询充值赠送失败： " + ex.ToString());
+            }
+        }
+
+        /// <summary>
         /// 查询会员充值流水
         /// </summary>
         /// <param name="request">查询请求</param>

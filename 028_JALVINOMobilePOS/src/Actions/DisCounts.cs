@@ -17,6 +17,7 @@ namespace JALVINO.MobilePOS.Actions
             : base()
         {
             this._disCountsBLL = new JALVINO.MobilePOS.BLL.DisCountsBLL();
+            this._disCountsService = new Services.XSK.DisCountsService();
         }
 
         public string getPlanDiscountList<T>(T request)

@@ -16,6 +16,7 @@ namespace JALVINO.MobilePOS.Actions
             : base()
         {
             this.vipBLL = new VipMemberBLL();
+            this._imemberService = new Services.XSK.MemberService();
         }
         /// <summary>
         /// 会员信息查询

@@ -14,7 +14,7 @@ namespace JALVINO.MobilePOS.Actions
         public MemberHung()
             : base()
         {
-            
+            this._imemberHungService = new Services.XSK.MemberHungService();
         }
 
         /// <summary>

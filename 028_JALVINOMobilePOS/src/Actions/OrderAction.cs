@@ -2,9 +2,7 @@ using JALVINO.MobilePOS.ServiceModel;
 using JALVINO.MobilePOS.BLL;
 using Newtonsoft.Json.Linq;
 using JALVINO.MobilePOS.Common;
-using JALVINO.MobilePOS.DALFactory;
 using JALVINO.MobilePOS.Model;
-using JALVINO.MobilePOS.Model.OperactionModel;
 using JALVINO.MobilePOS.Actions.Services;
 using System.Data.Common;
 

@@ -12,6 +12,7 @@ namespace JALVINO.MobilePOS.Actions
         public PersonalCenter()
             : base()
         {
+            this._service = new Services.XSK.PersonalCenterService();
         }
 
         /// <summary>

@@ -43,12 +43,12 @@ namespace JALVINO.MobilePOS.Forms
 
         private void FrmChooseType_Load(object sender, EventArgs e)
         {
-            if (this.DisplayMode == DishSeriesDisplayMode.Single ||
-                this.DisplayMode == DishSeriesDisplayMode.Combo)
+            if (this.DisplayMode == DishSeriesDisplayMode.Original ||
+                this.DisplayMode == DishSeriesDisplayMode.Custom)
             {
                 this.Text = "请选择菜品类别";
             }
-            if (this.DisplayMode == DishSeriesDisplayMode.Menu)
+            if (this.DisplayMode == DishSeriesDisplayMode.Cookbook)
             {
                 this.Text = "请选择菜谱版式名称";
                 // Select-all and select-none are hidden because only one menu layout may be
@@ -134,7 +134,7 @@ namespace JALVINO.MobilePOS.Forms
         {
             // Only menu layouts are single-choice. In category modes each checkbox changes on its
             // own.
-            if (this.DisplayMode == DishSeriesDisplayMode.Menu)
+            if (this.DisplayMode == DishSeriesDisplayMode.Cookbook)
             {
                 if (e.RowIndex < 0) return;
                 // Skips the header (row index -1) and edits to any column other than the checkbox

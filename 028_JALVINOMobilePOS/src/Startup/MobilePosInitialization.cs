@@ -68,7 +68,7 @@ namespace JALVINO.MobilePOS.Startup
 
             string productNo = string.Empty;
             string productRegVer = string.Empty;
-            ServerApi.doGetLockInfo(ref productNo, ref productRegVer);
+            ServerApi.doGetLockInfo(out productNo, out productRegVer);
             MobilePosConfig.Current.LockNo = productNo;
         }
 

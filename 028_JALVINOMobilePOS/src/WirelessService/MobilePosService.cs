@@ -273,7 +273,7 @@ namespace JALVINO.MobilePOS.WirelessService
             string clientData = string.Empty;
             int ret = -1;
             //获取json数据
-            ret = ServerApi.httpCommData(destByte, (int)nDestLen, ref clientData, ref json);
+            ret = ServerApi.httpCommData(destByte, (int)nDestLen, out clientData, out json);
 
             var info = clientData.Split('\t');
             if (info == null || info.Length < 3)//deviceId, deviceName, deviceModel

@@ -2,15 +2,8 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using JALVINO.MobilePOS.BLL;
 using JALVINO.MobilePOS.Common;
-using JALVINO.MobilePOS.Configuration;
-using JALVINO.MobilePOS.Enums;
-using JALVINO.MobilePOS.Main;
 using JALVINO.MobilePOS.Model;
-using JALVINO.MobilePOS.Model.Foundation;
-using JALVINO.MobilePOS.Model.Print;
-using JALVINO.MobilePOS.Service.Foundation;
 using JALVINO.MobilePOS.ServiceModel;
-using JALVINO.MobilePOS.Util;
 
 namespace JALVINO.MobilePOS.Actions.Services
 {

@@ -27,7 +27,8 @@ namespace JALVINO.MobilePOS.Actions.Services
 
         public ServiceBase()
         {
-            
+            var config = MobilePosConfig.Current;
+            _dbHelper = config.ClientType == "0" ? (IDatabaseHelper)new SqliteHelper(config.ConnectionString) : new PGSqlHelper(config.ConnectionString);
         }
 
         /// <summary>

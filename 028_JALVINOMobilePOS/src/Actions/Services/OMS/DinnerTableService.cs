@@ -1,6 +1,5 @@
 using System.Data.Common;
 using Newtonsoft.Json.Linq;
-using JALVINO.DB;
 using JALVINO.MobilePOS.BLL;
 using JALVINO.MobilePOS.Business;
 using JALVINO.MobilePOS.Common;

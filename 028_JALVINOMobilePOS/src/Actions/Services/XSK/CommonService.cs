@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.Common;
-using JALVINO.DB;
 using JALVINO.MobilePOS.Business;
 using System.Data.SqlClient;
 using JALVINO.MobilePOS.Model;

@@ -4,7 +4,6 @@ using JALVINO.MobilePOS.Business;
 using JALVINO.MobilePOS.Common;
 using JALVINO.MobilePOS.ServiceModel;
 using EVMETOR.Core;
-using EVMETOR.Core.Logs;
 using System;
 using System.Collections.Generic;
 using System.Data;

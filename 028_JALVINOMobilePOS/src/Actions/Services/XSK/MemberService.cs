@@ -3,7 +3,6 @@ namespace JALVINO.MobilePOS.Actions.Services.XSK
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using EVMETOR.DbOperator;
     using Common;
     using ServiceModel;
     using System.Data;
@@ -16,6 +15,37 @@ namespace JALVINO.MobilePOS.Actions.Services.XSK
     [ProductFlag(ProductCodes.XSK)]
     public class MemberService : ServiceBase, IMemberService
     {
+        /// <summary>
+        /// 会员查询。
+        /// </summary>
+        public string Query<T>(T request)
+            where T : Request<MemberQuery>
+        {
+            Response<MemberQueryResponse> response = new Response<MemberQueryResponse>();
+            try
+            {
+                string str = XSKHelper.MemberQuery(request.Data.Content);
+                if (string.IsNullOrEmpty(str) || str.Equals("null"))
+                {
+                    return response.ToFailed("查无此会员！");
+                }
+                response.Data = Newtonsoft.Json.JsonConvert.DeserializeObject<MemberQueryResponse>(str);
+                return response.ToSuccess("操作成功", response.Data);
+            }
+            catch (Exception ex)
+            {
+                return response.ToFailed("会员查询失败： " + ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 会员券集合。
+        /// </summary>
+        public Response<List<MemberTicketInfoResponse>> TicketInfo(Request<MemberTicket> request)
+        {
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<Response<List<MemberTicketInfoResponse>>>(Ticket(request));
+        }
+
         /// <summary>
         /// 查询充值赠送。
         /// </summary>
@@ -297,8 +327,7 @@ namespace JALVINO.MobilePOS.Actions.Services.XSK
             }
         }
 
-        public  Response<List<MemberDishTicketInfoResponse>> DishTicketInfo<T>(T request)
-    where T : Request<MemberDishTicket>
+        public  Response<List<MemberDishTicketInfoResponse>> DishTicketInfo(Request<MemberDishTicket> request)
         {
             return new Response<List<MemberDishTicketInfoResponse>>();
         }

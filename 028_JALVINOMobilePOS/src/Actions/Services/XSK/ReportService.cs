@@ -926,7 +926,7 @@ namespace JALVINO.MobilePOS.Actions.Services.XSK
                 var data = _dbHelper.ExecuteQueryAsList<BusinessBillQueryResponse>(sql, CommandType.Text, new DbParameter[] { _dbHelper.CreateParameter("@code", code, ParameterDirection.Input, null) }).FirstOrDefault();
                
                 #region 会员积分
-                data.vch_member = ExecuteQueryAsSingleToString(string.Format("select coalesce(vch_memberno,'') from cybr_u_checkout_master where ch_billno ='{0}' and ch_payno = '{1}'", data.ch_billno, data.ch_payno)).ToString();
+                data.vch_member = ExecuteQueryAsSingleToString(string.Format("select coalesce(vch_memberno,'') from cybr_u_checkout_master where ch_billno ='{0}' and ch_payno = '{1}'", data.ch_billno, data.ch_payno), CommandType.Text, null).ToString();
                 data.vch_memberno = data.vch_member ?? string.Empty;
                 data.num_card_point = 0;
                 data.num_point = 0;
@@ -1084,7 +1084,7 @@ namespace JALVINO.MobilePOS.Actions.Services.XSK
                 {
                     if (!string.IsNullOrEmpty(cardId))
                     {
-                        var eRequest = new Request<MemberQuery>();
+                        var eRequest = new Request<MemberQuery> { Data = new MemberQuery() };
                         eRequest.Data.Content = cardId.Trim();
                         chainFlag = "Y";
                         eRequest.Data.ch_paymodeno = "Z2";
@@ -1135,7 +1135,7 @@ namespace JALVINO.MobilePOS.Actions.Services.XSK
                 };
 
                 #region 菜品
-                string hungAlias = ExecuteQueryAsSingleToString("select vch_value from cybr_sys_parameter where vch_parameter = 'cp_hung_alias'").ToString();
+                string hungAlias = ExecuteQueryAsSingleToString("select vch_value from cybr_sys_parameter where vch_parameter = 'cp_hung_alias'", CommandType.Text, null).ToString();
                 if (string.IsNullOrWhiteSpace(hungAlias))
                 {
                     hungAlias = "挂起";
@@ -1391,7 +1391,7 @@ namespace JALVINO.MobilePOS.Actions.Services.XSK
         /// </summary>
         /// <param name="request"></param>
         /// <returns></returns>
-        private string BillPrintFooter(Request<ReportQuery> request)
+        public string BillPrintFooter(Request<ReportQuery> request)
         {
             var response = new Response<string>();
 

@@ -1,0 +1,71 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using JALVINO.MobilePOS.Actions;
+using JALVINO.MobilePOS.BLL;
+using JALVINO.MobilePOS.Common;
+
+namespace JALVINO.MobilePOS.Forms
+{
+    /// <summary>
+    /// 移动POS服务主窗口：接入设备列表与服务日志
+    /// </summary>
+    public class FrmMain : Form
+    {
+        private ListView lvDevices;
+        private ListBox lstLog;
+
+        public FrmMain()
+        {
+            this.Text = "移动POS服务";
+            this.Width = 640;
+            this.Height = 480;
+            lvDevices = new ListView { Dock = DockStyle.Top, Height = 180, View = View.Details, FullRowSelect = true };
+            lvDevices.Columns.Add("设备编号", 260);
+            lvDevices.Columns.Add("设备名称", 160);
+            lvDevices.Columns.Add("设备类型", 120);
+            lstLog = new ListBox { Dock = DockStyle.Fill, HorizontalScrollbar = true };
+            this.Controls.Add(lstLog);
+            this.Controls.Add(lvDevices);
+            ActionBase.DisplayMsg = ShowMessage;
+            this.Load += (s, e) => LoadDevices();
+        }
+
+        private void ShowMessage(MsgType type, string message)
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new Action<MsgType, string>(ShowMessage), type, message);
+                return;
+            }
+            lstLog.Items.Add(string.Format("{0:HH:mm:ss} [{1}] {2}", DateTime.Now, type, message));
+            lstLog.TopIndex = lstLog.Items.Count - 1;
+        }
+
+        /// <summary>
+        /// 加载已注册的设备
+        /// </summary>
+        public void LoadDevices()
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new Action(LoadDevices));
+                return;
+            }
+            try
+            {
+                MobilePosConfig.Current.RegistedDevices = new MobileDeviceBLL().GetMobileDevices();
+            }
+            catch (Exception ex)
+            {
+                ShowMessage(MsgType.Error, "加载设备失败：" + ex.Message);
+                return;
+            }
+            lvDevices.Items.Clear();
+            foreach (var device in MobilePosConfig.Current.RegistedDevices)
+            {
+                lvDevices.Items.Add(new ListViewItem(new[] { device.iPadUid, device.iPadName, device.devType }));
+            }
+        }
+    }
+}

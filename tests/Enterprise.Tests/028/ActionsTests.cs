@@ -1,0 +1,82 @@
+using JALVINO.MobilePOS.Actions;
+using JALVINO.MobilePOS.ServiceModel;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Enterprise.Tests.MobilePOS
+{
+    [Collection("MobilePos")]
+    public class ActionsTests
+    {
+        private static T Parse<T>(string json)
+        {
+            return JsonConvert.DeserializeObject<T>(json);
+        }
+
+        [Fact]
+        public void ReportQueryAnswersServerTimeAndUnknownNames()
+        {
+            MobilePos.UseSqlServer();
+            var report = new Report();
+
+            var time = JObject.Parse(report.Query(Parse<Request<ReportQuery>>("{\"DeviceId\":\"d1\",\"Data\":{\"ReportName\":\"ServerTime\"}}")));
+            Assert.Equal(0, (int)time["Code"]);
+            Assert.Matches(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d$", (string)time["Data"]["Content"]);
+
+            var unknown = JObject.Parse(report.Query(Parse<Request<ReportQuery>>("{\"Data\":{\"ReportName\":\"servertime\"}}")));
+            Assert.Equal(1, (int)unknown["Code"]);
+            Assert.Equal("未知的报表", (string)unknown["Message"]);
+        }
+
+        [Fact]
+        public void ReportTimestampReadsTheLastDayCloseOnSqlite()
+        {
+            MobilePos.UseSqlite("create table cybr_u_day_sumup(dt_begin text, dt_end text)",
+                "insert into cybr_u_day_sumup values('2026-12-01 08:00:00', '2026-12-01 23:00:00')");
+
+            // ReportBLL keeps one ReportDAL for the process, so the XSK service is created here on this database
+            var json = new JALVINO.MobilePOS.Actions.Services.XSK.ReportService().Query(Parse<Request<ReportQuery>>(
+                "{\"Data\":{\"ReportName\":\"ReportTimestamp\",\"ReportParms\":[{\"Name\":\"datetype\",\"StrData\":\"T\"}]}}"));
+
+            var result = JObject.Parse(json);
+            Assert.True(0 == (int)result["Code"], json);
+            Assert.Equal("2026-12-01 23:00:00", (string)result["Data"][0]["dt_begin"]);
+        }
+
+        [Fact]
+        public void MyBillSumsTheOpenBillOfTheTable()
+        {
+            MobilePos.UseSqlite(
+                "create table cybr_u_tmp_table(ch_billno text, ch_tableno text, ch_state text, ch_payno text, dt_operdate text)",
+                "create table cybr_bt_table(ch_tableno text, vch_tablename text)",
+                "create table cybr_u_tmp_orderdish(ch_billno text, ch_tableno text, num_num numeric, num_back numeric, num_price numeric, num_price_add numeric, int_discount int, ch_presentflag text)",
+                "insert into cybr_u_tmp_table values('B001', 'A1', '1', null, '2026-12-01')",
+                "insert into cybr_u_tmp_table values('B000', 'A1', '1', 'P000', '2026-11-30')",
+                "insert into cybr_bt_table values('A1', '大厅1')",
+                "insert into cybr_u_tmp_orderdish values('B001', 'A1', 2, 0, 10, 1, 90, 'N')",
+                "insert into cybr_u_tmp_orderdish values('B001', 'A1', 1, 0, 8, 0, 100, 'Y')");
+            var request = Parse<Request<PersonalCenterMyBill>>("{\"Data\":{\"TableNo\":\"A1\"}}");
+
+            var result = JObject.Parse(new PersonalCenter().MyBill(request));
+
+            // The wipe-zero rule belongs to the host till (XSKHelper.CalcuateWipeZero); without it the bill is refused.
+            Assert.Equal(1, (int)result["Code"]);
+            JALVINO.MobilePOS.Business.XSKHelper.CalcuateWipeZero = p => (decimal)p["CostAmount"] % 1;
+            try
+            {
+                var data = JObject.Parse(new PersonalCenter().MyBill(request))["Data"];
+                Assert.Equal("B001", (string)data["BillNo"]);
+                Assert.Equal("大厅1", (string)data["TableName"]);
+                Assert.Equal(29m, (decimal)data["Cost"]);
+                Assert.Equal(8m, (decimal)data["Present"]);
+                Assert.Equal(2.1m, (decimal)data["Discount"]);
+                Assert.Equal(18m, (decimal)data["NeedPayment"]);
+            }
+            finally
+            {
+                JALVINO.MobilePOS.Business.XSKHelper.CalcuateWipeZero = null;
+            }
+        }
+    }
+}
