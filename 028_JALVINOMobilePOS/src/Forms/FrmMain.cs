@@ -1,9 +1,11 @@
 using System;
-using System.Linq;
+using System.ServiceModel;
+using System.ServiceModel.Web;
 using System.Windows.Forms;
 using JALVINO.MobilePOS.Actions;
 using JALVINO.MobilePOS.BLL;
 using JALVINO.MobilePOS.Common;
+using JALVINO.MobilePOS.WirelessService;
 
 namespace JALVINO.MobilePOS.Forms
 {
@@ -14,6 +16,7 @@ namespace JALVINO.MobilePOS.Forms
     {
         private ListView lvDevices;
         private ListBox lstLog;
+        private WebServiceHost host;
 
         public FrmMain()
         {
@@ -28,7 +31,26 @@ namespace JALVINO.MobilePOS.Forms
             this.Controls.Add(lstLog);
             this.Controls.Add(lvDevices);
             ActionBase.DisplayMsg = ShowMessage;
-            this.Load += (s, e) => LoadDevices();
+            this.Load += (s, e) => { OpenService(); LoadDevices(); };
+            this.FormClosed += (s, e) => { if (host != null) host.Abort(); };
+        }
+
+        /// <summary>
+        /// 在服务端口上开启移动POS服务
+        /// </summary>
+        private void OpenService()
+        {
+            try
+            {
+                host = new WebServiceHost(typeof(MobilePosService), new Uri("http://localhost:" + MobilePosConfig.Current.ServicePort + "/"));
+                host.AddServiceEndpoint(typeof(IMobilePosService), new WebHttpBinding(), "");
+                host.Open();
+                ShowMessage(MsgType.Info, "移动POS服务已启动，端口:" + MobilePosConfig.Current.ServicePort);
+            }
+            catch (Exception ex)
+            {
+                ShowMessage(MsgType.Error, "移动POS服务启动失败：" + ex.Message);
+            }
         }
 
         private void ShowMessage(MsgType type, string message)
