@@ -237,7 +237,7 @@ namespace JALVINO.MobilePOS.DAL
                         from cyhq_u_orderdish_tmp a join cybr_bt_dish b on LTrim(RTrim(a.ch_dishno)) = LTrim(RTrim(b.ch_dishno))
                         where a.ch_billno = @billNo and a.ch_tableno = @tableNo and a.ch_branchno = @branchNo order by a.int_id",
                     new SqlParameter[] { P("@billNo", billNo), P("@tableNo", request.Data.TableNo), P("@branchNo", BranchNo) });
-                return response.ToSuccess(billNo, table.ToList<t_u_tmp_orderdish>());
+                return response.ToSuccess("查询成功", table.ToList<t_u_tmp_orderdish>());
             }
             catch (Exception ex)
             {

@@ -39,7 +39,7 @@ namespace JALVINO.MobilePOS.DAL
                         return false;
                     }
                 }
-                _helper.ExcuteByTransaction(SaveCommands(order, checkout));
+                _helper.ExcuteByTransaction(SaveCommands(order, checkout, DateTime.Now, new CommonDAL().GetSettlementDate()));
             }
             catch (Exception ex)
             {
@@ -70,27 +70,27 @@ namespace JALVINO.MobilePOS.DAL
         }
 
         /// <summary>
-        /// 保存所需的语句：主单、餐台、点菜、做法、结账主单及明细，最后删除临时单（结账时单号由 T 改为 B）
+        /// 保存所需的语句：主单、餐台、点菜、做法、结账主单及明细（结账时间 now，营业日期 businessDate），最后删除临时单（结账时单号由 T 改为 B）
         /// </summary>
-        public static List<DataModel> SaveCommands(OrderMasterModel order, CheckoutMasterModel checkout)
+        public static List<DataModel> SaveCommands(OrderMasterModel order, CheckoutMasterModel checkout, DateTime now, DateTime businessDate)
         {
             var branchNo = MobilePosConfig.Current.SetupBranchNo ?? string.Empty;
             var cmds = new List<DataModel>
             {
                 Insert("cyhq_u_master", "ch_branchno", branchNo, "ch_billno", order.Billno, "ch_state", order.State ?? "1", "ch_workno", order.Workno, "vch_operID", order.OperID,
-                    "dt_operdate", checkout.DtOperdate, "ch_main_tableno", checkout.Tableno, "ch_busmode", order.Busmode ?? "1", "ch_bustype", checkout.Bustype ?? order.Bustype ?? "00")
+                    "dt_operdate", now, "ch_main_tableno", checkout.Tableno, "ch_busmode", order.Busmode ?? "1", "ch_bustype", checkout.Bustype ?? order.Bustype ?? "00")
             };
             foreach (var table in order.Tables)
             {
                 cmds.Add(Insert("cyhq_u_table", "ch_branchno", branchNo, "ch_billno", order.Billno, "ch_tableno", table.TableNo ?? checkout.Tableno, "ch_state", table.State ?? "1",
-                    "int_person", table.Person, "vch_operID", table.OperID ?? order.OperID, "dt_operdate", checkout.DtOperdate, "num_cost", table.Cost, "ch_payno", checkout.Payno));
+                    "int_person", table.Person, "vch_operID", table.OperID ?? order.OperID, "dt_operdate", now, "num_cost", table.Cost, "ch_payno", checkout.Payno));
                 foreach (var dish in table.OrderDishes)
                 {
                     cmds.Add(Insert("cyhq_u_orderdish", "ch_branchno", branchNo, "int_flowID", dish.IntFlowID, "ch_billno", order.Billno, "ch_tableno", dish.ChTableno, "int_id", dish.IntId,
                         "ch_dishno", dish.ChDishno, "vch_spec", dish.VchSpec, "num_num", dish.NumNum, "num_back", dish.NumBack, "num_price", dish.NumPrice, "num_price_org", dish.NumPriceOrg,
                         "num_price_add", dish.NumPriceAdd, "num_price_add_suit", dish.NumPriceAddSuit, "int_discount", dish.IntDiscount, "vch_memberno", dish.VchMemberno,
                         "ch_consult", dish.ChConsult, "ch_suitflag", dish.ChSuitflag, "ch_suitno", dish.ChSuitno, "ch_presentflag", dish.ChPresentflag,
-                        "vch_operID", dish.VchOperID, "dt_operdate", dish.DtOperdate, "vch_computer", dish.VchComputer, "ch_payno", checkout.Payno));
+                        "vch_operID", dish.VchOperID, "dt_operdate", dish.DtOperdate == default(DateTime) ? now : dish.DtOperdate, "vch_computer", dish.VchComputer, "ch_payno", checkout.Payno));
                     foreach (var memo in dish.Memo ?? new List<OrderDishMemoModel>())
                     {
                         cmds.Add(Insert("cyhq_u_orderdish_memo", "ch_branchno", branchNo, "ch_billno", order.Billno, "ch_tableno", dish.ChTableno, "int_id", memo.IntId, "int_pm_id", memo.IntPmId,
@@ -100,13 +100,13 @@ namespace JALVINO.MobilePOS.DAL
             }
             cmds.Add(Insert("cyhq_u_checkout_master", "ch_branchno", branchNo, "ch_payno", checkout.Payno, "ch_billno", order.Billno, "ch_tableno", checkout.Tableno, "num_cost", checkout.Cost,
                 "num_discount", checkout.Discount, "num_present", checkout.Present, "num_pay_discount", checkout.PayDiscount, "num_allowance", checkout.Allowance, "ch_state", checkout.State ?? "1",
-                "vch_operID", checkout.OperID, "dt_operdate", checkout.DtOperdate, "vch_computer", checkout.Computer, "num_gift", checkout.Gift, "ch_bustype", checkout.Bustype,
-                "ch_giftflag", checkout.Giftflag, "dt_date", checkout.DtDate, "vch_memberno", checkout.MemberNo, "ch_unpayno", checkout.Unpayno));
+                "vch_operID", checkout.OperID, "dt_operdate", now, "vch_computer", checkout.Computer, "num_gift", checkout.Gift, "ch_bustype", checkout.Bustype,
+                "ch_giftflag", checkout.Giftflag, "dt_date", businessDate, "vch_memberno", checkout.MemberNo, "ch_unpayno", checkout.Unpayno));
             foreach (var detail in checkout.Details)
             {
                 cmds.Add(Insert("cyhq_u_checkout_detail", "ch_branchno", branchNo, "ch_payno", checkout.Payno, "ch_paymodeno", detail.PayModeNo, "num_rate", detail.Rate, "num_payamount", detail.Payamount,
                     "num_change", detail.Change, "num_realamount", detail.RealAmount, "num_face", detail.Face, "num_card_remain", detail.CardRemain,
-                    "num_point", detail.Point, "ch_hqflag", detail.Hqflag, "vch_operID", detail.OperID, "dt_operdate", checkout.DtOperdate, "vch_computer", detail.Computer,
+                    "num_point", detail.Point, "ch_hqflag", detail.Hqflag, "vch_operID", detail.OperID, "dt_operdate", now, "vch_computer", detail.Computer,
                     "vch_no", detail.TicketNo, "vch_cardno", detail.Cardno));
             }
             var tmpBillNo = order.Billno.StartsWith("B") ? "T" + order.Billno.Substring(1) : order.Billno;

@@ -87,13 +87,15 @@ namespace Enterprise.Tests.MobilePOS
             var checkout = new CheckoutMasterModel { Payno = "P99992612010001", Tableno = "A1", Cost = 25 };
             checkout.Details = new List<CheckoutDetailModel> { new CheckoutDetailModel { PayModeNo = "00", RealAmount = 25 } };
 
-            var cmds = OrderMasterDAL.SaveCommands(order, checkout);
+            var cmds = OrderMasterDAL.SaveCommands(order, checkout, new DateTime(2026, 12, 1, 20, 0, 0), new DateTime(2026, 12, 1));
 
             Assert.Equal(new[] { "cyhq_u_master", "cyhq_u_table", "cyhq_u_orderdish", "cyhq_u_orderdish_memo", "cyhq_u_checkout_master", "cyhq_u_checkout_detail" },
                 cmds.Take(6).Select(c => c.SqlString.Split(' ', '(')[2]));
             Assert.Equal("P99992612010001", Param(cmds[2], "@ch_payno"));
             Assert.Equal(2, Param(cmds[1], "@int_person"));
             Assert.Equal(25m, Param(cmds[5], "@num_realamount"));
+            Assert.Equal(new DateTime(2026, 12, 1), Param(cmds[4], "@dt_date"));
+            Assert.Equal(new DateTime(2026, 12, 1, 20, 0, 0), Param(cmds[2], "@dt_operdate"));
             Assert.All(cmds.Skip(6), c => Assert.Equal("T99992612010001", Param(c, "@billNo")));
             Assert.Equal(10, cmds.Count);
         }
