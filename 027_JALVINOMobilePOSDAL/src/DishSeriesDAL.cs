@@ -190,7 +190,7 @@ namespace JALVINO.MobilePOS.DAL
                 {
                     // The count is matched against the trimmed number, so "01 " and "01" count as
                     // duplicates.
-                    sql = "select ifnull(count(1), 0) from t_ipad_dish_series where LTrim(RTrim(ch_seriesno)) = @no";
+                    sql = "select isnull(count(1), 0) from t_ipad_dish_series where LTrim(RTrim(ch_seriesno)) = @no";
                     // dishSeries.No must not be null; Trim would throw.
                     num = Convert.ToInt32(_helper.ExcuteForSingle(sql, new SqlParameter[] { new SqlParameter("@no", dishSeries.No.Trim()) })); 
                     if (num > 0)
