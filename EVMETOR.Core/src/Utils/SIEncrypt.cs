@@ -8,7 +8,7 @@ namespace EVMETOR.Core.Utils
     /// <summary>
     /// 加解密辅助类
     /// </summary>
-    public static class SIEncrypt
+    public static partial class SIEncrypt
     {
         /// <summary>
         /// DES 加密，结果为 Base64；密钥取前 8 字节（不足补零），同时作为向量
@@ -26,6 +26,17 @@ namespace EVMETOR.Core.Utils
             using (var des = CreateDes(key))
             {
                 return Encoding.UTF8.GetString(Transform(des.CreateDecryptor(), Convert.FromBase64String(text ?? "")));
+            }
+        }
+
+        /// <summary>
+        /// 会员金额解密（金额密文由 LibRequest 生成）
+        /// </summary>
+        public static decimal MdecryptForVip(string text)
+        {
+            using (var lib = new WebLibrary.LibRequest())
+            {
+                return lib.of_amt_decrypt(text);
             }
         }
 
