@@ -11,6 +11,7 @@ using JalviNo.Dinner.MobileShop.NetworkMiddleware.Model;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware.Model.Pad;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware.SocketInterface;
 using JalviNo.SocketBase;
+using JALVINO.BCP;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Web;
 using System.Web.Http;
 using JalviNo.SocketBase;
+using JALVINO.BCP;
 
 namespace JalviNo.Dinner.MobileShop.ClientService.ClientController
 {
