@@ -17,7 +17,7 @@ namespace JalviNo.Dinner.KB.ClientMiddleWare
     /// Singleton holding this client's runtime settings; the private constructor keeps Current as
     /// the only instance.
     /// </summary>
-    public class ClientContext
+    public partial class ClientContext
     {
 
         private ClientContext() { }

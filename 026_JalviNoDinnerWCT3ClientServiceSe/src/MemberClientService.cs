@@ -1,13 +1,13 @@
-using Castle.Core.Internal;
 using Dapper;
 using Newtonsoft.Json;
 using JalviNo.Dinner.SocketMiddleware;
 using JalviNo.Dinner.SocketMiddleware.Interface;
 using JalviNo.Dinner.SocketMiddleware.Model;
-using JalviNo.Dinner.WCT3.ClientMiddleWare;
-using JalviNo.Dinner.WCT3.ClientMiddleWare.Model;
+using JalviNo.Dinner.KB.ClientMiddleWare;
+using JalviNo.Dinner.KB.ClientService;
+using JalviNo.Dinner.KB.ClientService.Services;
+using JalviNo.Dinner.KB.SocketMiddleware.Model;
 using JalviNo.Dinner.WCT3.ClientService.Common;
-using JalviNo.Dinner.WCT3.ClientService.Common.LogUnit;
 using JalviNo.Dinner.WCT3.ClientService.Wx;
 using System;
 using System.Collections.Generic;
@@ -196,7 +196,7 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
                     // The query is buffered, so the ForEach below edits objects that stay in the
                     // returned list.
                     var memberInfos = Conn.Query<MemberInfo>("pr_wct_get_memberinfo_list ", par, null, true, null, CommandType.StoredProcedure);
-                    // IsNotNull and ForEach here are the Castle.Core.Internal extensions.
+                    // IsNotNull and ForEach here are the Common extensions.
                     if (memberInfos.IsNotNull() && memberInfos.Count() > 0)
                     {
                         memberInfos.ForEach(p =>
@@ -2060,7 +2060,7 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
                 // Isplazav5 ignores the passed branch and uses the booth id instead.
                 if (ClientContext.Current.Isplazav5)
                 {
-                    branchno = ClientMiddleWare.ClientContext.GetBoothId();
+                    branchno = ClientContext.GetBoothId();
                 }
                 var par = new DynamicParameters();
                 par.Add("@memberno", memberno);

@@ -35,5 +35,9 @@ namespace JalviNo.Dinner.KB.ClientMiddleWare.Model
         /// 0:上架 1:下架 2:沽清
         /// </summary>
         public string ItemState { get; set; }
+
+        public string ChTime1 { get; set; }
+
+        public string ChTime2 { get; set; }
     }
 }
