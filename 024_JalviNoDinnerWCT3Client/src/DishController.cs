@@ -1,6 +1,6 @@
 using JalviNo.Dinner.SocketMiddleware.Interface;
-using JalviNo.Dinner.WCT3.ClientMiddleWare.Model;
-using JalviNo.Dinner.WCT3.ClientService.ServiceContainer;
+using JalviNo.Dinner.KB.ClientMiddleWare.Model;
+using JALVINO.BCP;
 using System.Collections.Generic;
 using System.Web.Http;
 

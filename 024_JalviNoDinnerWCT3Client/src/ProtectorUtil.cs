@@ -3,7 +3,7 @@ using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using JalviNo.Dinner.WCT3.ClientService;
-using JalviNo.Dinner.WCT3.ClientService.ServiceContainer;
+using JalviNo.Dinner.KB.ClientService;
 
 namespace JalviNo.Dinner.WCT3.Client
 {
