@@ -1,0 +1,57 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace JalviNo.Dinner.WCT3.Client.Protector
+{
+    /// <summary>
+    /// 守护窗口：定时检查同目录的微餐厅助手是否在运行，不在则重新启动（助手正常退出时会先关闭守护程序）
+    /// </summary>
+    public class MainForm : Form
+    {
+        private readonly string clientPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "JalviNo.Dinner.WCT3.Client.exe");
+        private readonly ListBox lstLog = new ListBox { Dock = DockStyle.Fill };
+        private readonly Timer timer = new Timer { Interval = 10000 };
+
+        public MainForm()
+        {
+            PLogger.Init();
+            Text = "微餐厅助手守护";
+            ClientSize = new Size(420, 200);
+            Controls.Add(lstLog);
+            timer.Tick += (s, e) => Check();
+            Load += (s, e) =>
+            {
+                Write("守护启动:" + clientPath);
+                timer.Start();
+            };
+        }
+
+        private void Check()
+        {
+            bool running = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(clientPath)).Any(p => !p.HasExited);
+            if (running)
+            {
+                return;
+            }
+            Write("助手未运行，重新启动");
+            try
+            {
+                Process.Start(clientPath);
+            }
+            catch (Exception ex)
+            {
+                Write("启动失败:" + ex.Message);
+            }
+        }
+
+        private void Write(string message)
+        {
+            PLogger.Info(message);
+            lstLog.Items.Insert(0, DateTime.Now.ToString("HH:mm:ss ") + message);
+        }
+    }
+}
