@@ -32,7 +32,7 @@ namespace JalviNo.Dinner.WCT3.Client.Protector
 
         private void Check()
         {
-            bool running = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(clientPath)).Any(p => !p.HasExited);
+            bool running = Process.GetProcesses().Any(p => p.ProcessName == Path.GetFileNameWithoutExtension(clientPath) || RunsClient(p.Id));
             if (running)
             {
                 return;
@@ -46,6 +46,15 @@ namespace JalviNo.Dinner.WCT3.Client.Protector
             {
                 Write("启动失败:" + ex.Message);
             }
+        }
+
+        /// <summary>
+        /// Mono 下托管程序的进程名是 mono-sgen：看命令行里是否有助手程序
+        /// </summary>
+        private bool RunsClient(int pid)
+        {
+            string cmdline = "/proc/" + pid + "/cmdline";
+            return File.Exists(cmdline) && File.ReadAllText(cmdline).Split('\0').Any(a => Path.GetFileName(a) == Path.GetFileName(clientPath));
         }
 
         private void Write(string message)

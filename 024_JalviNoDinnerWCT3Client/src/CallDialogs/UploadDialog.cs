@@ -16,7 +16,7 @@ namespace JalviNo.Dinner.WCT3.Client.CallDialogs
         {
             Text = "菜品上传";
             ClientSize = new Size(640, 400);
-            var lblState = new Label { Dock = DockStyle.Top, Height = 30, TextAlign = ContentAlignment.MiddleLeft };
+            var lblState = new Label { Dock = DockStyle.Top, Height = 45, TextAlign = ContentAlignment.MiddleLeft };
             var grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false };
             Controls.Add(grid);
             Controls.Add(lblState);
