@@ -61,7 +61,7 @@ namespace JALVINO.MobilePOS.DAL
                 {
                     new SqlParameter("@billNo", request.Data.master.ch_billno ?? string.Empty)
                 });
-                if (hasAccounted != null)
+                if (hasAccounted != DBNull.Value)
                 {
                     return response.ToFailed("此单已结算！");
                 }

@@ -46,7 +46,7 @@ namespace JALVINO.MobilePOS.DAL
         {
             var billNo = _helper.ExcuteForSingle("select top 1 ch_billno from cyhq_u_table_tmp where ch_tableno = @tableNo and ch_branchno = @branchNo order by dt_operdate desc",
                 new SqlParameter[] { P("@tableNo", tableNo), P("@branchNo", BranchNo) });
-            return billNo == null ? null : billNo.ToString().Trim();
+            return billNo == DBNull.Value ? null : billNo.ToString().Trim();
         }
 
         /// <summary>
