@@ -1,7 +1,4 @@
-using System;
-using System.IO;
-using System.Security.Cryptography;
-using System.Text;
+using EVMETOR.Core.Utils;
 
 namespace JALVINO.Tool.Common
 {
@@ -9,12 +6,10 @@ namespace JALVINO.Tool.Common
     /// 加密锁/注册帮助类。
     /// The registration-key algorithm is not in the code: this is a plain stand-in whose
     /// ValidateRegisterKey refuses every key. DESDecrypt reads the password that the installer
-    /// writes with SIEncrypt.DESEncrypt (same key and scheme).
+    /// writes with SIEncrypt.DESEncrypt, through SIEncrypt's default key.
     /// </summary>
     public class LockHelper
     {
-        private static string desKey = "DES_KEY_PLACEHOLDER";
-
         public static void InitVar()
         {
         }
@@ -29,23 +24,7 @@ namespace JALVINO.Tool.Common
         /// </summary>
         public static string DESDecrypt(string encryptedValue)
         {
-            try
-            {
-                string key = (desKey + "12345678").Substring(0, 8);
-                DESCryptoServiceProvider des = new DESCryptoServiceProvider();
-                des.Key = Encoding.UTF8.GetBytes(key);
-                des.IV = Encoding.UTF8.GetBytes(key);
-                byte[] inData = Convert.FromBase64String(encryptedValue);
-                MemoryStream mStream = new MemoryStream();
-                CryptoStream cStream = new CryptoStream(mStream, des.CreateDecryptor(), CryptoStreamMode.Write);
-                cStream.Write(inData, 0, inData.Length);
-                cStream.FlushFinalBlock();
-                return Encoding.UTF8.GetString(mStream.ToArray());
-            }
-            catch
-            {
-            }
-            return "";
+            return SIEncrypt.DESDecrypt(encryptedValue);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using EVMETOR.Core.Utils;
 
 namespace EVMETOR.Food.ThirdAPI.Middleware
@@ -10,14 +9,7 @@ namespace EVMETOR.Food.ThirdAPI.Middleware
     {
         public static string DESDecrypt(string text)
         {
-            try
-            {
-                return string.IsNullOrEmpty(text) ? "" : SIEncrypt.DESDecrypt(text, "DES_KEY_PLACEHOLDER");
-            }
-            catch (Exception)
-            {
-                return "";
-            }
+            return SIEncrypt.DESDecrypt(text);
         }
     }
 }
