@@ -268,6 +268,7 @@ namespace PetaPoco.Infrastructure
         /// <summary>
         /// 菜品的份额单位
         /// </summary>
+        [Column("unit")]
         public string item_unit { get; set; }
 
         /// <summary>

@@ -1,5 +1,6 @@
 // Stands in for Microsoft.Office.Interop.Excel (Excel through COM): only the members that 009_ImprtCy calls.
 // The workbook is an NPOI HSSFWorkbook and SaveAs writes it as .xls.
+using System.Collections.Generic;
 using System.IO;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
@@ -46,6 +47,8 @@ namespace Microsoft.Office.Interop.Excel
     public class Worksheet
     {
         internal readonly ISheet Sheet;
+        /// <summary>One cell style per number format: an .xls holds about 4000 styles.</summary>
+        internal readonly Dictionary<string, ICellStyle> Styles = new Dictionary<string, ICellStyle>();
         public Worksheet(ISheet sheet) { Sheet = sheet; }
         public Range Cells { get { return new Range(this, 0, 0, -1, -1); } }
         public Range Columns { get { return Cells; } }
@@ -101,8 +104,12 @@ namespace Microsoft.Office.Interop.Excel
             set
             {
                 IWorkbook book = _ws.Sheet.Workbook;
-                ICellStyle style = book.CreateCellStyle();
-                style.DataFormat = book.CreateDataFormat().GetFormat(value);
+                ICellStyle style;
+                if (!_ws.Styles.TryGetValue(value, out style))
+                {
+                    _ws.Styles[value] = style = book.CreateCellStyle();
+                    style.DataFormat = book.CreateDataFormat().GetFormat(value);
+                }
                 for (int r = _r1; r <= _r2; r++)
                     for (int c = _c1; c <= _c2; c++) Cell(r, c).CellStyle = style;
             }

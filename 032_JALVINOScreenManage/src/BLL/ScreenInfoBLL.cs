@@ -25,6 +25,8 @@ namespace JALVINO.Screen.BLL
         /// </summary>
         public ScreenInfoModel GetModel(string screenno)
         {
+            // Without a screen number sp_screen_info gives the list and no second result set.
+            if (string.IsNullOrEmpty(screenno)) return null;
             using (SqlConnection conn = new SqlConnection(Config.Current.ConnectionString))
             using (var reader = conn.QueryMultiple("sp_screen_info", new { screenno }, commandType: CommandType.StoredProcedure))
             {

@@ -1,8 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Text;
-using System.Threading.Tasks;
+using System.Linq;
 using JALVINO.BCP;
 using JalviNo.AddonSocketClient.Services;
 using JalviNo.ProxyMiddleWare.Interfaces;
@@ -16,44 +16,48 @@ namespace Enterprise.Tests.ProxyServices
         [Fact]
         public void OrderServiceFromTheContainerPostsToTheLocalPos()
         {
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:18391/");
-            listener.Start();
-            string received = null;
-            var pos = Task.Run(() =>
-            {
-                var context = listener.GetContext();
-                received = context.Request.Url.AbsolutePath + " " + new StreamReader(context.Request.InputStream).ReadToEnd();
-                var bytes = Encoding.UTF8.GetBytes("\"done\"");
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                context.Response.Close();
-            });
+            var pos = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LocalPos.exe") + "\" 18391")
+                { UseShellExecute = false, RedirectStandardOutput = true });
             // A domain of its own reads the port from this assembly's config, whatever the web
             // handler tests did to this domain's configuration.
             var domain = AppDomain.CreateDomain("pos", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
-                domain.DoCallBack(CallFinish);
-                Assert.Equal("done", domain.GetData("answer"));
-                pos.Wait();
-                Assert.Equal("/MircroOrderService/FinishOrderOnBranch {\"tableNo\":\"A01\",\"amount\":12.5,\"tradeno\":\"T9\"}", received);
-                listener.Close();
+                pos.StandardOutput.ReadLine();
+                domain.DoCallBack(OrderThenFinish);
+                Assert.Equal("ok D1 12.50 false true", domain.GetData("answer"));
+                pos.Kill();
+                pos.WaitForExit();
                 // With the POS gone the failure comes back as the text "false".
                 domain.DoCallBack(CallFinish);
                 Assert.Equal("false", domain.GetData("answer"));
             }
             finally
             {
-                listener.Close();
+                if (!pos.HasExited) pos.Kill();
                 AppDomain.Unload(domain);
             }
         }
 
-        static void CallFinish()
+        static IProxyOrderService OrderService()
         {
             ClientServiceContainer.ServiceAssembly = typeof(ProxyOrderService).Assembly;
-            var service = ClientServiceContainer.Instance.GetService<IProxyOrderService>();
-            AppDomain.CurrentDomain.SetData("answer", service.FinishOrderOnBranch("A01", 12.5m, "T9"));
+            return ClientServiceContainer.Instance.GetService<IProxyOrderService>();
+        }
+
+        static void OrderThenFinish()
+        {
+            var service = OrderService();
+            string sent = service.SendOrderToBranch(new ScanCodeOrderMasterModel { tableno = "A01", orderno = "O1",
+                Details = new List<ScanCodeOrderDetailModel> { new ScanCodeOrderDetailModel { itemno = "D1", ordernum = 2, saleprice = 6.25m } } });
+            var line = service.GetTableOrder("A01").Single();
+            AppDomain.CurrentDomain.SetData("answer", string.Join(" ", sent, line.ch_dishno, line.num_amt,
+                service.FinishOrderOnBranch("A01", 12m, "T9"), service.FinishOrderOnBranch("A01", 12.5m, "T9")));
+        }
+
+        static void CallFinish()
+        {
+            AppDomain.CurrentDomain.SetData("answer", OrderService().FinishOrderOnBranch("A01", 12.5m, "T9"));
         }
 
         [Fact]
