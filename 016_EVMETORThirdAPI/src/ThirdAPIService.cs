@@ -221,6 +221,7 @@ namespace EVMETOR.ThirdAPI
                     table_order.bill_no = "";
                     table_order.table_status = "0";  //开台状态： 1开台 2无单据但已设置为开台状态（由管理后台设置的开台状态可能出现这种情况）
                     table_order.Details = null;
+                    result.Data = table_order;
                     result.Msg = "餐桌未开台！";
                     return result;
                 }
@@ -264,6 +265,7 @@ namespace EVMETOR.ThirdAPI
                         table_order.table_status = "1";
                         table_order.Details = dg;
                         table_order.num_cost = dg.Sum(d => d.num_amt);
+                        result.Data = table_order;
                     }
                 }
                 return result;
@@ -1404,6 +1406,7 @@ namespace EVMETOR.ThirdAPI
                 Logger.WriteThirdApiLog("finish" + resultModel.State.ToString() + "  " + resultModel.Msg);
                 if (resultModel.State)
                 {
+                    Wct3BusinessService.SaveWCTPush($"{billno.Trim()}-{tableno.Trim()}-{uid}", "OrderConfirm", "");
                     return resultModel;
                 }
                 else

@@ -50,14 +50,11 @@ namespace EVMETOR.Client.Common.Business
         }
 
         /// <summary>
-        /// 同一推送（uid）只落单一次：首次返回 true 并记下，之后返回 false
+        /// 同一推送（uid）只落单一次：未落单过返回 true，已落单（落单成功后由 SaveWCTPush 记下）返回 false
         /// </summary>
         public static bool ExsitWCTOrderConfirmPush(string billno, string tableno, string uid)
         {
-            var file = PushFile(string.Format("{0}-{1}-{2}", billno, tableno, uid));
-            if (File.Exists(file)) return false;
-            File.WriteAllText(file, "OrderConfirm");
-            return true;
+            return !File.Exists(PushFile(string.Format("{0}-{1}-{2}", billno, tableno, uid)));
         }
 
         public static void SaveWCTPush(string key, string method, string data)
@@ -84,7 +81,7 @@ namespace EVMETOR.Client.Common.Business
         }
 
         /// <summary>
-        /// 落单：写入未结账单据（主表、餐桌不存在时新增），点菜及其备注，在 db 已开始的事务中
+        /// 落单：写入未结账单据（主表、餐桌不存在时新增），点菜及其备注，已有餐桌加上本次消费金额，在 db 已开始的事务中
         /// </summary>
         public static bool SaveTmpOrder(PGSqlHelper db, OrderTempMasterModel order, ref string errMsg, string kind)
         {
@@ -101,6 +98,9 @@ namespace EVMETOR.Client.Common.Business
                     entity.Billno = order.Billno;
                     Add(db, commands, entity);
                 }
+                else if (table.OrderDishes.Count > 0)
+                    Add(commands, "update cybr_u_tmp_table set num_cost = coalesce(num_cost, 0) + @c where ch_billno = @b and ch_tableno = @t",
+                        db.CreateParameter("@c", table.OrderDishes.CalcuateCostAmount()), db.CreateParameter("@b", order.Billno), db.CreateParameter("@t", table.TableNo));
                 foreach (var dish in table.OrderDishes)
                 {
                     Add(db, commands, Mapper.Map<OrderTempDish>(dish));
@@ -120,10 +120,14 @@ namespace EVMETOR.Client.Common.Business
         private static void Add(PGSqlHelper db, Dictionary<string, DbParameter[]> commands, object entity)
         {
             var mapping = EntityMappingCollection.Mappings[entity.GetType().FullName];
+            Add(commands, mapping.InsertSql, mapping.Columns.Select(c => db.CreateParameter("@" + c.Key, c.Value.GetValue(entity, null))).ToArray());
+        }
+
+        private static void Add(Dictionary<string, DbParameter[]> commands, string sql, params DbParameter[] parameters)
+        {
             // 同一语句多次执行时，键后补空格以区分
-            var sql = mapping.InsertSql;
             while (commands.ContainsKey(sql)) sql += " ";
-            commands.Add(sql, mapping.Columns.Select(c => db.CreateParameter("@" + c.Key, c.Value.GetValue(entity, null))).ToArray());
+            commands.Add(sql, parameters);
         }
     }
 }

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
 using EVMETOR;
 using EVMETOR.Client.Common.Business;
 using EVMETOR.Core.Data;
@@ -27,7 +30,7 @@ insert into cybr_bt_table (ch_tableno, vch_tablename, ch_typeno, ch_billno, ch_l
   ('T01','一号桌','A','B2612130001','N','1'),('T02','二号桌','A',null,'N','1'),('T03','三号桌','A','B2612130003','Y','1'),
   ('T04','四号桌','A','B2612130004','N','1'),('T05','五号桌','A','B2612130004','N','3');
 insert into cybr_u_tmp_master (ch_billno, ch_state) values ('B2612130001','1');
-insert into cybr_u_tmp_table (ch_billno, ch_tableno, int_person, dt_operdate) values ('B2612130001','T01',3,now());
+insert into cybr_u_tmp_table (ch_billno, ch_tableno, int_person, num_cost, dt_operdate) values ('B2612130001','T01',3,76,now());
 insert into cybr_u_tmp_orderdish (ch_billno, ch_tableno, int_id, ch_dishno, num_num, num_back, num_price, num_price_org, num_price_add, int_discount, dt_operdate)
   values ('B2612130001','T01',1,'0101',2,0,38,38,0,100,now());
 insert into cybr_u_master values ('B2612130002');
@@ -83,7 +86,9 @@ insert into cybr_u_orderdish values ('B2612130002','T02','P2612130002',1,'0101',
         {
             var service = new ThirdAPIService();
             Assert.Contains("缺少【餐桌号】", service.GetTableOrderInfo("0001", "", null, "view").Msg);
-            Assert.Equal("餐桌未开台！", service.GetTableOrderInfo("0001", "T02", null, "view").Msg);
+            var free = service.GetTableOrderInfo("0001", "T02", null, "view");
+            Assert.Equal("餐桌未开台！", free.Msg);
+            Assert.Equal("0", ((ThirdTableOrderModel)free.Data).table_status);
             Assert.Contains("已被锁定", service.GetTableOrderInfo("0001", "T03", null, "checkout").Msg);
             Assert.Contains("存在并台", service.GetTableOrderInfo("0001", "T04", null, "checkout").Msg);
             // the discount scheme comes from the server, which is not there: reported, not thrown
@@ -99,12 +104,53 @@ insert into cybr_u_orderdish values ('B2612130002','T02','P2612130002',1,'0101',
         }
 
         [Fact]
-        public void ConfirmedDishesAreSavedIntoTheOpenBillOncePerPush()
+        public void AConfirmFailedOnALockedTableIsRetriedOnceAndReachesTheTableOrderAndCost()
         {
-            var uid = Guid.NewGuid().ToString("N");
-            Assert.True(Wct3BusinessService.ExsitWCTOrderConfirmPush("B2612130001", "T01", uid));
-            Assert.False(Wct3BusinessService.ExsitWCTOrderConfirmPush("B2612130001", "T01", uid));
+            // the head office's services: no dishes, no discount scheme, no settings
+            ClientConfig.Current.ServerWebAddr = "http://127.0.0.1:18216";
+            var headOffice = new HttpListener();
+            headOffice.Prefixes.Add("http://127.0.0.1:18216/");
+            headOffice.Start();
+            Task.Run(() =>
+            {
+                while (true)
+                {
+                    var context = headOffice.GetContext();
+                    var reply = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath.EndsWith("/GetAllDishes") ? "{\"Result\":[]}" : "{\"Result\":null}");
+                    context.Response.OutputStream.Write(reply, 0, reply.Length);
+                    context.Response.Close();
+                }
+            });
+            try
+            {
+                var service = new ThirdAPIService();
+                var confirm = new ThirdConfirmOrderParamModel
+                {
+                    bill_no = "B2612130001", table_no = "T01", dinner_person = 3, uid = Guid.NewGuid().ToString("N"),
+                    dish_lst = new List<ThirdConfirmOrderDishModel> { new ThirdConfirmOrderDishModel { id = 2, dishno = "0102", num = 3, price = 2, price_org = 2 } }
+                };
+                var pg = new PGSqlHelper(Pg);
+                pg.ExecuteQueryAsSingle("update cybr_bt_table set ch_lockflag = 'Y' where ch_tableno = 'T01'");
+                Assert.Contains("#2", service.OrderConfirm("0001", confirm).Msg);
+                pg.ExecuteQueryAsSingle("update cybr_bt_table set ch_lockflag = 'N' where ch_tableno = 'T01'");
+                Assert.True(service.OrderConfirm("0001", confirm).State);
+                Assert.Contains("已经落单", service.OrderConfirm("0001", confirm).Msg);
 
+                Assert.Contains("\"num_cost\":82.00", Call("GetTableInfo", "0001", "T01").Data);
+                var open = (ThirdTableOrderModel)service.GetTableOrderInfo("0001", "T01", null, "view").Data;
+                Assert.Equal("1", open.table_status);
+                Assert.Equal(82m, open.num_cost);
+                Assert.Equal(2, open.Details.Count);
+            }
+            finally
+            {
+                headOffice.Close();
+            }
+        }
+
+        [Fact]
+        public void ConfirmedDishesAreSavedIntoTheOpenBill()
+        {
             var order = new OrderTempMasterModel { Billno = "B2612130001", State = "1", OperDate = DateTime.Now };
             var table = new OrderTempTableModel { TableNo = "T01", Person = 3, DtOperdate = DateTime.Now };
             var dish = new OrderDishModel { ChBillno = "B2612130001", ChTableno = "T01", IntId = 2, ChDishno = "0102", NumNum = 1, NumPrice = 2, NumPriceOrg = 2, DtOperdate = DateTime.Now };
