@@ -80,6 +80,25 @@ namespace Enterprise.Tests.Setup
         }
 
         [Fact]
+        public void InstallEndsAtTheFailedDatabaseStep()
+        {
+            SetupConfig.IsInstallDB = SetupConfig.IsInstallProduct = true;
+            SetupConfig.IsInstallLicenseService = false;
+            SetupConfig.DBName = "t" + Guid.NewGuid().ToString("N");
+            using (var frm = new FrmInstall(true))
+            {
+                frm.Show();
+                var next = (Button)frm.GetType().BaseType.GetField("btnNext", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(frm);
+                for (var end = DateTime.Now.AddSeconds(30); !next.Enabled && DateTime.Now < end; )
+                    Application.DoEvents();
+                string log = Field<TextBox>(frm, "txtLog").Text;
+                Assert.Contains("安装失败：未发现SQL SERVER安装位置", log);
+                Assert.DoesNotContain("Data.zip", log);
+                Assert.False(Field<bool>(frm, "_installed"));
+            }
+        }
+
+        [Fact]
         public void WebPortSkipsAListeningPort()
         {
             int first = SetupConfig.GetInstallWebPort();
