@@ -73,105 +73,11 @@ namespace JALVINO.MobilePOS.DAL
 
                 #endregion 验证单号是否已经结算，注意单号有可能结过账了
 
-                request.Data.master.dt_operdate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-
-                request.Data.master.vch_computer = "MobilePOS";
-
-                var details = new List<object>();
-                if (request.Data.payDetails.Count == 0)
-                {
-                    details.Add(new
-                    {
-                        ch_paymodeno = "00",
-                        vch_operid = request.Data.master.vch_operID,
-                        num_rate = 0M,
-                        num_payamount = 0M,
-                        num_change = 0M,
-                        ch_realpayflag = "N",
-                        ch_hqflag = "D",
-                        int_flowid = 1,
-                        dt_operdate = request.Data.master.dt_operdate,
-                        vch_computer = request.Data.master.vch_computer
-                    });
-                }
-                else
-                {
-                    request.Data.payDetails.ForEach(d => details.Add(new
-                        {
-                            ch_paymodeno = d.ch_paymodeno, d.num_rate, d.num_payamount, d.num_change, d.num_change_rmb,
-                            d.num_amount_diff, d.num_realamount, d.num_face, memberno = request.Data.master.vch_memberno,
-                            d.num_card_remain, d.num_card_point, d.num_point, d.ch_hqflag, d.vch_operID,
-                            dt_operdate = request.Data.master.dt_operdate, request.Data.master.vch_computer, d.ch_errordeal,
-                            d.vch_no, d.vch_cardno, d.vch_voucherno,
-                            d.vch_alitoken,
-                            vch_cmp_flag = d.ch_offline_wxpayflag,
-                            num_discount = d.num_realamount, DeviceName=request.DeviceName, 
-                            #region 套餐
-                            voucher = new{
-                                no = d.vch_no,
-                                count = d.int_count,
-                                id = d.vch_voucherno
-                            },
-                            #endregion 套餐
-                        }));
-                }
-
                 var lstOrderDishs = this.GetOrderDishsByBillNoAndTableNo(request.Data.master.ch_billno, request.Data.master.ch_tableno, request.Data.orders, request.Data.master.vch_operID);
 
-                #region 订单
-
-                var ordermaster = new
-                {
-                    ch_billno = request.Data.master.ch_billno,
-                    vch_operid = request.Data.master.vch_operID,
-                    Tables = new List<object>() 
-                { 
-                    new
-                    {
-                        ch_tableno = request.Data.master.ch_tableno,
-                        ch_operid = request.Data.master.vch_operID,
-                        dt_operdate = request.Data.master.dt_operdate,
-                        vch_cancel = "N",
-                        ch_tableflag = "1",//是否是开单状态 1:点菜状态 9开单状态
-                        OrderDishes = lstOrderDishs,//点菜明细
-                        num_cost = request.Data.master.num_cost//台位费
-                    },
-                }
-                };
-
-
-                #endregion 订单
-
-                var checkoutMaster = new
-                {
-                    ch_billno = request.Data.master.ch_billno,
-                    ch_tableno = request.Data.master.ch_tableno,
-                    num_cost = request.Data.master.num_cost,
-                    num_discount = request.Data.master.num_discount,
-                    num_present = request.Data.master.num_present,
-                    num_realamount = request.Data.master.num_cost - request.Data.master.num_present - request.Data.master.num_discount,
-                    num_amount = request.Data.master.num_cost - request.Data.master.num_present - request.Data.master.num_discount,
-                    ch_mode = "Y",//消费方式：1：消费金额 Y:当前消费方式1,2不支持
-
-                    vch_operID = request.Data.master.vch_operID,
-                    dt_operdate = request.Data.master.dt_operdate,
-                    dt_businessdate = Convert.ToDateTime(request.Data.master.dt_operdate).Date,
-                    vch_cancel = request.Data.master.vch_cancel,
-                    dt_cancel = request.Data.master.dt_cancel,
-                    vch_computer = request.Data.master.vch_computer,
-
-                    num_gift = request.Data.master.num_gift,
-                    num_paid = request.Data.master.num_cost,
-
-                    ch_bustype = request.Data.master.ch_bustype,
-                    ch_giftflag = request.Data.master.ch_giftflag,
-                    ch_upflag = request.Data.master.ch_upflag,
-                    vch_memberno = request.Data.master.vch_memberno,
-                    MemberBind = request.DeviceName,
-                    member_flag = string.IsNullOrWhiteSpace(request.Data.master.vch_memberno) ? "N" : "Y",
-                    ch_unpayno = request.Data.master.ch_unpayno,
-                    Details = details,
-                };
+                OrderMasterModel orderMaster;
+                CheckoutMasterModel checkoutMaster;
+                ToModels(request, lstOrderDishs, out orderMaster, out checkoutMaster);
 
                 var sqlTable =
                     "select int_person  from cyhq_u_table where ch_billno=@billNo and ch_tableno=@tableNo and ch_branchno = @branchNo";
@@ -188,7 +94,7 @@ namespace JALVINO.MobilePOS.DAL
                 }
 
                 string msg = string.Empty;
-                var checkResult = this.checkout(ordermaster, checkoutMaster, "N", "Q000", 1,
+                var checkResult = this.checkout(orderMaster, checkoutMaster, "N", "Q000", 1,
                                                 request.Data.master.vch_operID, ref msg);
 
                 if (checkResult)
@@ -216,23 +122,128 @@ namespace JALVINO.MobilePOS.DAL
 
 
         /// <summary>
+        /// 结算请求及点菜明细转为订单主表、结算主表实体
+        /// </summary>
+        public static void ToModels(Request<SettleAccountCheck> request, List<object> lstOrderDishs, out OrderMasterModel orderMaster, out CheckoutMasterModel checkout)
+        {
+            request.Data.master.dt_operdate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+
+            request.Data.master.vch_computer = "MobilePOS";
+
+            var details = new List<object>();
+            if (request.Data.payDetails.Count == 0)
+            {
+                details.Add(new
+                {
+                    PayModeNo = "00",
+                    OperID = request.Data.master.vch_operID,
+                    Rate = 0M,
+                    Payamount = 0M,
+                    Change = 0M,
+                    ch_realpayflag = "N",
+                    Hqflag = "D",
+                    FlowID = 1,
+                    DtOperdate = request.Data.master.dt_operdate,
+                    Computer = request.Data.master.vch_computer
+                });
+            }
+            else
+            {
+                request.Data.payDetails.ForEach(d => details.Add(new
+                    {
+                        PayModeNo = d.ch_paymodeno, Rate = d.num_rate, Payamount = d.num_payamount, Change = d.num_change, ChangeRmb = d.num_change_rmb,
+                        AmountDiff = d.num_amount_diff, RealAmount = d.num_realamount, Face = d.num_face, memberno = request.Data.master.vch_memberno,
+                        CardRemain = d.num_card_remain, CardPoint = d.num_card_point, Point = d.num_point, Hqflag = d.ch_hqflag, OperID = d.vch_operID,
+                        DtOperdate = request.Data.master.dt_operdate, Computer = request.Data.master.vch_computer, Errordeal = d.ch_errordeal,
+                        TicketNo = d.vch_no, Cardno = d.vch_cardno, d.vch_voucherno,
+                        Alitoken = d.vch_alitoken,
+                        OfflineWxpayflag = d.ch_offline_wxpayflag,
+                        num_discount = d.num_realamount, DeviceName=request.DeviceName, 
+                        #region 套餐
+                        voucher = new{
+                            no = d.vch_no,
+                            count = d.int_count,
+                            id = d.vch_voucherno
+                        },
+                        #endregion 套餐
+                    }));
+            }
+
+            #region 订单
+
+            var ordermaster = new
+            {
+                Billno = request.Data.master.ch_billno,
+                OperID = request.Data.master.vch_operID,
+                Tables = new List<object>() 
+            { 
+                new
+                {
+                    TableNo = request.Data.master.ch_tableno,
+                    OperID = request.Data.master.vch_operID,
+                    DtOperdate = request.Data.master.dt_operdate,
+                    Cancel = "N",
+                    State = "1",//是否是开单状态 1:点菜状态 9开单状态
+                    OrderDishes = lstOrderDishs,//点菜明细
+                    Cost = request.Data.master.num_cost//台位费
+                },
+            }
+            };
+
+
+            #endregion 订单
+
+            var checkoutMaster = new
+            {
+                Billno = request.Data.master.ch_billno,
+                Tableno = request.Data.master.ch_tableno,
+                Cost = request.Data.master.num_cost,
+                Discount = request.Data.master.num_discount,
+                Present = request.Data.master.num_present,
+                Due = request.Data.master.num_cost - request.Data.master.num_present - request.Data.master.num_discount,
+                num_amount = request.Data.master.num_cost - request.Data.master.num_present - request.Data.master.num_discount,
+                ch_mode = "Y",//消费方式：1：消费金额 Y:当前消费方式1,2不支持
+
+                OperID = request.Data.master.vch_operID,
+                DtOperdate = request.Data.master.dt_operdate,
+                DtDate = Convert.ToDateTime(request.Data.master.dt_operdate).Date,
+                Cancel = request.Data.master.vch_cancel,
+                DtCancel = request.Data.master.dt_cancel,
+                Computer = request.Data.master.vch_computer,
+
+                Gift = request.Data.master.num_gift,
+                num_paid = request.Data.master.num_cost,
+
+                Bustype = request.Data.master.ch_bustype,
+                Giftflag = request.Data.master.ch_giftflag,
+                Upflag = request.Data.master.ch_upflag,
+                MemberNo = request.Data.master.vch_memberno,
+                MemberBind = request.DeviceName,
+                member_flag = string.IsNullOrWhiteSpace(request.Data.master.vch_memberno) ? "N" : "Y",
+                Unpayno = request.Data.master.ch_unpayno,
+                Details = details,
+            };
+
+            IsoDateTimeConverter timeConverter = new IsoDateTimeConverter();
+            timeConverter.DateTimeFormat = "yyyy-MM-dd HH:mm:ss";
+            var jsonString = JsonConvert.SerializeObject(ordermaster, timeConverter);
+            orderMaster = JsonConvert.DeserializeObject<OrderMasterModel>(jsonString);
+            jsonString = JsonConvert.SerializeObject(checkoutMaster, timeConverter);
+            checkout = JsonConvert.DeserializeObject<CheckoutMasterModel>(jsonString);
+        }
+
+        /// <summary>
         /// 结算
         /// </summary>
-        /// <param name="orderMasterModel">订单主表实体</param>
-        /// <param name="checkoutMasterModel">结算主表实体</param>
+        /// <param name="orderMaster">订单主表实体</param>
+        /// <param name="checkout">结算主表实体</param>
         /// <param name="printFlag">打印标记：Y:打印，N:不打印</param>
         /// <param name="TableNo">停单台号编号</param>
         /// <param name="tablePreson">餐台人数</param>
         /// <returns></returns>
-        private bool checkout(object orderMasterModel, object checkoutMasterModel, string printFlag, string TableNo, int tablePreson, string operId, ref string msg)
+        private bool checkout(OrderMasterModel orderMaster, CheckoutMasterModel checkout, string printFlag, string TableNo, int tablePreson, string operId, ref string msg)
         {
             var vipDal = new VipMemberDAL();
-            IsoDateTimeConverter timeConverter = new IsoDateTimeConverter();
-            timeConverter.DateTimeFormat = "yyyy-MM-dd HH:mm:ss";
-            var jsonString = JsonConvert.SerializeObject(orderMasterModel, timeConverter);
-            OrderMasterModel orderMaster = JsonConvert.DeserializeObject<OrderMasterModel>(jsonString);
-            jsonString = JsonConvert.SerializeObject(checkoutMasterModel, timeConverter);
-            CheckoutMasterModel checkout = JsonConvert.DeserializeObject<CheckoutMasterModel>(jsonString);
             msg = string.Empty;
             VipMemberModel vipMemberModel = new VipMemberModel();
 
@@ -587,19 +598,19 @@ namespace JALVINO.MobilePOS.DAL
             {
                 orderDishMemo.Add(new
                     {
-                        ch_billno = row["ch_billno"].ToString().Trim(),
-                        ch_tableno = row["ch_tableno"].ToString().Trim(),
-                        int_id = Convert.ToInt32(row["int_id"]),
-                        int_pm_id = Convert.ToInt32(row["int_pm_id"]),
-                        vch_print_memo = row["vch_print_memo"].ToString().Trim(),
-                        num_price_add = row.IsNull("num_price_add") ? 0 : Convert.ToDecimal(row["num_price_add"]),
-                        num_num = row.IsNull("num_num") ? 0 : Convert.ToDecimal(row["num_num"]),
-                        num_back = row.IsNull("num_back") ? 0 : Convert.ToDecimal(row["num_back"]),
-                        ch_hand = row["ch_hand"].ToString().Trim(),
-                        ch_qtyflag = row["ch_qtyflag"].ToString().Trim(),
-                        ch_no = row["ch_no"].ToString().Trim(),
-                        ch_upflag = row["ch_upflag"].ToString().Trim(),
-                        ch_materialflag = row["ch_materialflag"].ToString().Trim()
+                        ChBillno = row["ch_billno"].ToString().Trim(),
+                        ChTableno = row["ch_tableno"].ToString().Trim(),
+                        IntId = Convert.ToInt32(row["int_id"]),
+                        IntPmId = Convert.ToInt32(row["int_pm_id"]),
+                        VchPrintMemo = row["vch_print_memo"].ToString().Trim(),
+                        NumPriceAdd = row.IsNull("num_price_add") ? 0 : Convert.ToDecimal(row["num_price_add"]),
+                        NumNum = row.IsNull("num_num") ? 0 : Convert.ToDecimal(row["num_num"]),
+                        NumBack = row.IsNull("num_back") ? 0 : Convert.ToDecimal(row["num_back"]),
+                        ChHand = row["ch_hand"].ToString().Trim(),
+                        ChQtyflag = row["ch_qtyflag"].ToString().Trim(),
+                        ChNo = row["ch_no"].ToString().Trim(),
+                        ChUpflag = row["ch_upflag"].ToString().Trim(),
+                        ChMaterialflag = row["ch_materialflag"].ToString().Trim()
                     });
             }
 
@@ -622,35 +633,35 @@ namespace JALVINO.MobilePOS.DAL
                 num_allowance = row.IsNull("num_allowance") ? 0 : Convert.ToDecimal(row["num_allowance"]);
                 model.Add(new
                 {
-                    ch_billno = row["ch_billno"].ToString().Trim(),
-                    ch_tableno = row["ch_tableno"].ToString().Trim(),
-                    int_id = Convert.ToInt32(row["int_id"]),//点菜序号
-                    ch_dishno = row["ch_dishNo"].ToString().Trim(),
-                    vch_dishname = row["vch_dishname"].ToString(),
-                    vch_spec = row.IsNull("vch_spec") ? "" : row["vch_spec"].ToString(),
-                    num_num = row.IsNull("num_num") ? 0 : Convert.ToDecimal(row["num_num"]),
-                    num_back = row.IsNull("num_back") ? 0 : Convert.ToDecimal(row["num_back"]),
-                    num_price = num_price,
-                    num_price_add = num_price_add,
-                    num_price_add_suit = num_price_add_suit,
-                    num_price_org = num_price_org,
-                    num_allowance = num_allowance,
-                    int_discount = int_discount,
-                    ch_suitflag = row["ch_suitflag"].ToString(),
-                    ch_suitno = row["ch_suitno"].ToString(),
-                    ch_presentflag = row["ch_presentflag"].ToString(),
-                    num_discount = int_discount == 100 ? 0 : ((num_num - num_back) * num_price + num_price_add) * (1 - int_discount * 0.01M),
-                    dt_operdate = DBNull.Value.Equals(row["dt_operdate"]) ? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") : Convert.ToDateTime(row["dt_operdate"]).ToString("yyyy-MM-dd HH:mm:ss"),
-                    vch_computer = row["vch_computer"].ToString(),
+                    ChBillno = row["ch_billno"].ToString().Trim(),
+                    ChTableno = row["ch_tableno"].ToString().Trim(),
+                    IntId = Convert.ToInt32(row["int_id"]),//点菜序号
+                    ChDishno = row["ch_dishNo"].ToString().Trim(),
+                    ChDishName = row["vch_dishname"].ToString(),
+                    VchSpec = row.IsNull("vch_spec") ? "" : row["vch_spec"].ToString(),
+                    NumNum = row.IsNull("num_num") ? 0 : Convert.ToDecimal(row["num_num"]),
+                    NumBack = row.IsNull("num_back") ? 0 : Convert.ToDecimal(row["num_back"]),
+                    NumPrice = num_price,
+                    NumPriceAdd = num_price_add,
+                    NumPriceAddSuit = num_price_add_suit,
+                    NumPriceOrg = num_price_org,
+                    NumAllowance = num_allowance,
+                    IntDiscount = int_discount,
+                    ChSuitflag = row["ch_suitflag"].ToString(),
+                    ChSuitno = row["ch_suitno"].ToString(),
+                    ChPresentflag = row["ch_presentflag"].ToString(),
+                    DiscountAmt = int_discount == 100 ? 0 : ((num_num - num_back) * num_price + num_price_add) * (1 - int_discount * 0.01M),
+                    DtOperdate = DBNull.Value.Equals(row["dt_operdate"]) ? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") : Convert.ToDateTime(row["dt_operdate"]).ToString("yyyy-MM-dd HH:mm:ss"),
+                    VchComputer = row["vch_computer"].ToString(),
                     int_weight = row["ch_presentflag"].ToString() == "Y" ? 0 : 1,
-                    vch_operid = operID,
+                    VchOperID = operID,
                     vch_operid2 = string.Empty,
                     vch_operid3 = string.Empty,
-                    ch_consult = row["ch_consult"].ToString(),
-                    vch_memberno = row["vch_memberno"] == null ? "" : row["vch_memberno"].ToString(),
-                    OrderDishMemos = orderDishMemo.Where(x => x.int_id == Convert.ToInt32(row["int_id"])).ToList(),
-                    ch_allowanceflag = row["ch_allowanceflag"].ToString(),
-                    ch_mcountflag = row["ch_mcountflag"].ToString(),
+                    ChConsult = row["ch_consult"].ToString(),
+                    VchMemberno = row["vch_memberno"] == null ? "" : row["vch_memberno"].ToString(),
+                    Memo = orderDishMemo.Where(x => x.IntId == Convert.ToInt32(row["int_id"])).ToList(),
+                    ChAllowanceflag = row["ch_allowanceflag"].ToString(),
+                    ChMcountflag = row["ch_mcountflag"].ToString(),
                     CheckoutDetail = new List<object>()
                 }
                 );

@@ -101,6 +101,28 @@ namespace Enterprise.Tests.MobilePOS
         }
 
         [Fact]
+        public void SettlementRequestArrivesInTheOrderAndCheckoutModels()
+        {
+            var request = new Request<SettleAccountCheck> { Data = new SettleAccountCheck
+            {
+                master = new PosPayMaster { ch_billno = "T99992612010001", ch_tableno = "A1", num_cost = 30, num_discount = 2, vch_operID = "1001" },
+                payDetails = new List<PosPayDetail> { new PosPayDetail { ch_paymodeno = "WP", num_payamount = 28, num_realamount = 28 } }
+            } };
+            OrderMasterModel order;
+            CheckoutMasterModel checkout;
+
+            CheckoutDAL.ToModels(request, new List<object>(), out order, out checkout);
+
+            Assert.Equal("T99992612010001", order.Billno);
+            Assert.Equal("A1", order.Tables.Single().TableNo);
+            Assert.Equal("T99992612010001", checkout.Billno);
+            Assert.Equal(30m, checkout.Cost);
+            Assert.Equal(28m, checkout.Due);
+            Assert.Equal("WP", checkout.Details.Single().PayModeNo);
+            Assert.Equal(28m, checkout.Details.Single().RealAmount);
+        }
+
+        [Fact]
         public void BaseDalLockAdmitsOneRequestUntilReleased()
         {
             MobilePos.UseSqlServer();
