@@ -32,7 +32,7 @@ namespace JalviNo.Dinner.WCT3.Client.Protector
 
         private void Check()
         {
-            bool running = Process.GetProcesses().Any(p => p.ProcessName == Path.GetFileNameWithoutExtension(clientPath) || RunsClient(p.Id));
+            bool running = Process.GetProcesses().Any(RunsClient);
             if (running)
             {
                 return;
@@ -49,12 +49,20 @@ namespace JalviNo.Dinner.WCT3.Client.Protector
         }
 
         /// <summary>
-        /// Mono 下托管程序的进程名是 mono-sgen：看命令行里是否有助手程序
+        /// 比较完整路径（别的安装目录里的同名助手不算）。Mono 下托管程序的进程名是 mono-sgen：看进程映射的文件里是否有本目录的助手程序
         /// </summary>
-        private bool RunsClient(int pid)
+        private bool RunsClient(Process p)
         {
-            string cmdline = "/proc/" + pid + "/cmdline";
-            return File.Exists(cmdline) && File.ReadAllText(cmdline).Split('\0').Any(a => Path.GetFileName(a) == Path.GetFileName(clientPath));
+            string maps = "/proc/" + p.Id + "/maps";
+            try
+            {
+                return File.Exists(maps) ? File.ReadLines(maps).Any(l => l.EndsWith(" " + clientPath))
+                    : p.ProcessName == Path.GetFileNameWithoutExtension(clientPath) && string.Equals(p.MainModule.FileName, clientPath, StringComparison.OrdinalIgnoreCase);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         private void Write(string message)

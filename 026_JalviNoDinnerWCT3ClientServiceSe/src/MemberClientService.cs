@@ -105,7 +105,7 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
         {
             try
             {
-                MemberInfo memberInfo = MemberCacheMgr.GetMemberInfo(openid, phone, memberno, sxid, branchno);
+                MemberInfo memberInfo = MemberCacheMgr.GetMemberInfo(sxid, phone, memberno, openid, branchno);
                 if (memberInfo == null)
                 {
                     ClientLogger.Info("GetMemberInfo Null:");

@@ -31,7 +31,7 @@ from cybr_bt_dish d
 
         public List<DishUnit> GetDishUnit()
         {
-            return Conn.Query<DishUnit>("select LTrim(RTrim(ch_unitno)) as UninNo, vch_unitname as UninName, '1' as NumType, '1' as NumDefault from cybr_bt_unit").ToList();
+            return Conn.Query<DishUnit>("select LTrim(RTrim(ch_unitno)) as UninNo, vch_unitname as UninName, '1' as NumType, '1' as NumDefault from cybr_bt_dish_unit").ToList();
         }
 
         public List<KbdishDictionary> GetCatetory()

@@ -1,11 +1,14 @@
 // Stand-in for the store-helper cloud that 019-026 sign in to (outside this project), for runs on 127.0.0.1:
 //  - HTTP on http://127.0.0.1:<httpPort>/: api/Online/Check, api/Online/SocketServer (this program's socket port),
 //    api/account/login/{user}/{pass} (accounts from the command line as user:pass:aliUserId; a wrong one is refused),
-//    api/account/Token/{userid} (a new random token for a signed-in account), gateway.do (answers every business
-//    call with a failure: it does no catering or payment business; nothing is paid).
+//    api/account/Token/{userid} (a new random token for a signed-in account), gateway.do: keeps in memory the dish
+//    categories, specs (koubei.catering.dish.dictionary.sync) and dishes with their SKUs (koubei.catering.dish.sync) that
+//    the helper uploads, answering each with an id of its own; every other method (orders, payment, recipes, sold-out
+//    list, shop query) is answered with a failure: it does no order or payment business; nothing is paid.
 //  - the socket server on <socketPort>, in the framing of JalviNo.SocketBase.BasePackageInfo: answers Login with "1",
 //    bans an older connection when the same key logs in again, answers heartbeats, prints responses. A console line
-//    "call <key> <Service> <Method> [json args array]" sends a service call to that client.
+//    "call <key> <Service> <Method> [json args array]" sends a service call to that client (a key not on line or
+//    arguments that are not a JSON array are reported on the console).
 // Usage: mono StoreHelperCloud.exe <httpPort> <socketPort> user:pass:aliUserId [...]
 using System;
 using System.Collections.Concurrent;
@@ -29,6 +32,9 @@ namespace StoreHelperCloud
         static int socketPort;
         static readonly Dictionary<string, string[]> accounts = new Dictionary<string, string[]>();
         static readonly ConcurrentDictionary<string, TcpClient> online = new ConcurrentDictionary<string, TcpClient>();
+        static readonly Dictionary<string, JObject> dictionaries = new Dictionary<string, JObject>();
+        static readonly Dictionary<string, JObject> dishes = new Dictionary<string, JObject>();
+        static int lastId;
 
         private static void Main(string[] args)
         {
@@ -51,11 +57,13 @@ namespace StoreHelperCloud
             {
                 var parts = line.Split(new[] { ' ' }, 5);
                 TcpClient client;
-                if (parts.Length >= 4 && parts[0] == "call" && online.TryGetValue(parts[1], out client))
-                {
-                    var call = new ServiceCall { Id = Guid.NewGuid().ToString("N"), Service = parts[2], Method = parts[3], Args = parts.Length > 4 ? JArray.Parse(parts[4]) : new JArray() };
-                    Send(client, CallMethod.Request, JsonConvert.SerializeObject(call));
-                }
+                if (parts.Length < 4 || parts[0] != "call") continue;
+                if (!online.TryGetValue(parts[1], out client)) { Console.WriteLine("NOT ONLINE " + parts[1]); continue; }
+                JArray callArgs;
+                try { callArgs = parts.Length > 4 ? JArray.Parse(parts[4]) : new JArray(); }
+                catch (JsonException ex) { Console.WriteLine("BAD JSON " + ex.Message); continue; }
+                var call = new ServiceCall { Id = Guid.NewGuid().ToString("N"), Service = parts[2], Method = parts[3], Args = callArgs };
+                Send(client, CallMethod.Request, JsonConvert.SerializeObject(call));
             }
             Thread.Sleep(Timeout.Infinite);
         }
@@ -76,9 +84,12 @@ namespace StoreHelperCloud
             else if (route == "api/account/token") result = new { State = false, Code = -10006, Msg = "获取用户授权Token失败" };
             else if (route == "gateway.do")
             {
-                string method = new StreamReader(ctx.Request.InputStream).ReadToEnd().Split('&').Select(WebUtility.UrlDecode)
-                    .FirstOrDefault(p => p.StartsWith("method="))?.Substring(7) ?? "unknown";
-                result = new JObject { [method.Replace('.', '_') + "_response"] = JObject.FromObject(new { code = "40004", msg = "Business Failed", sub_code = "STAND_IN", sub_msg = "网关替身不办理业务" }) };
+                var form = new StreamReader(ctx.Request.InputStream).ReadToEnd().Split('&').Select(p => p.Split(new[] { '=' }, 2))
+                    .Where(p => p.Length == 2).ToDictionary(p => WebUtility.UrlDecode(p[0]), p => WebUtility.UrlDecode(p[1]));
+                string method, biz;
+                form.TryGetValue("method", out method);
+                form.TryGetValue("biz_content", out biz);
+                result = new JObject { [(method ?? "unknown").Replace('.', '_') + "_response"] = Gateway(method, biz) };
             }
             else { ctx.Response.StatusCode = 404; ctx.Response.Close(); return; }
             Console.WriteLine("HTTP " + ctx.Request.HttpMethod + " /" + string.Join("/", path.Take(4)));
@@ -86,6 +97,37 @@ namespace StoreHelperCloud
             ctx.Response.ContentType = "application/json; charset=utf-8";
             ctx.Response.OutputStream.Write(body, 0, body.Length);
             ctx.Response.Close();
+        }
+
+        /// <summary>Dish categories/specs and dishes are kept by id; an update, a delete or a dish's SKUs need a known id.</summary>
+        static JObject Gateway(string method, string biz)
+        {
+            bool isDictionary = method == "koubei.catering.dish.dictionary.sync";
+            if (!isDictionary && method != "koubei.catering.dish.sync")
+                return JObject.FromObject(new { code = "40004", msg = "Business Failed", sub_code = "STAND_IN", sub_msg = "网关替身不办理此业务" });
+            var content = JObject.Parse(biz ?? "{}");
+            string syn = (string)content["syn_type"];
+            var store = isDictionary ? dictionaries : dishes;
+            var item = (JObject)content[isDictionary ? "kb_dish_dictionary" : "kb_dish_info"] ?? new JObject();
+            string id = (string)item[isDictionary ? "dictionary_id" : "dish_id"];
+            bool whole = isDictionary || (string)content["biz_type"] == "dish";
+            if (syn == "add" && whole) id = (++lastId).ToString();
+            else if (id == null || !store.ContainsKey(id))
+                return JObject.FromObject(new { code = "40004", msg = "Business Failed", sub_code = "NOT_FOUND", sub_msg = "不存在: " + id });
+            if (syn == "del" && whole) store.Remove(id);
+            else
+            {
+                if (syn == "del") item["dish_sku_list"] = new JArray();
+                item[isDictionary ? "dictionary_id" : "dish_id"] = id;
+                foreach (var sku in item["dish_sku_list"] ?? new JArray())
+                    if (string.IsNullOrEmpty((string)sku["sku_id"])) sku["sku_id"] = (++lastId).ToString();
+                store[id] = item;
+            }
+            Console.WriteLine("GATEWAY " + method + " " + syn + " " + id);
+            var answer = new JObject { ["code"] = "10000", ["msg"] = "Success" };
+            if (isDictionary) answer["dictionary_id"] = id;
+            else answer["kb_dish_info"] = item;
+            return answer;
         }
 
         static void Serve(TcpClient client)

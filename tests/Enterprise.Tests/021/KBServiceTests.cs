@@ -1,3 +1,8 @@
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Aop.Api.Domain;
 using JalviNo.Dinner.KB.ClientMiddleWare;
 using JalviNo.Dinner.KB.ClientService;
 using JalviNo.Dinner.KB.ClientService.ServiceContainer;
@@ -28,6 +33,44 @@ namespace Enterprise.Tests.KBClientService
             kb.PushOrder(Notify("A5", "PARTIAL_REFUND"));
 
             Assert.Equal(new[] { "Cancel:A1:UserCancel", "Cancel:A2:ShopCancel", "Refund:A3", "Finish:A4" }, sync.Calls);
+        }
+
+        [Fact]
+        public void UploadedCategorySpecDishAndSkuKeepTheIdsTheGatewayAnswered()
+        {
+            // The cloud stand-in as README starts it; the tests' App.config points AopGatewayUrl at its port.
+            string exe = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "StoreHelperCloud.exe");
+            using (var cloud = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 18397 18398")
+                { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true }))
+            {
+                try
+                {
+                    cloud.StandardOutput.ReadLine(); // "cloud on ...": it listens
+                    var sync = KBTestServices.Sync;
+                    sync.Calls.Clear();
+                    var kb = ClientServiceContainer.Instance.GetService<IKBClientServicecs>();
+
+                    var series = kb.DishCtetorySync(new KbdishDictionary { Name = "热菜", ExtInfo = "01" }, "2088", "tok");
+                    var spec = kb.DishSpecSync(new KbdishDictionary { Name = "大份" }, "2088", "tok");
+                    var dish = new KbdishInfo
+                    {
+                        OutDishId = "D1", DishName = "鱼香肉丝", CatetoryBigId = (string)series.Data, Status = "open", TypeBig = "single",
+                        DishSkuList = new List<KbdishSkuInfo> { new KbdishSkuInfo { SpecCode01 = "大份", SellPrice = "28" } }
+                    };
+                    var added = kb.DishSync(dish, "2088", "tok");
+                    dish.DishId = (string)added.Data;
+                    Assert.True(kb.DishSkuSync(dish, "2088", "tok").State);
+
+                    Assert.Equal(new[] { "Series:01:" + series.Data, "Spec:大份:" + spec.Data, "Dish:D1:" + added.Data }, sync.Calls.Take(3));
+                    Assert.StartsWith("Sku:D1:大份:", sync.Calls[3]);
+                    var ids = sync.Calls.Select(c => c.Split(':').Last()).ToList();
+                    Assert.Equal(4, ids.Where(id => id != "").Distinct().Count());
+                }
+                finally
+                {
+                    cloud.Kill();
+                }
+            }
         }
 
         [Fact]

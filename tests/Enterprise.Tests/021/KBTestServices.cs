@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Aop.Api.Domain;
 using JalviNo.Dinner.KB.ClientService.ServiceContainer;
+using JalviNo.Dinner.KB.ClientService.Services;
 using JalviNo.Dinner.KB.SocketMiddleware.Interface;
 using JalviNo.Dinner.KB.SocketMiddleware.Model;
 using Xunit;
@@ -13,7 +14,8 @@ namespace Enterprise.Tests.KBClientService
     /// <summary>The store database is SQL Server, absent here: the tests register these in-memory services instead.</summary>
     public static class KBTestServices
     {
-        public static void Use() { ClientServiceContainer.ServiceAssembly = typeof(KBTestServices).Assembly; }
+        /// <summary>KBService comes from the loaded assemblies: 021's is loaded here, as the program's SetServiceAssembly does.</summary>
+        public static void Use() { ClientServiceContainer.ServiceAssembly = typeof(KBTestServices).Assembly; _ = typeof(KBService).Assembly; }
 
         public static MemoryBasicData BasicData { get { Use(); return (MemoryBasicData)ClientServiceContainer.Instance.GetService<IBasicData>(); } }
 
@@ -40,10 +42,10 @@ namespace Enterprise.Tests.KBClientService
     public class MemorySyncService : ISyncService
     {
         public List<string> Calls = new List<string>();
-        public bool UpdateKbDish(string OutDishId, string DishId, string actionType) { return true; }
-        public bool UpdateKbDishSku(string a, string b, string c, string d, string e, string f, string g, string h, string i) { return true; }
-        public bool UpdateKbDishSeries(string seriesNo, string DictionaryId) { return true; }
-        public bool UpdateKbDishSpec(string Name, string DictionaryId) { return true; }
+        public bool UpdateKbDish(string OutDishId, string DishId, string actionType) { Calls.Add("Dish:" + OutDishId + ":" + DishId); return true; }
+        public bool UpdateKbDishSku(string a, string b, string c, string d, string e, string f, string g, string h, string i) { Calls.Add("Sku:" + a + ":" + h + ":" + f); return true; }
+        public bool UpdateKbDishSeries(string seriesNo, string DictionaryId) { Calls.Add("Series:" + seriesNo + ":" + DictionaryId); return true; }
+        public bool UpdateKbDishSpec(string Name, string DictionaryId) { Calls.Add("Spec:" + Name + ":" + DictionaryId); return true; }
         public bool UpdateCtetoryCook(string seriesNo, string DictionaryId) { return true; }
         public bool UpdateDishCook(string CookId, string CookName) { return true; }
         public bool UpdateDishCookDetail(string CookId, string DishId) { return true; }
