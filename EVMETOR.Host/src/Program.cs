@@ -1,6 +1,6 @@
 // Start of the mobile POS service (028). It does the part of the plug-in host EVMETOR.Host (not in the
-// repo) that 028 needs: settings from this program's config, then MobilePosInitialization.Initialize(),
-// which shows FrmMain; FrmMain opens the WCF service as it loads.
+// repo) that 028 needs: settings from this program's config, the till's hooks (TillHooks), then
+// MobilePosInitialization.Initialize(), which shows FrmMain; FrmMain opens the WCF service as it loads.
 using System;
 using System.Configuration;
 using System.Windows.Forms;
@@ -20,6 +20,7 @@ namespace EVMETOR.Host
             config.ConnectionString = ConfigurationManager.ConnectionStrings["MobilePos"].ConnectionString;
             config.ClientType = ConfigurationManager.AppSettings["ClientType"];
             config.ServicePort = ConfigurationManager.AppSettings["ServicePort"].TryInt(16999);
+            TillHooks.HandIn();
             try
             {
                 new MobilePosInitialization().Initialize();

@@ -1,4 +1,9 @@
+using System;
+using System.IO;
+using System.Linq;
+using EVMETOR.Core.Data;
 using JALVINO.MobilePOS.Actions;
+using JALVINO.MobilePOS.Common;
 using JALVINO.MobilePOS.ServiceModel;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -57,6 +62,7 @@ namespace Enterprise.Tests.MobilePOS
                 "insert into cybr_u_tmp_orderdish values('B001', 'A1', 2, 0, 10, 1, 90, 'N')",
                 "insert into cybr_u_tmp_orderdish values('B001', 'A1', 1, 0, 8, 0, 100, 'Y')");
             var request = Parse<Request<PersonalCenterMyBill>>("{\"Data\":{\"TableNo\":\"A1\"}}");
+            JALVINO.MobilePOS.Business.XSKHelper.CalcuateWipeZero = null;
 
             var result = JObject.Parse(new PersonalCenter().MyBill(request));
 
@@ -77,6 +83,42 @@ namespace Enterprise.Tests.MobilePOS
             {
                 JALVINO.MobilePOS.Business.XSKHelper.CalcuateWipeZero = null;
             }
+        }
+
+        [Fact]
+        public void ComprehensiveReportOnPostgresThroughTheHostsHooks()
+        {
+            MobilePos.UseSqlServer();
+            const string server = "Host=127.0.0.1;Port=5432;Username=postgres;Password=postgres;Database=postgres";
+            using (var db = new PGSqlHelper(server))
+                db.ExecuteQueryAsSingle("drop schema if exists mobilepos_test cascade; create schema mobilepos_test");
+            MobilePosConfig.Current.ConnectionString = server + ";Search Path=mobilepos_test";
+            var sql = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sql");
+            new PGSqlHelper(MobilePosConfig.Current.ConnectionString).ExecuteQueryAsSingle(
+                File.ReadAllText(Path.Combine(sql, "schema.sql")) + File.ReadAllText(Path.Combine(sql, "xsk.sql")) + @"
+insert into cybr_u_day_sumup values ('2026-11-30', '2026-11-30 08:00', '2026-11-30 23:00');
+insert into cybr_bt_table (ch_tableno, ch_temp, int_person) values ('A1', 'N', 4), ('A2', 'N', 6);
+insert into cybr_bt_dish_series values ('1', '热菜');
+insert into cybr_bt_dish (ch_dishno, vch_dishname, ch_seriesno) values ('D1', '鱼', '1');
+insert into cybr_bt_paymode (ch_paymodeno, vch_paymode, ch_incomeflag) values ('01', '现金', 'N');
+insert into cybr_u_table (ch_payno, ch_tableno, int_person) values ('P1', 'A1', 3);
+insert into cybr_u_checkout_master (ch_payno, ch_state, dt_operdate, num_cost, num_discount, num_present) values ('P1', 'Y', '2026-12-01 13:00', 40, 2, 0);
+insert into cybr_u_checkout_detail (ch_payno, ch_paymodeno, num_realamount) values ('P1', '01', 38);
+insert into cybr_u_orderdish (ch_payno, ch_dishno, num_num, num_back, num_price, num_price_add, int_discount, ch_presentflag) values ('P1', 'D1', 2, 1, 20, 0, 100, 'N');");
+            EVMETOR.Host.TillHooks.HandIn();
+
+            var json = new JALVINO.MobilePOS.Actions.Services.XSK.ReportService().Query(Parse<Request<ReportQuery>>(
+                "{\"Data\":{\"ReportName\":\"ReportComprehensive\",\"ReportParms\":[{\"Name\":\"datetype\",\"StrData\":\"t\"}]}}"));
+
+            // the host's till is not on line, so the report is read from these rows; it answers no member recharge
+            Assert.True((int)JObject.Parse(json)["Code"] == 0, json);
+            var rows = JObject.Parse(json)["Data"].Select(r => r["item"] + " " + r["num_num"]).ToList();
+            Assert.True(rows.Count == 14, json);
+            Assert.Contains("**开台数 1", rows);
+            Assert.Contains("**人均消费 12.67", rows);
+            Assert.Contains("**热菜 20.00", rows);
+            Assert.Contains("**现金 38.00", rows);
+            Assert.Contains("**会员充值 0.00", rows);
         }
     }
 }

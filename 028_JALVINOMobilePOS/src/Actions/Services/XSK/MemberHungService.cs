@@ -38,10 +38,9 @@ namespace JALVINO.MobilePOS.Actions.Services.XSK
                                WHERE  a.ch_typeno = b.ch_typeno 
 	                           and (  ( a.vch_memberno like @vch_input
 	                           or  a.vch_member like @vch_input
-	                           or iFnull( vch_handtel,'' ) like @vch_input  or isnull( vch_tel,'') like 	@vch_input		
-	                           or iFnull( vch_cardno,'' ) like @vch_input  or isnull( vch_group,'') like @vch_input ) 	 )";
-                // Clients whose type is not "0" use coalesce in place of ifnull; Replace is
-                // case-sensitive, so only the lowercase spelling is changed.
+	                           or ifnull( vch_handtel,'' ) like @vch_input  or ifnull( vch_tel,'') like 	@vch_input		
+	                           or ifnull( vch_cardno,'' ) like @vch_input  or ifnull( vch_group,'') like @vch_input ) 	 )";
+                // Clients whose type is not "0" use coalesce in place of ifnull.
                 if (MobilePosConfig.Current.ClientType != "0")
                     sql = sql.Replace("ifnull", "coalesce");
                 List<System.Data.Common.DbParameter> pars = null;
