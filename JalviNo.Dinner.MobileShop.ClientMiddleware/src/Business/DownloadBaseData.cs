@@ -1,11 +1,17 @@
+using System.Collections.Generic;
+using System.Linq;
+using JALVINO.MobilePOS.DAL;
+using JALVINO.MobilePOS.Model.ServiceModel;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware.Interface;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware.Model;
+using JalviNo.Dinner.MobileShop.NetworkMiddleware.Model.Pad;
+using PosRequest = JALVINO.MobilePOS.ServiceModel.Request<JALVINO.MobilePOS.ServiceModel.DefaultRequest>;
 
 namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
 {
     /// <summary>
-    /// 基础数据下载：门店库存储过程按页返回；满页时 Code 为 "notend"
+    /// 基础数据下载：门店库存储过程按页返回，菜品、小类、公共做法、加料类别交给 027 的查询；满页时 Code 为 "notend"
     /// </summary>
     public class DownloadBaseData : ServiceBase, IDownloadBaseData
     {
@@ -34,9 +40,17 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
             return Page(param, Query(new { param.DeviceId, param.PageIndex, param.PageSize, param.TimeStamp }));
         }
 
+        /// <summary>
+        /// 菜品（027 DishDAL.GetAllDishes），每个规格一行
+        /// </summary>
         public APIResult GetDishs(Request<DefaultRequest> param)
         {
-            return Page(param, Query(new { param.DeviceId, param.PageIndex, param.PageSize, param.TimeStamp }));
+            return Page(param, Pos(() => new DishDAL().GetAllDishes().SelectMany(d => (d.DishSpecs.Count > 0 ? d.DishSpecs : new[] { new DishSpecModel { VchSpec = d.VchSpec, NumPrice1 = d.NumPrice1 } })
+                .Select(s => new PageDishModel
+                {
+                    ID = d.ChDishno.Trim(), Code = d.VchSubno, Name = d.VchDishname, piny = d.VchSpell, DishSpec = s.VchSpec, Price = s.NumPrice1,
+                    seriesno = d.ChSeriesno, seriesname = d.SeriesModel?.VchSeriesname, TypeNo = d.ChTypeno, Type = d.TypeModel?.VchSeriesname
+                })).ToList()));
         }
 
         public APIResult GetEatWays(Request<DefaultRequest> param)
@@ -59,9 +73,12 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
             return Page(param, Query(new { param.DeviceId, param.PageIndex, param.PageSize, param.TimeStamp }));
         }
 
+        /// <summary>
+        /// 公共做法（027 DownloadDAL.DownloadDishMemo）
+        /// </summary>
         public APIResult GetPublicBehaviors(Request<DefaultRequest> param)
         {
-            return Page(param, Query(new { param.DeviceId, param.PageIndex, param.PageSize, param.TimeStamp }));
+            return Page(param, Pos(() => new DownloadDAL().DownloadDishMemo(new PosRequest { DeviceId = param.DeviceId })));
         }
 
         public APIResult GetShiBie(Request<DefaultRequest> param)
@@ -69,9 +86,12 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
             return Page(param, Query(new { param.DeviceId, param.PageIndex, param.PageSize, param.TimeStamp }));
         }
 
+        /// <summary>
+        /// 加料类别（027 DownloadDAL.DownloadDishMaterialType）
+        /// </summary>
         public APIResult GetMaterialSeries(Request<DefaultRequest> param)
         {
-            return Page(param, Query(new { param.DeviceId, param.PageIndex, param.PageSize, param.TimeStamp }));
+            return Page(param, Pos(() => new DownloadDAL().DownloadDishMaterialType(new PosRequest { DeviceId = param.DeviceId })));
         }
 
         public APIResult GetPaihaoTypes(Request<DefaultRequest> param)
@@ -94,9 +114,12 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
             return Page(param, Query(new { param.DeviceId, param.PageIndex, param.PageSize, param.TimeStamp }));
         }
 
+        /// <summary>
+        /// 菜品小类（027 DownloadDAL.DishSubCls）
+        /// </summary>
         public APIResult GetDishTypes(Request<DefaultRequest> param)
         {
-            return Page(param, Query(new { param.DeviceId, param.PageIndex, param.PageSize, param.TimeStamp }));
+            return Page(param, Pos(() => new DownloadDAL().DishSubCls(new PosRequest { DeviceId = param.DeviceId })));
         }
 
         public APIResult GetTableTypeIncrement(Request<DefaultRequest> param)
@@ -119,8 +142,17 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
             return Page(param, Query(new { param.DeviceId, param.PageIndex, param.PageSize, param.TimeStamp }));
         }
 
+        /// <summary>
+        /// 027 的查询一次答全部：取出所请求的一页
+        /// </summary>
         private static APIResult Page(Request<DefaultRequest> param, APIResult result)
         {
+            if (result.Data is IEnumerable<object> rows)
+            {
+                var page = rows.Skip((param.PageIndex - 1) * param.PageSize).Take(param.PageSize).ToList();
+                result.Data = page;
+                result.DataCount = page.Count;
+            }
             if (result.State && result.DataCount >= param.PageSize)
             {
                 result.Code = "notend";

@@ -3,11 +3,13 @@ using System.Data;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware.Interface;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware.Model;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
 {
     /// <summary>
-    /// 门店订单操作：门店库存储过程；团购券查询/核验、短信验证码与设备授权走云端
+    /// 门店订单操作：门店库存储过程（会员信息为 026 的存储过程）；团购券查询/核验、短信验证码与设备授权走云端
     /// </summary>
     public class OrderServices : ServiceBase, IOrderServices
     {
@@ -16,9 +18,18 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
             return Query(new { uuid, billno, tableno, kind, memberInfo, isdiscount });
         }
 
+        /// <summary>
+        /// 026 GetMember 的存储过程 pr_wct_get_memberinfo（sxid 传入 openid，openid 空传入 sxid）；
+        /// 调用方把 Data 当一个会员的 json 读，无会员时 Data 为空
+        /// </summary>
         public APIResult GetMemberInfo(string sxid, string phoneno, string memberno, string operId)
         {
-            return Query(new { sxid, phoneno, memberno, operId });
+            var result = Proc("pr_wct_get_memberinfo", new { openid = sxid, mobile = phoneno, memberno, sxid = "" });
+            if (result.State)
+            {
+                result.Data = result.DataCount == 0 ? null : JArray.FromObject(result.Data)[0].ToString(Formatting.None);
+            }
+            return result;
         }
 
         public APIResult GetBillNo(string tableno, string flag, string billno)

@@ -1,14 +1,16 @@
 using System.Data;
 using System.Linq;
+using JALVINO.MobilePOS.DAL;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware.Interface;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware.Model;
 using Newtonsoft.Json.Linq;
+using PosRequest = JALVINO.MobilePOS.ServiceModel.Request<JALVINO.MobilePOS.ServiceModel.DefaultRequest>;
 
 namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
 {
     /// <summary>
-    /// 设备注册、登录、下载清单：门店库存储过程
+    /// 设备注册、登录、下载清单：门店库存储过程；登录交给移动POS的操作员下载
     /// </summary>
     public class SystemOperServices : ServiceBase, ISystemOperServices
     {
@@ -22,12 +24,21 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
         }
 
         /// <summary>
-        /// 登录参数在 Data.Content 的 json 中（id、pwd、uuid、appversion）
+        /// 登录参数在 Data.Content 的 json 中（id、pwd、uuid、appversion）；
+        /// 操作员及其密码来自移动POS的操作员下载（027 DownloadDAL.OperatorInfo）
         /// </summary>
         public APIResult Login(Request<DefaultRequest> param)
         {
             var content = JObject.Parse(param.Data.Content);
-            return Query(new { id = (string)content["id"], pwd = (string)content["pwd"], uuid = (string)content["uuid"], appversion = (string)content["appversion"] });
+            var result = Pos(() => new DownloadDAL().OperatorInfo(new PosRequest { DeviceId = (string)content["uuid"] }));
+            if (!result.State)
+            {
+                return result;
+            }
+            var oper = ((JArray)result.Data).FirstOrDefault(o => ((string)o["vch_operID"]).Trim() == (string)content["id"] && (string)o["vch_password"] == (string)content["pwd"]);
+            return oper == null
+                ? new APIResult { State = false, Msg = "工号或密码错误" }
+                : new APIResult { State = true, Data = new { vch_operID = ((string)oper["vch_operID"]).Trim(), vch_operator = (string)oper["vch_operator"] } };
         }
 
         /// <summary>
@@ -51,13 +62,13 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
     }
 
     /// <summary>
-    /// 会员查询：门店库存储过程
+    /// 会员查询：按会员号时为 026 GetMember(memberno) 的存储过程 pr_wct_get_memberinfo，其余门店库存储过程
     /// </summary>
     public class MemberServices : ServiceBase, IMemberServices
     {
         public APIResult GetMember(string uuid, string id, string kind)
         {
-            return Query(new { uuid, id, kind });
+            return kind == "MemberNo" ? Proc("pr_wct_get_memberinfo", new { openid = "", mobile = "", memberno = id, sxid = "" }) : Query(new { uuid, id, kind });
         }
     }
 }

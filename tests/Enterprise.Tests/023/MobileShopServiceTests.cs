@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -7,6 +11,8 @@ using System.Threading.Tasks;
 using System.Web.Http;
 using System.Web.Http.SelfHost;
 using JALVINO.BCP;
+using JalviNo.Dinner.MobileShop.ClientMiddleware.Business;
+using JalviNo.Dinner.MobileShop.NetworkMiddleware.Model;
 using JalviNo.Dinner.MobileShop.ClientService.ClientController;
 using JalviNo.Dinner.MobileShop.ClientService.Util;
 using JalviNo.SocketClient;
@@ -89,6 +95,67 @@ namespace Enterprise.Tests.MobileShop
             finally
             {
                 server.CloseAsync().Wait();
+            }
+        }
+
+        [Fact]
+        public void LoginRunsTheMobilePosOperatorDownload()
+        {
+            RunInDomain(Login);
+        }
+
+        static void Login()
+        {
+            ClientServiceContainer.ServiceAssembly = typeof(ConfigController).Assembly;
+            var result = new ConfigController().Login("dev1", "1001", "1001", "1.0");
+
+            // DownloadDAL.OperatorInfo's own failure text around the SqlClient error of the absent store server.
+            Assert.False(result.State);
+            Assert.StartsWith("下载操作员失败： System.Data.SqlClient.SqlException", result.Msg);
+            Assert.Contains("DownloadDAL.OperatorInfo", result.Msg);
+        }
+
+        [Fact]
+        public void TheControllerReadsTheMemberAndAMissingDishIdAsItsOwnFailure()
+        {
+            RunInDomain(OfflineOrder);
+        }
+
+        static void OfflineOrder()
+        {
+            ClientServiceContainer.ServiceAssembly = typeof(StoreAnswers).Assembly;
+            StoreAnswers.Sent = new Dictionary<string, object[]>();
+            var order = new RequestBase<ScanCodeOrderMasterModel> { sxid = "o1", phoneno = "138", evmetor_tno = "A01", Data = new ScanCodeOrderMasterModel { Details = new List<ScanCodeOrderDetailModel>() } };
+
+            Assert.Equal("获取线下菜品IntId失败", new OrderController().RequestOfflineData(order).Msg);
+
+            StoreAnswers.IntId = 3;
+            new OrderController().RequestOfflineData(order);
+            Assert.Equal(new object[] { "o1", "138", "", "" }, StoreAnswers.Sent["pr_wct_get_memberinfo"]);
+            // The member is temporary, so the controller leaves it out of the order.
+            Assert.Equal("", StoreAnswers.Sent["pr_mobile_RequestOfflineDataV2"][3]);
+        }
+
+        /// <summary>
+        /// The store database: a temporary member, bill B1, the dish ID once set; keeps the parameters sent.
+        /// Other tests' containers find this class too: until a test sets Sent it calls the store as OrderServices does.
+        /// </summary>
+        public class StoreAnswers : OrderServices
+        {
+            public static int? IntId;
+            public static Dictionary<string, object[]> Sent;
+
+            protected override DataTable Fetch(SqlCommand cmd)
+            {
+                if (Sent == null) return base.Fetch(cmd);
+                Sent[cmd.CommandText] = cmd.Parameters.Cast<SqlParameter>().Select(p => p.Value).ToArray();
+                var table = new DataTable();
+                table.Columns.Add("memberNo");
+                table.Columns.Add("IsTempMember");
+                if (cmd.CommandText == "pr_wct_get_memberinfo") table.Rows.Add("M1", "1");
+                if (cmd.CommandText == "pr_mobile_GetBillNo") table.Rows.Add("B1");
+                if (cmd.CommandText == "pr_mobile_GetOrderIntId" && IntId != null) table.Rows.Add(IntId);
+                return table;
             }
         }
 
