@@ -38,6 +38,12 @@ namespace Enterprise.Tests.KBClientService
         [Fact]
         public void UploadedCategorySpecDishAndSkuKeepTheIdsTheGatewayAnswered()
         {
+            // A domain of its own: once a test has started System.Web's HttpRuntime, Mono reads appSettings as a web site.
+            Enterprise.Tests.MobileShop.MobileShopServiceTests.RunInDomain(Upload);
+        }
+
+        static void Upload()
+        {
             // The cloud stand-in as README starts it; the tests' App.config points AopGatewayUrl at its port.
             string exe = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "StoreHelperCloud.exe");
             using (var cloud = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 18397 18398")

@@ -35,7 +35,7 @@ namespace Enterprise.Tests.MobileShop
             }
         }
 
-        static void RunInDomain(CrossAppDomainDelegate job)
+        internal static void RunInDomain(CrossAppDomainDelegate job)
         {
             var domain = AppDomain.CreateDomain("mobileshop", null, AppDomain.CurrentDomain.SetupInformation);
             try
