@@ -115,10 +115,15 @@ insert into cybr_u_orderdish (ch_payno, ch_dishno, num_num, num_back, num_price,
             var rows = JObject.Parse(json)["Data"].Select(r => r["item"] + " " + r["num_num"]).ToList();
             Assert.True(rows.Count == 14, json);
             Assert.Contains("**开台数 1", rows);
+            Assert.Contains("**开台率 50%", rows);
             Assert.Contains("**人均消费 12.67", rows);
             Assert.Contains("**热菜 20.00", rows);
             Assert.Contains("**现金 38.00", rows);
             Assert.Contains("**会员充值 0.00", rows);
+
+            // the host's till holds no member data
+            var member = new JALVINO.MobilePOS.Actions.Services.XSK.MemberService().Query(Parse<Request<MemberQuery>>("{\"Data\":{\"Content\":\"13800000000\"}}"));
+            Assert.Contains("查无此会员", member);
         }
     }
 }

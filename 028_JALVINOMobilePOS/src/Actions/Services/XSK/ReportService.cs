@@ -1548,7 +1548,7 @@ namespace JALVINO.MobilePOS.Actions.Services.XSK
             //开台率
             dr = temp.NewRow();
             dr["int_id"] = "102";
-            dr["item"] = "**开台数";
+            dr["item"] = "**开台率";
             dr["num_num"] = tables == 0 ? "0" : (Convert.ToInt32(tableno * 100 / tables)).ToString() + "%";
             temp.Rows.Add(dr);
 
