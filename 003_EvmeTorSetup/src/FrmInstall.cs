@@ -19,7 +19,7 @@ namespace EvmeTor.Setup
     /// </summary>
     public class FrmInstall : FrmBase
     {
-        private const string LicenseServiceName = "EvmeTor.LicenseService";
+        private const string LicenseServiceName = "EVMETORLicenseService";
         private bool _showSetupInfo;
         private bool _installed;
         private FrmProgress _progress;
@@ -65,9 +65,12 @@ namespace EvmeTor.Setup
                 }
                 if (SetupConfig.IsInstallProduct)
                 {
-                    // 同时装数据库时向导未取端口
+                    // 同时装数据库时向导未取端口，站点名同 FrmWelcome 加端口后缀
                     if (SetupConfig.ServicesID == 0)
+                    {
                         SetupConfig.ServicesID = SetupConfig.GetInstallWebPort();
+                        SetupConfig.ProductGuid = SetupConfig.ProductGuid + ".{" + SetupConfig.ServicesID + "}";
+                    }
                     string site = Path.Combine(dir, SetupConfig.ProductGuid);
                     string connStr = string.Format("Data Source={0};Initial Catalog={1};User ID={2};Password={3};", SISqlServer.ServerName, SetupConfig.DBName, SISqlServer.SAUser, SISqlServer.SAPassword);
                     Log("解压Data.zip到" + site + "...");

@@ -79,22 +79,60 @@ namespace Enterprise.Tests.Setup
             }
         }
 
-        [Fact]
-        public void InstallEndsAtTheFailedDatabaseStep()
+        private static string Install(out bool installed)
         {
-            SetupConfig.IsInstallDB = SetupConfig.IsInstallProduct = true;
-            SetupConfig.IsInstallLicenseService = false;
-            SetupConfig.DBName = "t" + Guid.NewGuid().ToString("N");
             using (var frm = new FrmInstall(true))
             {
                 frm.Show();
                 var next = (Button)frm.GetType().BaseType.GetField("btnNext", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(frm);
                 for (var end = DateTime.Now.AddSeconds(30); !next.Enabled && DateTime.Now < end; )
                     Application.DoEvents();
-                string log = Field<TextBox>(frm, "txtLog").Text;
-                Assert.Contains("安装失败：未发现SQL SERVER安装位置", log);
-                Assert.DoesNotContain("Data.zip", log);
-                Assert.False(Field<bool>(frm, "_installed"));
+                installed = Field<bool>(frm, "_installed");
+                return Field<TextBox>(frm, "txtLog").Text;
+            }
+        }
+
+        [Fact]
+        public void InstallEndsAtTheFailedDatabaseStep()
+        {
+            SetupConfig.IsInstallDB = SetupConfig.IsInstallProduct = true;
+            SetupConfig.IsInstallLicenseService = false;
+            SetupConfig.DBName = "t" + Guid.NewGuid().ToString("N");
+            bool installed;
+            string log = Install(out installed);
+            Assert.Contains("安装失败：未发现SQL SERVER安装位置", log);
+            Assert.DoesNotContain("Data.zip", log);
+            Assert.False(installed);
+        }
+
+        [Fact]
+        public void ProductSiteWithoutAPortTakesTheSuffixedName()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory, package = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(package);
+            File.WriteAllText(Path.Combine(package, "Web.config"), "<configuration><connectionStrings><add name=\"db\" connectionString=\"\" /></connectionStrings><system.web><authentication><forms name=\"x\" /></authentication></system.web></configuration>");
+            new ICSharpCode.SharpZipLib.Zip.FastZip().CreateZip(Path.Combine(dir, "Data.zip"), package, false, null);
+            SetupConfig.IsInstallDB = SetupConfig.IsInstallLicenseService = false;
+            SetupConfig.IsInstallProduct = true;
+            SetupConfig.ProductGuid = "EvmeTor.Setup";
+            SetupConfig.ServicesID = 0;
+            try
+            {
+                bool installed;
+                string log = Install(out installed);
+                string site = Path.Combine(dir, "EvmeTor.Setup.{" + SetupConfig.ServicesID + "}");
+                Assert.True(File.Exists(Path.Combine(site, "Web.config")), log);
+                Assert.Contains("创建站点EvmeTor.Setup.{" + SetupConfig.ServicesID + "}", log);
+                Assert.False(installed);
+            }
+            finally
+            {
+                Directory.Delete(package, true);
+                File.Delete(Path.Combine(dir, "Data.zip"));
+                foreach (var site in Directory.GetDirectories(dir, "EvmeTor.Setup.*"))
+                    Directory.Delete(site, true);
+                SetupConfig.ProductGuid = "EvmeTor.Setup";
+                SetupConfig.ServicesID = 0;
             }
         }
 
