@@ -1,17 +1,20 @@
 using System.Collections.Generic;
 using System.Linq;
 using JALVINO.MobilePOS.DAL;
-using JALVINO.MobilePOS.Model.ServiceModel;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware.Interface;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware.Model;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware.Model.Pad;
+using Newtonsoft.Json.Linq;
+using Cybr_bt_dish = JALVINO.MobilePOS.ServiceModel.Cybr_bt_dish;
+using DownloadDish = JALVINO.MobilePOS.ServiceModel.DownloadDish;
+using PosDishRequest = JALVINO.MobilePOS.ServiceModel.Request<JALVINO.MobilePOS.ServiceModel.DownloadDish>;
 using PosRequest = JALVINO.MobilePOS.ServiceModel.Request<JALVINO.MobilePOS.ServiceModel.DefaultRequest>;
 
 namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
 {
     /// <summary>
-    /// 基础数据下载：门店库存储过程按页返回，菜品、小类、公共做法、加料类别交给 027 的查询；满页时 Code 为 "notend"
+    /// 基础数据下载：门店库存储过程按页返回，菜品、小类、公共做法、加料类别、支付方式、操作员权限交给 027 的查询；满页时 Code 为 "notend"
     /// </summary>
     public class DownloadBaseData : ServiceBase, IDownloadBaseData
     {
@@ -41,16 +44,20 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
         }
 
         /// <summary>
-        /// 菜品（027 DishDAL.GetAllDishes），每个规格一行
+        /// 菜品（027 的设备菜品下载 DownloadDAL.Dish：下发到本门店的菜品，门店价格），每个菜品一行
         /// </summary>
         public APIResult GetDishs(Request<DefaultRequest> param)
         {
-            return Page(param, Pos(() => new DishDAL().GetAllDishes().SelectMany(d => (d.DishSpecs.Count > 0 ? d.DishSpecs : new[] { new DishSpecModel { VchSpec = d.VchSpec, NumPrice1 = d.NumPrice1 } })
-                .Select(s => new PageDishModel
+            var result = Pos(() => new DownloadDAL().Dish(new PosDishRequest { DeviceId = param.DeviceId, Data = new DownloadDish { isMobilePOS = "Y" } }));
+            if (result.Data is JArray dishes)
+            {
+                result.Data = dishes.ToObject<List<Cybr_bt_dish>>().Select(d => new PageDishModel
                 {
-                    ID = d.ChDishno.Trim(), Code = d.VchSubno, Name = d.VchDishname, piny = d.VchSpell, DishSpec = s.VchSpec, Price = s.NumPrice1,
-                    seriesno = d.ChSeriesno, seriesname = d.SeriesModel?.VchSeriesname, TypeNo = d.ChTypeno, Type = d.TypeModel?.VchSeriesname
-                })).ToList()));
+                    ID = d.ch_dishno.Trim(), Code = d.vch_subno, Name = d.vch_dishname, piny = d.vch_spell, DishSpec = d.vch_spec, Price = d.num_price1,
+                    seriesno = d.ch_seriesno, TypeNo = d.ch_typeno
+                }).ToList();
+            }
+            return Page(param, result);
         }
 
         public APIResult GetEatWays(Request<DefaultRequest> param)
@@ -63,9 +70,12 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
             return Page(param, Query(new { param.DeviceId, param.PageIndex, param.PageSize, param.TimeStamp }));
         }
 
+        /// <summary>
+        /// 支付方式（027 DownloadDAL.DownloadPayModes）
+        /// </summary>
         public APIResult GetPayConfig(Request<DefaultRequest> param)
         {
-            return Page(param, Query(new { param.DeviceId, param.PageIndex, param.PageSize, param.TimeStamp }));
+            return Page(param, Pos(() => new DownloadDAL().DownloadPayModes(new PosRequest { DeviceId = param.DeviceId })));
         }
 
         public APIResult GetTeaFee(Request<DefaultRequest> param)
@@ -99,9 +109,12 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
             return Page(param, Query(new { param.DeviceId, param.PageIndex, param.PageSize, param.TimeStamp }));
         }
 
+        /// <summary>
+        /// 操作员权限（027 DownloadDAL.DownloadOperPur）
+        /// </summary>
         public APIResult GetPermission(Request<DefaultRequest> param)
         {
-            return Page(param, Query(new { param.DeviceId, param.PageIndex, param.PageSize, param.TimeStamp }));
+            return Page(param, Pos(() => new DownloadDAL().DownloadOperPur(new PosRequest { DeviceId = param.DeviceId })));
         }
 
         public APIResult GetWarehouseInfo(Request<DefaultRequest> param)

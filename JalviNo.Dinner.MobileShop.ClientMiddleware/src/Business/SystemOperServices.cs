@@ -1,5 +1,6 @@
 using System.Data;
 using System.Linq;
+using JALVINO.MobilePOS.Common;
 using JALVINO.MobilePOS.DAL;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware.Interface;
@@ -10,7 +11,7 @@ using PosRequest = JALVINO.MobilePOS.ServiceModel.Request<JALVINO.MobilePOS.Serv
 namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
 {
     /// <summary>
-    /// 设备注册、登录、下载清单：门店库存储过程；登录交给移动POS的操作员下载
+    /// 设备注册、登录、下载清单：门店库存储过程；注册交给移动POS的设备登记（027 MobileDeviceDAL.AddMobileDevice），登录交给移动POS的操作员下载
     /// </summary>
     public class SystemOperServices : ServiceBase, ISystemOperServices
     {
@@ -20,7 +21,14 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
             {
                 return new APIResult { State = false, Msg = "设备号不能为空" };
             }
-            return Query(new { param.DeviceId, param.DeviceName, param.DeviceType });
+            return Pos(() =>
+            {
+                // 已注册的设备不再添加：027 在移动POS启动时载入的设备表中查找
+                var dal = new MobileDeviceDAL();
+                MobilePosConfig.Current.RegistedDevices = dal.GetMobileDevices();
+                dal.AddMobileDevice(param.DeviceId, param.DeviceType, param.DeviceName);
+                return null;
+            });
         }
 
         /// <summary>

@@ -99,7 +99,7 @@ namespace Enterprise.Tests.MobileShop
         }
 
         [Fact]
-        public void LoginRunsTheMobilePosOperatorDownload()
+        public void LoginAndDownloadsRunTheMobilePosQueries()
         {
             RunInDomain(Login);
         }
@@ -113,6 +113,10 @@ namespace Enterprise.Tests.MobileShop
             Assert.False(result.State);
             Assert.StartsWith("下载操作员失败： System.Data.SqlClient.SqlException", result.Msg);
             Assert.Contains("DownloadDAL.OperatorInfo", result.Msg);
+
+            Assert.Contains("DownloadDAL.DownloadOperPur", new ConfigController().DownloadData("dev1", "Permission").Msg);
+            Assert.Contains("DownloadDAL.DownloadPayModes", new ConfigController().DownloadData("dev1", "PayConfig").Msg);
+            Assert.Contains("DownloadDAL.Dish[", new ConfigController().DownloadData("dev1", "Dishinfos").Msg);
         }
 
         [Fact]

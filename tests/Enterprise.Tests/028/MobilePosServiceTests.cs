@@ -21,6 +21,13 @@ namespace Enterprise.Tests.MobilePOS
         [DllImport("libdl.so.2")]
         private static extern IntPtr dlopen(string file, int mode);
 
+        /// <summary>Mono looks for the native stand-ins beside the assemblies, but the test runner runs shadow copies: load them first.</summary>
+        internal static void LoadNativeStandIns()
+        {
+            foreach (var lib in new[] { "libzlibwapi.so", "libissxskp2015.so" })
+                Assert.NotEqual(IntPtr.Zero, dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, lib), 2 | 0x100));
+        }
+
         /// <summary>zlib format (RFC 1950): header, deflate data, Adler-32.</summary>
         private static byte[] Zlib(string text)
         {
@@ -74,9 +81,7 @@ namespace Enterprise.Tests.MobilePOS
             listener.Stop();
             var url = "http://127.0.0.1:" + port + "/";
             MobilePosConfig.Current.ServicePort = port;
-            // Mono looks for the native stand-ins beside the assemblies, but the test runner runs shadow copies: load them first
-            foreach (var lib in new[] { "libzlibwapi.so", "libissxskp2015.so" })
-                Assert.NotEqual(IntPtr.Zero, dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, lib), 2 | 0x100));
+            LoadNativeStandIns();
             // the window opens the service as it loads, on its thread's message loop as in the program
             var testContext = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
