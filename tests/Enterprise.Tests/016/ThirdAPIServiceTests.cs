@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Text;
-using System.Threading.Tasks;
 using EVMETOR;
 using EVMETOR.Client.Common.Business;
 using EVMETOR.Core.Data;
@@ -106,23 +104,13 @@ insert into cybr_u_orderdish values ('B2612130002','T02','P2612130002',1,'0101',
         [Fact]
         public void AConfirmFailedOnALockedTableIsRetriedOnceAndReachesTheTableOrderAndCost()
         {
-            // the head office's services: no dishes, no discount scheme, no settings
+            // the head office's services as README starts them: no data for this store, no table opened
             ClientConfig.Current.ServerWebAddr = "http://127.0.0.1:18216";
-            var headOffice = new HttpListener();
-            headOffice.Prefixes.Add("http://127.0.0.1:18216/");
-            headOffice.Start();
-            Task.Run(() =>
-            {
-                while (true)
-                {
-                    var context = headOffice.GetContext();
-                    var reply = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath.EndsWith("/GetAllDishes") ? "{\"Result\":[]}" : "{\"Result\":null}");
-                    context.Response.OutputStream.Write(reply, 0, reply.Length);
-                    context.Response.Close();
-                }
-            });
+            var headOffice = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HeadOffice.exe") + "\" 18216")
+                { UseShellExecute = false, RedirectStandardOutput = true });
             try
             {
+                headOffice.StandardOutput.ReadLine();
                 var service = new ThirdAPIService();
                 var confirm = new ThirdConfirmOrderParamModel
                 {
@@ -135,6 +123,7 @@ insert into cybr_u_orderdish values ('B2612130002','T02','P2612130002',1,'0101',
                 pg.ExecuteQueryAsSingle("update cybr_bt_table set ch_lockflag = 'N' where ch_tableno = 'T01'");
                 Assert.True(service.OrderConfirm("0001", confirm).State);
                 Assert.Contains("已经落单", service.OrderConfirm("0001", confirm).Msg);
+                Assert.Contains("开台失败", service.OrderConfirm("0001", new ThirdConfirmOrderParamModel { table_no = "T02", dish_lst = confirm.dish_lst }).Msg);
 
                 Assert.Contains("\"num_cost\":82.00", Call("GetTableInfo", "0001", "T01").Data);
                 var open = (ThirdTableOrderModel)service.GetTableOrderInfo("0001", "T01", null, "view").Data;
@@ -144,7 +133,7 @@ insert into cybr_u_orderdish values ('B2612130002','T02','P2612130002',1,'0101',
             }
             finally
             {
-                headOffice.Close();
+                headOffice.Kill();
             }
         }
 
