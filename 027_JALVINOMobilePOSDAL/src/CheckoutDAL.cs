@@ -94,7 +94,7 @@ namespace JALVINO.MobilePOS.DAL
                 }
 
                 string msg = string.Empty;
-                var checkResult = this.checkout(orderMaster, checkoutMaster, "N", "Q000", tablesPerson,
+                var checkResult = this.checkout(orderMaster, checkoutMaster, "N", "Q000", 1,
                                                 request.Data.master.vch_operID, ref msg);
 
                 if (checkResult)

@@ -7,6 +7,9 @@ using JalviNo.Dinner.MobileShop.NetworkMiddleware.Model;
 using JalviNo.Dinner.MobileShop.NetworkMiddleware.Model.Pad;
 using Newtonsoft.Json.Linq;
 using Cybr_bt_dish = JALVINO.MobilePOS.ServiceModel.Cybr_bt_dish;
+using Cybr_bt_dish_series = JALVINO.MobilePOS.ServiceModel.Cybr_bt_dish_series;
+using Cybr_bt_dish_spec = JALVINO.MobilePOS.ServiceModel.Cybr_bt_dish_spec;
+using Cybr_bt_dish_type = JALVINO.MobilePOS.ServiceModel.Cybr_bt_dish_type;
 using DownloadDish = JALVINO.MobilePOS.ServiceModel.DownloadDish;
 using PosDishRequest = JALVINO.MobilePOS.ServiceModel.Request<JALVINO.MobilePOS.ServiceModel.DownloadDish>;
 using PosRequest = JALVINO.MobilePOS.ServiceModel.Request<JALVINO.MobilePOS.ServiceModel.DefaultRequest>;
@@ -44,20 +47,46 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
         }
 
         /// <summary>
-        /// 菜品（027 的设备菜品下载 DownloadDAL.Dish：下发到本门店的菜品，门店价格），每个菜品一行
+        /// 菜品（027 的设备菜品下载 DownloadDAL.Dish，按 DishCls 给设备的每个大类下载：下发到本门店的菜品，门店价格），
+        /// 大类名取自 DishCls，小类名取自 DishSubCls；多规格菜品每个规格（DishMultSpec）一行，否则每个菜品一行
         /// </summary>
         public APIResult GetDishs(Request<DefaultRequest> param)
         {
-            var result = Pos(() => new DownloadDAL().Dish(new PosDishRequest { DeviceId = param.DeviceId, Data = new DownloadDish { isMobilePOS = "Y" } }));
-            if (result.Data is JArray dishes)
+            var request = new PosRequest { DeviceId = param.DeviceId };
+            var series = Pos(() => new DownloadDAL().DishCls(request));
+            var types = Pos(() => new DownloadDAL().DishSubCls(request));
+            var specs = Pos(() => new DownloadDAL().DishMultSpec(request));
+            var failed = new[] { series, types, specs }.FirstOrDefault(r => !r.State);
+            if (failed != null)
             {
-                result.Data = dishes.ToObject<List<Cybr_bt_dish>>().Select(d => new PageDishModel
-                {
-                    ID = d.ch_dishno.Trim(), Code = d.vch_subno, Name = d.vch_dishname, piny = d.vch_spell, DishSpec = d.vch_spec, Price = d.num_price1,
-                    seriesno = d.ch_seriesno, TypeNo = d.ch_typeno
-                }).ToList();
+                return failed;
             }
-            return Page(param, result);
+            var typeList = Rows<Cybr_bt_dish_type>(types);
+            var specList = Rows<Cybr_bt_dish_spec>(specs);
+            var rows = new List<PageDishModel>();
+            foreach (var cls in Rows<Cybr_bt_dish_series>(series))
+            {
+                var dishes = Pos(() => new DownloadDAL().Dish(new PosDishRequest { DeviceId = param.DeviceId, Data = new DownloadDish { isMobilePOS = "Y", clsNo = cls.ch_seriesno } }));
+                if (!dishes.State)
+                {
+                    return dishes;
+                }
+                foreach (var d in Rows<Cybr_bt_dish>(dishes))
+                {
+                    var dishSpecs = d.isMultSpec == "Y" ? specList.Where(s => s.ch_dishno == d.ch_dishno.Trim()).ToList() : new List<Cybr_bt_dish_spec>();
+                    if (dishSpecs.Count == 0)
+                    {
+                        dishSpecs.Add(new Cybr_bt_dish_spec { vch_spec = d.vch_spec, num_price1 = d.num_price1.GetValueOrDefault() });
+                    }
+                    var typeName = typeList.FirstOrDefault(t => t.ch_typeno == d.ch_typeno)?.vch_typename;
+                    rows.AddRange(dishSpecs.Select(s => new PageDishModel
+                    {
+                        ID = d.ch_dishno.Trim(), Code = d.vch_subno, Name = d.vch_dishname, piny = d.vch_spell, DishSpec = s.vch_spec, Price = s.num_price1,
+                        seriesno = d.ch_seriesno, seriesname = cls.vch_seriesname, TypeNo = d.ch_typeno, Type = typeName
+                    }));
+                }
+            }
+            return Page(param, new APIResult { State = true, Data = rows });
         }
 
         public APIResult GetEatWays(Request<DefaultRequest> param)
@@ -153,6 +182,11 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
         public APIResult GetDishesIncrement(Request<DefaultRequest> param)
         {
             return Page(param, Query(new { param.DeviceId, param.PageIndex, param.PageSize, param.TimeStamp }));
+        }
+
+        private static List<T> Rows<T>(APIResult result)
+        {
+            return (result.Data as JArray)?.ToObject<List<T>>() ?? new List<T>();
         }
 
         /// <summary>

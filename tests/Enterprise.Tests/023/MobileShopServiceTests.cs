@@ -116,7 +116,7 @@ namespace Enterprise.Tests.MobileShop
 
             Assert.Contains("DownloadDAL.DownloadOperPur", new ConfigController().DownloadData("dev1", "Permission").Msg);
             Assert.Contains("DownloadDAL.DownloadPayModes", new ConfigController().DownloadData("dev1", "PayConfig").Msg);
-            Assert.Contains("DownloadDAL.Dish[", new ConfigController().DownloadData("dev1", "Dishinfos").Msg);
+            Assert.Contains("DownloadDAL.DishCls[", new ConfigController().DownloadData("dev1", "Dishinfos").Msg);
         }
 
         [Fact]

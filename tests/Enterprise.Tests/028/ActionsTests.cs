@@ -121,9 +121,10 @@ insert into cybr_u_orderdish (ch_payno, ch_dishno, num_num, num_back, num_price,
             Assert.Contains("**现金 38.00", rows);
             Assert.Contains("**会员充值 0.00", rows);
 
-            // the host's till holds no member data
-            var member = new JALVINO.MobilePOS.Actions.Services.XSK.MemberService().Query(Parse<Request<MemberQuery>>("{\"Data\":{\"Content\":\"13800000000\"}}"));
-            Assert.Contains("查无此会员", member);
+            // the host's till holds no member data: settlement info for a card answers its refusal as JSON
+            var settlement = new JALVINO.MobilePOS.Actions.Services.XSK.ReportService().Query(Parse<Request<ReportQuery>>(
+                "{\"Data\":{\"ReportName\":\"SettlementInfoQuery\",\"ReportParms\":[{\"Name\":\"TableNo\",\"StrData\":\"A1\"},{\"Name\":\"cardId\",\"StrData\":\"C100\"}]}}"));
+            Assert.Equal("查无此会员！", (string)JObject.Parse(settlement)["Message"]);
         }
     }
 }

@@ -1091,7 +1091,7 @@ namespace JALVINO.MobilePOS.Actions.Services.XSK
                         var memberResultData = JsonConvert.DeserializeObject<Response<MemberQueryResponse>>(new MemberService().Query(eRequest));
                         if (memberResultData.Code == Codes.FAILED)
                         {
-                            return new Response<PersonalCenterMyBillResult> { Code = Codes.FAILED, Message = memberResultData.Message }.ToString();
+                            return new Response<PersonalCenterMyBillResult> { Code = Codes.FAILED, Message = memberResultData.Message }.ToJson();
                         }
                         var disCountsMemberRequest = new Request<DisCountsMember>
                         {
