@@ -54,12 +54,11 @@ namespace JalviNo.Dinner.MobileShop.ClientMiddleware.Business
         {
             var request = new PosRequest { DeviceId = param.DeviceId };
             var series = Pos(() => new DownloadDAL().DishCls(request));
-            var types = Pos(() => new DownloadDAL().DishSubCls(request));
-            var specs = Pos(() => new DownloadDAL().DishMultSpec(request));
-            var failed = new[] { series, types, specs }.FirstOrDefault(r => !r.State);
-            if (failed != null)
+            var types = series.State ? Pos(() => new DownloadDAL().DishSubCls(request)) : series;
+            var specs = types.State ? Pos(() => new DownloadDAL().DishMultSpec(request)) : types;
+            if (!specs.State)
             {
-                return failed;
+                return specs;
             }
             var typeList = Rows<Cybr_bt_dish_type>(types);
             var specList = Rows<Cybr_bt_dish_spec>(specs);
