@@ -13,8 +13,8 @@ namespace EvmeTor.Setup
         private FrmBase _frm;
 
         /// <summary>
-        /// frm is the previous screen, shown again by btnReturn_Click. The check starts from the
-        /// constructor.
+        /// frm is the previous screen, shown again by btnReturn_Click. The check starts when the
+        /// form is first shown.
         /// </summary>
         public FrmWelcome(FrmBase frm)
         {
@@ -40,33 +40,46 @@ namespace EvmeTor.Setup
             StartPosition = FormStartPosition.CenterScreen;
             btnRecheck.ForeColor = Color.Gray;
             btnRecheck.Enabled = false;
-            checkEnvironment();
+            // The check starts once the window is shown, so its handle exists for Invoke.
+            Shown += delegate { checkEnvironment(); };
         }
 
         public void checkEnvironment()
         {
             //设置界面
-            listCheckList.BeginUpdate();
             listCheckList.Items.Clear();
             System.Threading.Thread checkThread = new System.Threading.Thread(Check);
+            checkThread.IsBackground = true;
             checkThread.Start();
-            listCheckList.EndUpdate();
         }
 
         /// <summary>
-        /// Runs on a worker thread and writes the list, progress bar, label and buttons itself; it
-        /// is the only place that sets the outcome text that btnContinue_Click reads later.
+        /// Runs the UI writes on the UI thread; once the form is closed they are dropped.
+        /// </summary>
+        private void OnUi(MethodInvoker action)
+        {
+            try { Invoke(action); }
+            catch (InvalidOperationException) { }
+        }
+
+        private void AddRow(ListViewItem item, int progress)
+        {
+            OnUi(delegate { listCheckList.Items.Add(item); progressBar.Value = progress; });
+        }
+
+        /// <summary>
+        /// Runs on a worker thread and hands every write to the list, progress bar, label and
+        /// buttons to the UI thread; it is the only place that sets the outcome text that
+        /// btnContinue_Click reads later.
         /// </summary>
         private void Check()
         {
             try
             {
                 _isVM = false;
-                Control.CheckForIllegalCrossThreadCalls = false;
                 // Only a "未通过" verdict clears this; "警告" rows still count as passed.
                 bool isInstall = true;
-                progressBar.Maximum = 100;
-                progressBar.Value = 0;
+                OnUi(delegate { progressBar.Maximum = 100; progressBar.Value = 0; });
                 // Maps each verdict to the row's StateImageIndex, 0 to 2. A verdict outside these
                 // three keys returns null, so ToString throws and the whole run ends in the outer
                 // catch with no further rows.
@@ -93,8 +106,7 @@ namespace EvmeTor.Setup
                 }
 
                 item.SubItems.Add("两路双核CPU2.0GHz或以上");
-                listCheckList.Items.Add(item);
-                progressBar.Value = 10;
+                AddRow(item, 10);
 
 
                 //获取物理内存及可用物理内存
@@ -113,8 +125,7 @@ namespace EvmeTor.Setup
                 }
 
                 item.SubItems.Add("8G或以上");
-                listCheckList.Items.Add(item);
-                progressBar.Value = 20;
+                AddRow(item, 20);
 
 
                 //获取操作系统类型
@@ -131,8 +142,7 @@ namespace EvmeTor.Setup
                 }
 
                 item.SubItems.Add("Windows Server 2008 R2服务器版或以上");
-                listCheckList.Items.Add(item);
-                progressBar.Value = 30;
+                AddRow(item, 30);
                 // Kept in its own try so a failing probe drops just this row and the other checks
                 // still run.
                 try
@@ -151,8 +161,7 @@ namespace EvmeTor.Setup
                     item.SubItems[2].ForeColor = isVM ? Color.Blue : Color.Green;
                     item.StateImageIndex = int.Parse(htStatus[sResult].ToString());
                     item.SubItems.Add("不推荐虚拟机环境");
-                    listCheckList.Items.Add(item);
-                    progressBar.Value = 35;
+                    AddRow(item, 35);
                 }
                 catch
                 { }
@@ -171,8 +180,7 @@ namespace EvmeTor.Setup
                 }
 
                 item.SubItems.Add(".Net framework 4.0 SP1");
-                listCheckList.Items.Add(item);
-                progressBar.Value = 40;
+                AddRow(item, 40);
 
 
                 // The database server is checked only when the database is installed here and
@@ -194,8 +202,7 @@ namespace EvmeTor.Setup
                     }
 
                     item.SubItems.Add("SQL Sever 2008企业版或以上");
-                    listCheckList.Items.Add(item);
-                    progressBar.Value = 50;
+                    AddRow(item, 50);
                 }
 
 
@@ -215,8 +222,7 @@ namespace EvmeTor.Setup
                     }
 
                     item.SubItems.Add("IIS7.0或以上");
-                    listCheckList.Items.Add(item);
-                    progressBar.Value = 60;
+                    AddRow(item, 60);
 
                     //万维网服务
                     sResult = "";
@@ -233,8 +239,7 @@ namespace EvmeTor.Setup
                     }
 
                     item.SubItems.Add("必须安装");
-                    listCheckList.Items.Add(item);
-                    progressBar.Value = 70;
+                    AddRow(item, 70);
 
 
                     sResult = "";
@@ -250,8 +255,7 @@ namespace EvmeTor.Setup
                     }
 
                     item.SubItems.Add("选择安装：“Web管理工具”->“IIS 6管理兼容性”-> “IIS 元数据库和IIS 6配置兼容性”");
-                    listCheckList.Items.Add(item);
-                    progressBar.Value = 70;
+                    AddRow(item, 70);
 
                     //检测IE浏览器
                     sResult = "";
@@ -267,8 +271,7 @@ namespace EvmeTor.Setup
                     }
 
                     item.SubItems.Add("IE9.0及以上");
-                    listCheckList.Items.Add(item);
-                    progressBar.Value = 80;
+                    AddRow(item, 80);
 
                     sResult = "";
                     temp = SICheckHelper.CheckIEnchancedSecurityConfiguration(ref sResult);
@@ -290,8 +293,7 @@ namespace EvmeTor.Setup
                         }
 
                         item.SubItems.Add("关闭Internet Explorer增强的安全配置");
-                        listCheckList.Items.Add(item);
-                        progressBar.Value = 90;
+                        AddRow(item, 90);
                     }
                 }
 
@@ -312,8 +314,7 @@ namespace EvmeTor.Setup
                     }
 
                     item.SubItems.Add("关闭杀毒软件");
-                    listCheckList.Items.Add(item);
-                    progressBar.Value = 90;
+                    AddRow(item, 90);
                 }
 
                 sResult = "";
@@ -332,29 +333,30 @@ namespace EvmeTor.Setup
                     }
 
                     item.SubItems.Add("关闭安全卫士");
-                    listCheckList.Items.Add(item);
-                    progressBar.Value = 100;
+                    AddRow(item, 100);
                 }
-
-                progressBar.Value = 100;
 
                 //检测工作完成后，按钮恢复
-                if (isInstall)
+                OnUi(delegate
                 {
-                    lMessage.Text = string.Format("{0}：环境检测通过！", DateTime.Now.ToString("yyyy-MM-dd"));
-                    lMessage.ForeColor = Color.Green;
-                    btnContinue.ForeColor = Color.DeepSkyBlue;
-                }
-                else
-                {
-                    // The button stays enabled on failure, because the user may still go on after
-                    // confirming in btnContinue_Click. Its text stays gray from the constructor.
-                    lMessage.Text = string.Format("{0}：环境检测未通过！\r\n{1}", DateTime.Now.ToString("yyyy-MM-dd"),"分离部署时，可忽略数据库检测！");
-                    lMessage.ForeColor = Color.Red;
-                }
-                btnContinue.Enabled = true;
-                btnRecheck.Enabled = true;
-                btnRecheck.ForeColor = Color.DarkTurquoise;
+                    progressBar.Value = 100;
+                    if (isInstall)
+                    {
+                        lMessage.Text = string.Format("{0}：环境检测通过！", DateTime.Now.ToString("yyyy-MM-dd"));
+                        lMessage.ForeColor = Color.Green;
+                        btnContinue.ForeColor = Color.DeepSkyBlue;
+                    }
+                    else
+                    {
+                        // The button stays enabled on failure, because the user may still go on after
+                        // confirming in btnContinue_Click. Its text stays gray from the constructor.
+                        lMessage.Text = string.Format("{0}：环境检测未通过！\r\n{1}", DateTime.Now.ToString("yyyy-MM-dd"),"分离部署时，可忽略数据库检测！");
+                        lMessage.ForeColor = Color.Red;
+                    }
+                    btnContinue.Enabled = true;
+                    btnRecheck.Enabled = true;
+                    btnRecheck.ForeColor = Color.DarkTurquoise;
+                });
                 try
                 {
                     SIRunEXE.RunCmd(@"C:\WINDOWS\Microsoft.NET\Framework\v4.0.30319\aspnet_regiis.exe  -i -enable");
@@ -365,14 +367,17 @@ namespace EvmeTor.Setup
             }
             catch(Exception ex)
             {
-                MessageBox.Show("检测出现错误：" + ex.Message,"错误");
-                // Continue is not re-enabled here, so after an error the user can only recheck or
-                // go back.
-                lMessage.Text = string.Format("{0}：环境检测出现错误！", DateTime.Now.ToString("yyyy-MM-dd"));
-                lMessage.ForeColor = Color.Red;
-                btnReturn.Enabled = true;
-                btnRecheck.Enabled = true;
-                btnRecheck.ForeColor = Color.DarkTurquoise;
+                OnUi(delegate
+                {
+                    MessageBox.Show("检测出现错误：" + ex.Message,"错误");
+                    // Continue is not re-enabled here, so after an error the user can only recheck or
+                    // go back.
+                    lMessage.Text = string.Format("{0}：环境检测出现错误！", DateTime.Now.ToString("yyyy-MM-dd"));
+                    lMessage.ForeColor = Color.Red;
+                    btnReturn.Enabled = true;
+                    btnRecheck.Enabled = true;
+                    btnRecheck.ForeColor = Color.DarkTurquoise;
+                });
             }
         }
 
@@ -438,11 +443,7 @@ namespace EvmeTor.Setup
         private void btnRecheck_Click(object sender, EventArgs e)
         {
             this.lMessage.Text = "";
-            listCheckList.BeginUpdate();
-            listCheckList.Items.Clear();
-            System.Threading.Thread checkThread = new System.Threading.Thread(Check);
-            checkThread.Start();
-            listCheckList.EndUpdate();
+            checkEnvironment();
         }
 
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
