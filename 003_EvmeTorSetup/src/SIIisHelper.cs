@@ -73,7 +73,7 @@ namespace EvmeTor.Setup
         {
 
             // The new ID is one above the highest existing site ID. For example, sites 1, 2 and 5
-            // give 6. A site already bound to this port is only logged, so creation goes ahead.
+            // give 6. A site already bound to this port makes this throw, so no site is created.
             int newIISWebServerID = GetWebSiteInfo(port);
             SILogger.WriteLog("查找网站是否存在返回ID偷值" + newIISWebServerID.ToString());
             using (DirectoryEntry iisNewIISWebServer = (DirectoryEntry)iisDE.Invoke("Create", new object[] { "IIsWebServer", newIISWebServerID }))
@@ -123,11 +123,12 @@ namespace EvmeTor.Setup
         {
             try
             {
-                // The whole web service is stopped first. It is started again only after the
-                // removal below succeeds; the other return paths leave it stopped.
+                // The whole web service is stopped first. It is started again on every return
+                // path below.
                 StopIIS();
                 if (!IsWebsiteExist(WebSiteName))
                 {
+                    StartIIS();
                     return "error:该站点不存在.";
                 }
 
@@ -150,6 +151,7 @@ namespace EvmeTor.Setup
                 }
                 catch (Exception)
                 {
+                    StartIIS();
                     return "error:该站点不存在.";
                 }
             }
@@ -157,6 +159,7 @@ namespace EvmeTor.Setup
             {
                 // Failures come back as text rather than exceptions. Callers tell outcomes apart
                 // by the "error:" or "successful:" prefix.
+                StartIIS();
                 return "error:删除站点失败." + ex.Message;
             }
 
@@ -314,12 +317,12 @@ namespace EvmeTor.Setup
         {
             try
             {
-                // Runs aspnet_regiis from the v2.0.50727 framework folder with -s on the fixed
-                // path below.
+                // Runs aspnet_regiis from the v2.0.50727 framework folder with -s on the metabase
+                // path of the given directory.
                 ProcessStartInfo info = new ProcessStartInfo(
                System.Environment.GetEnvironmentVariable("windir")
                + @"\Microsoft.NET\Framework\v2.0.50727\aspnet_regiis.exe");
-                string path = "W3SVC/1/ROOT";
+                string path = VDir.Path.Substring(VDir.Path.IndexOf("W3SVC", StringComparison.OrdinalIgnoreCase));
                 info.Arguments = " -s " + path;
                 //隐藏dos命令窗口 
                 info.WindowStyle = ProcessWindowStyle.Hidden;
@@ -545,18 +548,24 @@ namespace EvmeTor.Setup
                     {
                         newIISWebServerID = result + 1;
                     }
+                    bool portClash = false;
                     try
                     {
-                        // A matching binding throws into the catch just below, so a clash is only
-                        // logged and the scan goes on.
+                        // A matching binding throws into the catch just below, which logs the
+                        // clash and passes it on to the caller.
                         if (subDE.Properties["ServerBindings"][0].ToString()==(":" + port.ToString() + ":"))
                         {
+                            portClash = true;
                             throw new Exception("已经存在端口号为" + port.ToString() + "的站点。");
                         }
                     }
                     catch (Exception e)
                     {
                         SILogger.WriteLog("查看网站信息ServerComment:" + subDE.Properties["ServerComment"].Value.ToString()+e.Message);
+                        if (portClash)
+                        {
+                            throw;
+                        }
                     }
                 }
             }
@@ -572,10 +581,9 @@ namespace EvmeTor.Setup
         private static int GetWebSiteID(string serverName, string siteName)
         {
             int id = -1;
-            // siteName is a case-insensitive regex, and a partial match is enough. Bindings are
-            // tested before the comment, so "80" matches a site bound to ":8080:", and "Web"
-            // matches "MyWeb".
-            System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(siteName, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            // siteName must equal a binding or the comment in full, ignoring case. Bindings are
+            // tested before the comment.
+            System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex("^" + System.Text.RegularExpressions.Regex.Escape(siteName) + "$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             // An empty name means the local machine. A null name is not accepted.
             if (serverName.Length < 1) { serverName = "localhost"; }
             DirectoryEntry de;
@@ -732,10 +740,8 @@ namespace EvmeTor.Setup
                 foreach (DirectoryEntry objChildNode in objApppools.Children)
                 {
 
-                    // AppPoolName is a case-insensitive regex, and a partial match is enough. The
-                    // first pool in enumeration order whose name contains it is deleted, e.g.
-                    // "api" could remove "Db1_api".
-                    System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(AppPoolName, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                    // The pool whose name equals AppPoolName in full, ignoring case, is deleted.
+                    System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex("^" + System.Text.RegularExpressions.Regex.Escape(AppPoolName) + "$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                     if (reg.Match(objChildNode.Name).Success)
                     {
                         flag = true;
@@ -748,7 +754,7 @@ namespace EvmeTor.Setup
                 {
                     return "error:应用程序池未找到,删除失败.";
                 }
-                return "error:删除应用程序池成功";
+                return "successful:删除应用程序池成功";
 
 
             }
