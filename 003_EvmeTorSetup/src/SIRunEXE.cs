@@ -48,6 +48,8 @@ namespace EvmeTor.Setup
             try
             {
                 Process processCmd = Process.Start(startInfo);
+                processCmd.BeginOutputReadLine();
+                processCmd.BeginErrorReadLine();
                 processCmd.StandardInput.WriteLine(cmdStr);
                 // Sending "exit" is what lets cmd.exe end; without it WaitForExit would wait
                 // forever on the open shell.
