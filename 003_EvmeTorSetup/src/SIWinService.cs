@@ -52,11 +52,12 @@ namespace EvmeTor.Setup
             {
                 times++;
                 SILogger.WriteLog("--服务存在，启动：" + serviceName);
-                // A single retry is made; the original exception is still thrown after the retry
-                // returns.
+                // A single retry is made; the original exception is thrown only when no retry is
+                // made, and a failed retry throws its own exception.
                 if (times < 2)
                 {
                     InstallService(stateSaver, filePath, serviceName, times);
+                    return;
                 }
                 throw ex;
             }
