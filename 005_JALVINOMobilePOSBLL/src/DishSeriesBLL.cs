@@ -77,7 +77,7 @@ namespace JALVINO.MobilePOS.BLL
             parents.ForEach(s =>
             {
                 //获取父类别的子类别
-                s.Children = list.Where(t => t.ParentNo.Equals(s.No)).OrderBy(t => t.No).ToList();
+                s.Children = list.Where(t => t.ParentNo != null && t.ParentNo.Equals(s.No)).OrderBy(t => t.No).ToList();
             });
 
             return parents;
