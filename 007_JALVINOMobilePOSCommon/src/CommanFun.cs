@@ -308,8 +308,10 @@ namespace JALVINO.MobilePOS.Common
             int buflen = length + 4;
             byte[] outbuffer = new byte[buflen];
 
-            // The arrays are not pinned by a GCHandle. Their addresses are passed straight to the
+            // The arrays are pinned by a GCHandle while their addresses are passed to the
             // native call.
+            GCHandle hin = GCHandle.Alloc(source, GCHandleType.Pinned);
+            GCHandle hout = GCHandle.Alloc(outbuffer, GCHandleType.Pinned);
             IntPtr inptr = Marshal.UnsafeAddrOfPinnedArrayElement(source, 0);
             IntPtr outptr = Marshal.UnsafeAddrOfPinnedArrayElement(outbuffer, 0);
 
@@ -317,7 +319,16 @@ namespace JALVINO.MobilePOS.Common
 
             strDevice = string.Empty;
             jsonData = string.Empty;
-            int ret = httpCommDecrypt(inptr, length, sbDevice, outptr, buflen);
+            int ret;
+            try
+            {
+                ret = httpCommDecrypt(inptr, length, sbDevice, outptr, buflen);
+            }
+            finally
+            {
+                hin.Free();
+                hout.Free();
+            }
             // Codes 0 and 1 are success. Codes 2–5 and anything else throw with a user-facing
             // message, so the method only ever returns 0 or 1.
             if (ret == 0 || ret == 1)
@@ -463,13 +474,22 @@ namespace JALVINO.MobilePOS.Common
         {
             int length = 256;
             byte[] bybuffer = new byte[length];
+            GCHandle hbuf = GCHandle.Alloc(bybuffer, GCHandleType.Pinned);
             IntPtr ip = Marshal.UnsafeAddrOfPinnedArrayElement(bybuffer, 0);
 
             // Converting decimal to double can lose precision on amounts with many significant
             // digits.
             double value = (double)amt;
 
-            int ret = of_amt_encrypt(value, ip, length);
+            int ret;
+            try
+            {
+                ret = of_amt_encrypt(value, ip, length);
+            }
+            finally
+            {
+                hbuf.Free();
+            }
             if (ret != 0) throw new ApplicationException("充值金额加密发生异常！");
 
             return Encoding.Default.GetString(bybuffer).TrimEnd(new char[] { '\0' });
