@@ -14,7 +14,7 @@ namespace JALVINO.MobilePOS.Common
     public class Logger
     {
         /// <summary>
-        /// Only LogCheckout takes this lock. RecordString, Debug and ErrorLog can race with each
+        /// Only LogCheckout and Debug take this lock. RecordString and ErrorLog can race with each
         /// other or with other threads on the same file.
         /// </summary>
         private static object _lock_log = new object();
@@ -87,6 +87,8 @@ namespace JALVINO.MobilePOS.Common
         /// <param name="msg">日志内容</param>
         public static void Debug(string msg)
         {
+            lock (_lock_log)
+            {
             // ApplicationBase is concatenated with no separator, so it must already end with a
             // backslash for "Log" to land inside it.
             string dir = string.Format(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "{0}", "Log");
@@ -115,6 +117,7 @@ namespace JALVINO.MobilePOS.Common
             sw.Write(strings + "\r\n");
             sw.Flush();
             sw.Close();
+            }
         }
 
         /// <summary>
