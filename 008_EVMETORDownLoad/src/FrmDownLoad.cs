@@ -533,6 +533,7 @@ namespace EVMETOR.DownLoad
             try
             {
                 bool needReDownLoad = false;
+                bool copyFailed = false;
                 foreach (var f in files)
                 {
                     DisplayMsg(string.Format("正在更新文件:{0}", f.Name), 0);
@@ -554,6 +555,7 @@ namespace EVMETOR.DownLoad
                     {
                         msg = string.Format("覆盖文件{0}失败:" + ex.Message.ToString(), f.DownloadFileName);
                         Program.Log("覆盖文件失败:" + ex.ToString());
+                        copyFailed = true;
                         continue;
                     }
 
@@ -584,14 +586,24 @@ namespace EVMETOR.DownLoad
                             Program.Log(string.Format("文件[{0}]不存在，下载数据异常，将重新进行下载", f.TempFile.ToString()));
                             return false;
                         }
+                        if (f.DownloadFileName.ToLower().Contains("evmetor.download"))
+                            continue;
                         File.Copy(f.TempFile, f.TargetFile, true);
                         //增加下载完文件备份操作,不确定当前服务端下载文件是否存在目录结构
-                        File.Copy(f.TempFile, Path.Combine(DownBakFile, f.RelativePath, f.Name), true);
+                        if (string.IsNullOrEmpty(f.RelativePath) || f.RelativePath.Equals(@"\") || f.RelativePath.Equals(@"/"))
+                        {
+                            File.Copy(f.TempFile, Path.Combine(DownBakFile, f.Name), true);
+                        }
+                        else
+                        {
+                            Directory.CreateDirectory(Path.Combine(DownBakFile, f.RelativePath));
+                            File.Copy(f.TempFile, Path.Combine(DownBakFile, f.RelativePath, f.Name), true);
+                        }
                     }
 
                 }
 
-                return true;
+                return needReDownLoad || !copyFailed;
             }
             catch (Exception e)
             {
@@ -625,7 +637,7 @@ namespace EVMETOR.DownLoad
                         return f;
                     }).ToList();
 
-                _listFiles.Clear();
+                List<ColModel> cols = new List<ColModel>();
                 int iIndex = 0;
                 files.ForEach(x =>
                 {
@@ -636,13 +648,15 @@ namespace EVMETOR.DownLoad
                         path = x.TempFile,
                         Index = iIndex
                     };
-                    _listFiles.Add(c);
+                    cols.Add(c);
                     iIndex++;
                 }
                 );
                 DisplayMsg("获取下载文件列表...", 0);
-                this.BeginInvoke(new MethodInvoker(() =>
+                this.Invoke(new MethodInvoker(() =>
                     {
+                        _listFiles.Clear();
+                        _listFiles.AddRange(cols);
                         this.dgvDown.DataSource = _listFiles;
                         this.dgvDown.Refresh();
                     }
