@@ -243,6 +243,7 @@ namespace ImprtCy
                 return;
             }
 
+            chkAll_CheckedChanged(null, null);
             // Value is set to the row index, so Maximum is the last index. With 29 rows the bar
             // runs from 0 to 28.
             progressBar.Maximum = dgvTables.Rows.Count - 1;
@@ -355,7 +356,7 @@ namespace ImprtCy
                 if (!File.Exists(fullPath))
                 {
                     // Unticking the row here makes the import loop skip this table. It stays
-                    // unticked for later imports until chkAll sets every row again.
+                    // unticked until the next import or export sets every row again.
                     dgvTables.Rows[i].Cells[2].Value = "false";
                     errMsg = errMsg + dgvTables.Rows[i].Cells["Name"].EditedFormattedValue.ToString().Trim() + " 无导入文件!\n"; 
                 }
@@ -370,6 +371,7 @@ namespace ImprtCy
         public void CheckImport()
         {
             string errMsg = string.Empty;
+            chkAll_CheckedChanged(null, null);
             // The user may go on with files missing. Their rows were unticked above, so only
             // tables whose files exist are imported.
             if (!CheckAllFileExists(ref errMsg))
