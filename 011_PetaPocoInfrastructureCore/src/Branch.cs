@@ -140,12 +140,12 @@ namespace PetaPoco.Infrastructure.Core.Repositories
         public string GetRecordCount(string keyword)
         {
             var sql = Sql.Builder.Append("SELECT COUNT(0) FROM ( ");
-            // Without a keyword, this counts every row in t_hq_branch_info.
-            sql.Append("select ch_branchno,vch_company,vch_address from t_hq_branch_info ");
+            // Only registered, not stopped, micro-enabled branches are counted, as in the list.
+            sql.Append("select ch_branchno,vch_company,vch_address from t_hq_branch_info where ch_regflag='Y' and ch_stopflag='N' and IsOpenMicro='1' ");
             if (!string.IsNullOrEmpty(keyword))
             {
-                // The registration and stop filters are added only when a keyword is given.
-                sql.Append("where ch_regflag='Y' and ch_stopflag='N' and ");
+                // The keyword filter is added only when a keyword is given.
+                sql.Append("and ");
                 sql.Append("(vch_company like @0 ", new object[] { "%" + keyword + "%" });
                 sql.Append("or ");
                 sql.Append("vch_address like @0 )", new object[] { "%" + keyword + "%" });
