@@ -115,7 +115,7 @@ namespace PetaPoco.Infrastructure.Core.Repositories
             sql.Append("from(select x1.*,x2.ch_qtyflag from cybr_cp_dish_memo x1 left join dbo.cybr_cp_memo x2 on x1.ch_memono=x2.ch_no) as a ");
             sql.Append("join ");
             sql.Append("(");
-            sql.Append("select a.ch_dishno,ch_typeno,vch_dishname,ch_branchno from cybr_bt_dish as a ");
+            sql.Append("select a.ch_dishno,ch_typeno,vch_dishname,b.ch_branchno from cybr_bt_dish as a ");
             sql.Append("join (  ");
             sql.Append("SELECT ch_branchno,ch_dishno FROM t_hq_dish_download ");
             // Without branchs, every downloaded dish at every branch joins in, so one memo can
