@@ -116,7 +116,7 @@ namespace PetaPoco.Infrastructure.Core.Repositories
             // Only deposit mode '1' rows are included, and the '保本金额' memo rows are excluded on
             // the next line.
             sql.Append("SELECT int_flowid,money,integral,dt_operdate,dt_date,ch_deposit_mode,vch_memo FROM dbo.t_hq_m_deposit where vch_memberno=@0 and ch_deposit_mode='1' ", new object[] { MemberNo });
-            sql.Append("and vch_memo != '保本金额' ");
+            sql.Append("and (vch_memo is null or vch_memo != '保本金额') ");
             sql.Append(") T ");
             sql.Append(") TT ");
             sql.Append("WHERE TT.Row between '" + startIndex + "' and '" + endIndex + "' ");
@@ -150,7 +150,7 @@ namespace PetaPoco.Infrastructure.Core.Repositories
             sql.Append(")AS Row, T.* ");
             sql.Append("from ( ");
             sql.Append("SELECT int_flowid,money,integral,dt_operdate,dt_date,ch_deposit_mode,vch_memo FROM dbo.t_hq_m_deposit where vch_memberno=@0 and ch_deposit_mode='1' ", new object[] { MemberNo });
-            sql.Append("and vch_memo != '保本金额' ");
+            sql.Append("and (vch_memo is null or vch_memo != '保本金额') ");
             sql.Append(") T ");
             sql.Append(") TT ");
             return base.Scalar(sql);
