@@ -85,7 +85,7 @@ namespace PetaPoco.Infrastructure.Core.Repositories
             // Only deposit modes 1, 2, 5 and 9 are listed.
             sql.Append("WHERE vch_memberno = @0 AND ch_deposit_mode IN ('1','2','5','9') ", new object[] { memberNo });
             // Rows whose memo equals '保本金额' are left out. The newest flow id comes first.
-            sql.Append("and vch_memo != '保本金额' order by int_flowID desc ");
+            sql.Append("and (vch_memo IS NULL OR vch_memo != '保本金额') order by int_flowID desc ");
             return base.Query(sql).ToList();
         }
 
