@@ -111,7 +111,7 @@ namespace PetaPoco.Infrastructure.Core.Repositories
             if (!string.IsNullOrEmpty(branchs))
             {
                 // PetaPoco expands the list into one parameter per branch, for example @0,@1.
-                sql.Append("and BranchNo in (@0)", new object[] { SplitBranchs(branchs) });
+                sql.Append("and b.BranchNo in (@0)", new object[] { SplitBranchs(branchs) });
             }
             return base.Query(sql).ToList();
         }
