@@ -13,11 +13,11 @@ namespace EVMETOR.Food.ThirdAPI.Middleware {
             this.MethodParams = new List<string>();
         }
         /// <summary>
-        /// Field 3 is Data and fields 4 onward are MethodParams. Data is read only when at least
-        /// one parameter follows, so a four-field message leaves Data null.
+        /// Field 3 is Data and fields 4 onward are MethodParams. Data is read whenever field 3
+        /// is present, even if no parameter follows.
         /// </summary>
         public CallClientMessage(string message) : base(message) {
-            if (this.Params.Length > 4) {
+            if (this.Params.Length > 3) {
                 this.MethodParams = System.Linq.Enumerable.ToList(this.Params.Skip<string>(4).Take(this.Params.Length - 4));
                 this.Data = this.Params[3];
             } else {
