@@ -37,7 +37,7 @@ namespace EVMETOR.Food.ThirdAPI.Middleware
             }
             if (builder.DataSource.StartsWith(".,"))
             {
-                builder.DataSource = builder.DataSource.Replace(".,", "127.0.0.1");
+                builder.DataSource = builder.DataSource.Replace(".,", "127.0.0.1,");
             }
             // The stored user and password are decrypted. Each replaces the stored value only when
             // the result is not blank.
