@@ -338,12 +338,17 @@ namespace EVMETOR.ServerManagement
             msg = string.Empty;
             try
             {
-                DirectoryEntry ent = new DirectoryEntry(@"IIS://localhost/W3SVC/AppPools");
-                DirectoryEntry apppool = ent.Children.Find("AppPoolForums", "IIsApplicationPool");
-                apppool.Invoke("Start", null);
-
-                ent.CommitChanges();
-                ent.Close();
+                ServiceController w3svc = ServiceController.GetServices().Where(s => s.ServiceName == "W3SVC").FirstOrDefault();
+                if (w3svc == null)
+                {
+                    msg = "服务不存在，无法修复";
+                    return false;
+                }
+                if (w3svc.Status != ServiceControllerStatus.Running)
+                {
+                    w3svc.Start();
+                    w3svc.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 0, 30));
+                }
                 return true;
             }
             catch (Exception ex)
