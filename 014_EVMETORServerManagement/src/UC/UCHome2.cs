@@ -40,6 +40,7 @@ namespace EVMETOR.ServerManagement.UC
         {
             // ReportProgress values run from 1 to 100, so the bar's range is fixed at 100 before
             // the value is set.
+            if (this._backgroundWorker.CancellationPending) return;
             this.pBar.Maximum = 100;
             this.pBar.Value = e.ProgressPercentage;
             // Every ReportProgress call in DoWork passes a string as its state.
@@ -48,6 +49,7 @@ namespace EVMETOR.ServerManagement.UC
 
         private void _backgroundWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Cancelled) return;
             // All checks are done here, so the panel is rebuilt to show only items whose Status is
             // not exactly "正常". Passed items disappear from the list.
             this.flowDetail.Controls.Clear();
@@ -79,6 +81,7 @@ namespace EVMETOR.ServerManagement.UC
             _backgroundWorker.ReportProgress(1, "正在进行初始化......");
             Thread.Sleep(1000);
 
+            if (_backgroundWorker.CancellationPending) { e.Cancel = true; return; }
             _backgroundWorker.ReportProgress(10, "正在检查数据库服务......");
             //检查数据库服务
             ServiceUtility.CheckSqlServer(ref _msg);
@@ -111,6 +114,7 @@ namespace EVMETOR.ServerManagement.UC
             }
             Thread.Sleep(1000);
 
+            if (_backgroundWorker.CancellationPending) { e.Cancel = true; return; }
             _backgroundWorker.ReportProgress(25, "正在检查软锁服务......");
             //检查软锁
             ItemViewModel item3 = ServiceUtility.CheckSoftLock(ref _msg);
@@ -118,6 +122,7 @@ namespace EVMETOR.ServerManagement.UC
             CreateUCItem(item3);
             Thread.Sleep(1000);
 
+            if (_backgroundWorker.CancellationPending) { e.Cancel = true; return; }
             _backgroundWorker.ReportProgress(35, "正在检查许可服务......");
             //检查许可服务
             ItemViewModel item4 = ServiceUtility.CheckXKService(ref _msg);
@@ -125,6 +130,7 @@ namespace EVMETOR.ServerManagement.UC
             this.CreateUCItem(item4);
             Thread.Sleep(1000);
 
+            if (_backgroundWorker.CancellationPending) { e.Cancel = true; return; }
             _backgroundWorker.ReportProgress(45, "正在检查IIS服务......");
             //检查IIS
             ItemViewModel item5 = ServiceUtility.CheckIISService(ref _msg);
@@ -132,10 +138,12 @@ namespace EVMETOR.ServerManagement.UC
             this.CreateUCItem(item5);
             Thread.Sleep(1000);
 
+            if (_backgroundWorker.CancellationPending) { e.Cancel = true; return; }
             _backgroundWorker.ReportProgress(60, "正在查询商户信息......");
             ServiceUtility.InitShopList();
             Thread.Sleep(1000);
 
+            if (_backgroundWorker.CancellationPending) { e.Cancel = true; return; }
             _backgroundWorker.ReportProgress(80, "正在检查商户服务......");
             //检查商户
             if (ServiceUtility._ListShopView.Count > 0)
@@ -146,6 +154,7 @@ namespace EVMETOR.ServerManagement.UC
                 {
                     foreach (ItemViewModel item in item6List)
                     {
+                        if (_backgroundWorker.CancellationPending) { e.Cancel = true; return; }
                         this.CreateUCItem(item);
                         Thread.Sleep(1000);
                     }
@@ -153,6 +162,7 @@ namespace EVMETOR.ServerManagement.UC
             }
             Thread.Sleep(5000);
 
+            if (_backgroundWorker.CancellationPending) { e.Cancel = true; return; }
             _backgroundWorker.ReportProgress(100, "检测完成，正在汇总信息......");
         }
 
