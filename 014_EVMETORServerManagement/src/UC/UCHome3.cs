@@ -31,9 +31,8 @@ namespace EVMETOR.ServerManagement.UC
         public void UCHome3_MouseWheel(object sender, MouseEventArgs e)
         {
             Point evPoint = new Point(e.X, e.Y);
-            Point offset = Location;
 
-            evPoint.Offset(offset.X, Location.Y);
+            evPoint = PointToScreen(evPoint);
             if (panDetail.Controls.Contains(ucDetail1))
             {
                 Rectangle container = ucDetail1.RectangleToScreen(ucDetail1.DisplayRectangle);
@@ -70,10 +69,14 @@ namespace EVMETOR.ServerManagement.UC
             lbPer.Text = e.ProgressPercentage.ToString();
             // This counts the items whose status is not "正常". The wording says the check is done
             // only once 100 has been reported.
-            var ls = _ListUC.OfType<UCCheckItem>().ToList().FindAll(x =>
+            List<UCCheckItem> ls;
+            lock (_ListUC)
+            {
+                ls = _ListUC.OfType<UCCheckItem>().ToList().FindAll(x =>
                 {
                     return x._CurrentView.Status != "正常";
                 });
+            }
 
             if (ls.Count == 0)
             {
@@ -105,6 +108,13 @@ namespace EVMETOR.ServerManagement.UC
         /// <param name="e"></param>
         void _backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                lbCurrentCheck.Text = "检测失败";
+                btnAction.MyText = "重新检测";
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             //清空显示问题 
             ucDetail2.Clear();
             //显示具体问题（问题列表中显示问题的具体描述）
@@ -294,7 +304,10 @@ namespace EVMETOR.ServerManagement.UC
                 uc = new UCCheckItem(item);
                 uc.btnRepairDelegate += StartRepir;  //给每一项添加修复事件
                 //展示列表
-                _ListUC.Add(uc);
+                lock (_ListUC)
+                {
+                    _ListUC.Add(uc);
+                }
             }
 
             // CreateUCItem runs on the worker thread, so the add to the live list is posted to the
