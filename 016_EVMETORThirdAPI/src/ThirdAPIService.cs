@@ -53,6 +53,10 @@ namespace EVMETOR.ThirdAPI
 
         private static Dictionary<string, string> _wct_checkout_locks = new Dictionary<string, string>();
 
+        private static Dictionary<string, int> _wctlock_refs = new Dictionary<string, int>();
+
+        private static Dictionary<string, int> _wct_checkout_lock_refs = new Dictionary<string, int>();
+
         /// <summary>
         /// 转义SQL字符串中的单引号
         /// </summary>
@@ -1187,6 +1191,7 @@ namespace EVMETOR.ThirdAPI
             }
 
             string tableno = order.table_no;
+            string table_lock;
             lock (_wctlocks)
             {
                 if (!_wctlocks.ContainsKey(tableno))
@@ -1194,12 +1199,16 @@ namespace EVMETOR.ThirdAPI
                     Logger.WriteThirdApiLog($"【C001】Confirm落单，餐桌号：{tableno}");
                     _wctlocks.Add(tableno, Guid.NewGuid().ToString()); //init
                 }
+                table_lock = _wctlocks[tableno];
+                int refs;
+                _wctlock_refs.TryGetValue(tableno, out refs);
+                _wctlock_refs[tableno] = refs + 1;
             }
 
             var deal_lock = false;
             try
             {
-                Monitor.TryEnter(_wctlocks[tableno], 15000, ref deal_lock);
+                Monitor.TryEnter(table_lock, 15000, ref deal_lock);
                 if (deal_lock)
                 {
                     Logger.WriteThirdApiLog($"【C002】Confirm落单，加锁，超时时间15秒，餐桌号：{tableno}");
@@ -1219,6 +1228,11 @@ namespace EVMETOR.ThirdAPI
                         this.VoiceAlert();   //播报
                     }
                 }
+                else
+                {
+                    result.State = false;
+                    result.Msg = $"餐桌【{tableno}】正在处理中，请稍后重试！";
+                }
             }
             catch (Exception ex)
             {
@@ -1231,8 +1245,15 @@ namespace EVMETOR.ThirdAPI
                 if (deal_lock)
                 {
                     Logger.WriteThirdApiLog($"【C004】Confirm落单执行完成，解锁，餐桌号：{tableno}");
-                    Monitor.Exit(_wctlocks[tableno]);
-                    _wctlocks.Remove(tableno);
+                    Monitor.Exit(table_lock);
+                }
+                lock (_wctlocks)
+                {
+                    if (--_wctlock_refs[tableno] == 0)
+                    {
+                        _wctlocks.Remove(tableno);
+                        _wctlock_refs.Remove(tableno);
+                    }
                 }
             }
 
@@ -1475,7 +1496,14 @@ namespace EVMETOR.ThirdAPI
                         if (flag)
                         {
                             posdb.CompleteTransaction();
-                            Print(sav_order);
+                            try
+                            {
+                                Print(sav_order);
+                            }
+                            catch (Exception pe)
+                            {
+                                Logger.WriteThirdApiLog("ConfirmNewFinish Print", pe);
+                            }
                         }
                         else
                             posdb.AbortTransaction();
@@ -1867,6 +1895,7 @@ namespace EVMETOR.ThirdAPI
             var lock_key_p = $"{billnoold}-{payno}";
             #endregion
 
+            string checkout_lock;
             lock (_wct_checkout_locks)
             {
                 if (!_wct_checkout_locks.ContainsKey(lock_key))
@@ -1874,12 +1903,16 @@ namespace EVMETOR.ThirdAPI
                     Logger.WriteWCT3Log($"【CheckOutSum #001】 KEY：{lock_key}", null);
                     _wct_checkout_locks.Add(lock_key, Guid.NewGuid().ToString()); //init
                 }
+                checkout_lock = _wct_checkout_locks[lock_key];
+                int refs;
+                _wct_checkout_lock_refs.TryGetValue(lock_key, out refs);
+                _wct_checkout_lock_refs[lock_key] = refs + 1;
             }
 
             var deal_lock = false;
             try
             {
-                Monitor.TryEnter(_wct_checkout_locks[lock_key], 15000, ref deal_lock);
+                Monitor.TryEnter(checkout_lock, 15000, ref deal_lock);
                 if (deal_lock)
                 {
                     Logger.WriteWCT3Log($"【CheckOutSum #002】结账加锁，超时时间15秒，KEY：{lock_key}", null);
@@ -2008,8 +2041,15 @@ namespace EVMETOR.ThirdAPI
                 if (deal_lock)
                 {
                     Logger.WriteWCT3Log($"【CheckOutSum #016】结账执行完成，解锁，KEY：{lock_key}");
-                    Monitor.Exit(_wct_checkout_locks[lock_key]);
-                    _wct_checkout_locks.Remove(lock_key);
+                    Monitor.Exit(checkout_lock);
+                }
+                lock (_wct_checkout_locks)
+                {
+                    if (--_wct_checkout_lock_refs[lock_key] == 0)
+                    {
+                        _wct_checkout_locks.Remove(lock_key);
+                        _wct_checkout_lock_refs.Remove(lock_key);
+                    }
                 }
             }
 
@@ -2039,7 +2079,7 @@ namespace EVMETOR.ThirdAPI
                 }
                 else if (checkout_type == "1")
                 {
-                    var res_billno = GetBillNo("0", tableno);
+                    var res_billno = GetBillNo("1", tableno);
                     currentBillNo = res_billno.Data.TryStr();
                     //未开台，线下消费转线上后，执行开台
                     if (!res_billno.State || string.IsNullOrWhiteSpace(currentBillNo))
