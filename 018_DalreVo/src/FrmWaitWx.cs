@@ -118,8 +118,8 @@ namespace DalreVo
                 if (!string.IsNullOrEmpty(GParam.WindowMax) && GParam.WindowMax == "1")
                 {
                     this.WindowState = FormWindowState.Maximized;//设置窗口最大化
-                    int centerX_savespstore = int.Parse(((decimal)(this.Width - pnlMain.Width) / 2m).ToString("N0"));//使弹出窗体水平居中
-                    int centerY_savespstore = int.Parse(((decimal)(this.Height - pnlMain.Height) / 2m).ToString("N0"));//使弹出窗体垂直居中
+                    int centerX_savespstore = int.Parse(((decimal)(this.Width - pnlMain.Width) / 2m).ToString("F0"));//使弹出窗体水平居中
+                    int centerY_savespstore = int.Parse(((decimal)(this.Height - pnlMain.Height) / 2m).ToString("F0"));//使弹出窗体垂直居中
                     this.pnlMain.Location = new Point(centerX_savespstore, centerY_savespstore);//使弹出窗体居中
                 }
                 #endregion
@@ -1329,7 +1329,7 @@ namespace DalreVo
         private void bwCancel_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             btnExit.Enabled = true;
-            if (e.Result != null && e.Result.ToString() == "1")
+            if (e.Error == null && e.Result != null && e.Result.ToString() == "1")
             {
                 this.lblMsg.Text = "交易已被撤销，顾客不会被扣款！" + Environment.NewLine + "请告知顾客，并与顾客确认！" + Environment.NewLine;
                 this._trade_status = wxpay_trade_state.REVOKED;
