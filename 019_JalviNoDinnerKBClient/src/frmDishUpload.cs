@@ -41,9 +41,6 @@ namespace JalviNo.Dinner.KB.Client
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            // Lets DoWork, running on a worker thread, write to listBox1 and progressBar1
-            // directly.
-            CheckForIllegalCrossThreadCalls = false;
             backgroundWorker1.RunWorkerAsync();
         }
 
@@ -54,16 +51,31 @@ namespace JalviNo.Dinner.KB.Client
         private void AddListLog(string log)
         {
             // With 268 px height and 12 px rows, 22 rows show, so at 30 items TopIndex becomes 8.
-            listBox1.Items.Add($"{DateTime.Now.ToString("HH:mm:ss")}:{log}");
-            //使滚动条滚动到结尾
-            listBox1.TopIndex = listBox1.Items.Count - listBox1.Height / listBox1.ItemHeight;
+            OnUi(() =>
+            {
+                listBox1.Items.Add($"{DateTime.Now.ToString("HH:mm:ss")}:{log}");
+                //使滚动条滚动到结尾
+                listBox1.TopIndex = listBox1.Items.Count - listBox1.Height / listBox1.ItemHeight;
+            });
+        }
+
+        private void OnUi(Action action)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(action);
+            }
+            else
+            {
+                action();
+            }
         }
 
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
-                this.listBox1.Items.Clear();
+                OnUi(() => this.listBox1.Items.Clear());
                 AddListLog("开始上传");
                 IBasicData service = ServiceContainer.ClientServiceContainer.Instance.GetService<IBasicData>();
                 IKBClientServicecs kbService = ServiceContainer.ClientServiceContainer.Instance.GetService<IKBClientServicecs>();
@@ -88,22 +100,25 @@ namespace JalviNo.Dinner.KB.Client
                 // uploadCount; e.g. (3 categories + 2 specs + 5 SKUs + 4 dishes + 1 recipe
                 // category + 2 sold-out rows) × 1 = 17.
                 this._uploadmumber = (catetories.Count + dishSpecS.Count + kbdishInfos.Count + dishes.Count + caiPus.Count + kbdishWarns.Count) * uploadCount;
-                this.progressBar1.Value = 0;
-                this.progressBar1.Maximum = this._uploadmumber;
+                OnUi(() =>
+                {
+                    this.progressBar1.Value = 0;
+                    this.progressBar1.Maximum = this._uploadmumber;
+                });
                 while (uploadCount > 0)
                 {
                     catetories.ForEach(i =>
                     {
                         var result = kbService.DishCtetorySync(i, ClientContext.Current.ShopId, AuthToken.app_auth_token);
                         AddListLog($"菜品字典同步（菜品大类）:{i.Name},口碑大类ID:{result.Data}");
-                        progressBar1.Value++;
+                        OnUi(() => progressBar1.Value++);
                     });
 
                     dishSpecS.ForEach(i =>
                     {
                         var result = kbService.DishSpecSync(i, ClientContext.Current.ShopId, AuthToken.app_auth_token);
                         AddListLog($"菜品字典同步（菜品规格）:{i.Name},菜品规格:{result.Data}");
-                        progressBar1.Value++;
+                        OnUi(() => progressBar1.Value++);
                     });
 
                     kbdishInfos = service.GetKbdishSkuInfos();
@@ -111,14 +126,14 @@ namespace JalviNo.Dinner.KB.Client
                     {
                         var result = kbService.DishSkuSync(i, ClientContext.Current.ShopId, AuthToken.app_auth_token);
                         AddListLog($"菜品Sku数据库同步（菜品数据）:{i.DishName},菜品数据:{result.Data}");
-                        progressBar1.Value++;
+                        OnUi(() => progressBar1.Value++);
                     });
 
                     dishes.ForEach(i =>
                     {
                         var result = kbService.DishSync(i, ClientContext.Current.ShopId, AuthToken.app_auth_token);
                         AddListLog($"菜品数据库同步（菜品数据）:{i.DishName},菜品数据:{result.Data}");
-                        progressBar1.Value++;
+                        OnUi(() => progressBar1.Value++);
                     });
 
                     Thread.Sleep(2000);
@@ -129,19 +144,19 @@ namespace JalviNo.Dinner.KB.Client
                     // The second SKU pass is added to Maximum before it runs, because ProgressBar
                     // throws once Value would exceed Maximum.
                     _uploadmumber += kbdishInfos.Count();
-                    progressBar1.Maximum = _uploadmumber;
+                    OnUi(() => progressBar1.Maximum = _uploadmumber);
                     kbdishInfos.ForEach(i =>
                     {
                         var result = kbService.DishSkuSync(i, ClientContext.Current.ShopId, AuthToken.app_auth_token);
                         AddListLog($"菜品Sku数据库同步（菜品数据）:{i.DishName},菜品数据:{result.Data}");
-                        progressBar1.Value++;
+                        OnUi(() => progressBar1.Value++);
                     });
 
                     caiPus.ForEach(i =>
                     {
                         var result = kbService.DishCtetoryCookSync(i, ClientContext.Current.ShopId, AuthToken.app_auth_token);
                         AddListLog($"菜谱字典同步（菜谱大类）:{i.Name},菜谱大类:{result.Data}");
-                        progressBar1.Value++;
+                        OnUi(() => progressBar1.Value++);
                     });
 
                     KbdishCookInfo dishCaiPu = null;
@@ -174,9 +189,9 @@ namespace JalviNo.Dinner.KB.Client
                             }
                         });
                     }
-                    // When nothing is new, all local details are sent as additions, and matched
-                    // ones also go through the update pass.
-                    if (addkbdishCooks.Count == 0)
+                    // When no detail was sorted into either list, all local details are sent as
+                    // additions.
+                    if (addkbdishCooks.Count == 0 && updatekbdishCooks.Count == 0)
                     {
                         addkbdishCooks = kbdishCookInfos;
                     }
@@ -235,6 +250,7 @@ namespace JalviNo.Dinner.KB.Client
             catch (Exception ex)
             {
                 ClientLogger.Error("菜品数据上传", ex);
+                throw;
             }
 
 
@@ -244,6 +260,11 @@ namespace JalviNo.Dinner.KB.Client
 
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show("上传失败：" + e.Error.Message);
+                return;
+            }
             this.progressBar1.Value = _uploadmumber;
             MessageBox.Show("上传完成！请到口碑掌柜APP或店铺上查看上传的菜品数据");
             this.Close();
