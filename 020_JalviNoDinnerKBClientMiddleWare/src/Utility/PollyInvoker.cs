@@ -31,13 +31,14 @@ namespace JalviNo.Dinner.KB.ClientMiddleWare.Utility
 
         /// <summary>
         /// Runs func up to four times: once, then after waits of 1, 2 and 4 seconds. Only
-        /// HttpRequestException or a retryable status on the result triggers a retry; other
-        /// exceptions pass straight through.
+        /// HttpRequestException (also when wrapped in an AggregateException) or a retryable
+        /// status on the result triggers a retry; other exceptions pass straight through.
         /// </summary>
         public static T Invoke<T>(Func<T> func)
         {
             var result = Policy
                         .Handle<HttpRequestException>()
+                        .Or<AggregateException>(ex => ex.Flatten().InnerExceptions.Any(e => e is HttpRequestException))
                         .OrResult<T>(r =>
                         {
                             if (r is HttpResponseMessage)
