@@ -85,7 +85,7 @@ namespace JalviNo.Dinner.KB.ClientService
         {
             try
             {
-                var url = this.apiRoot + string.Format("api/account/login/{0}/{1}", userid, password);
+                var url = this.apiRoot + string.Format("api/account/login/{0}/{1}", userid, Uri.EscapeDataString(password ?? string.Empty));
                 ClientLogger.Info("口碑门店登录请求地址:" + this.apiRoot + string.Format("api/account/login/{0}/******", userid));
                 var result = GetRequest(url);
                 ClientLogger.Info("口碑门店登录返回数据:" + result);
