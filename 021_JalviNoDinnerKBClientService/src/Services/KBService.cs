@@ -173,7 +173,7 @@ namespace JalviNo.Dinner.KB.ClientService.Services
                     {
                         model.SynType = "update";
                     }
-                    else
+                    else if (model.SynType != "del")
                     {
                         model.SynType = "add";
                     }
@@ -959,6 +959,11 @@ namespace JalviNo.Dinner.KB.ClientService.Services
                 {
                     aPIResult.State = false;
                     aPIResult.Msg = response.SubMsg;
+                }
+                else
+                {
+                    aPIResult.State = true;
+                    aPIResult.Data = response.Body;
                 }
                 return aPIResult;
             }
