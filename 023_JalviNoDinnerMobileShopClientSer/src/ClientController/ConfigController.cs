@@ -336,6 +336,8 @@ namespace JalviNo.Dinner.MobileShop.ClientService.ClientController
                 case "PadPages":
                     methodname = "PadPages";
                     result = EditPadDishPageInfo(param);
+                    var padPages = result.Data as List<MenuPageModel>;
+                    result.DataCount = padPages == null ? 0 : padPages.Count;
                     break;
 
                 case "Marketers":
@@ -882,6 +884,7 @@ namespace JalviNo.Dinner.MobileShop.ClientService.ClientController
         public APIResult NotifyShopUploadData(string uuid, string deviceType, string requestMode)
         {
             APIResult result = new APIResult() { State = true, Msg = "已通知门店上传数据" };
+            var startedUpload = false;
 
             try
             {
@@ -905,6 +908,7 @@ namespace JalviNo.Dinner.MobileShop.ClientService.ClientController
                 else
                 {
                     GlobalSettings.IsUploadingDataFromShop = true;
+                    startedUpload = true;
                 }
 
                 #endregion 检查是否正在上传中
@@ -1101,8 +1105,11 @@ namespace JalviNo.Dinner.MobileShop.ClientService.ClientController
             finally
             {
                 //上传完毕
-                GlobalSettings.IsUploadingDataFromShop = false;
-                GlobalSettings.UploadingDataProcess = "";
+                if (startedUpload)
+                {
+                    GlobalSettings.IsUploadingDataFromShop = false;
+                    GlobalSettings.UploadingDataProcess = "";
+                }
             }
 
             return result;
