@@ -25,7 +25,7 @@ namespace JalviNo.Dinner.MobileShop.ClientService.Util
 
                 // Sets the process-wide protocol list, affecting every later ServicePointManager
                 // connection, not only this upload.
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 byte[] imgBytes = wc.UploadFile("https://img.upload-host.example/wct3/api/Upload/File", "POST", fileName);
                 string retString = Encoding.UTF8.GetString(imgBytes);
                 if (!string.IsNullOrEmpty(retString))
