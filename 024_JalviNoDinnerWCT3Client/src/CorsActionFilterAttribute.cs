@@ -7,6 +7,7 @@ namespace JalviNo.Dinner.WCT3.Client
 		public override void OnActionExecuted(System.Web.Http.Filters.HttpActionExecutedContext actionExecutedContext)
 		{
 			base.OnActionExecuted(actionExecutedContext);
+			if (actionExecutedContext.Response == null) return;
 			actionExecutedContext.Response.Headers.Add("Access-Control-Allow-Origin", "*");
 			actionExecutedContext.Response.Headers.Add("Access-Control-Allow-Methods", "GET");
 			actionExecutedContext.Response.Headers.Add("Access-Control-Allow-Credentials", "true");
