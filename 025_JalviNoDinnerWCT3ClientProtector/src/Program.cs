@@ -34,6 +34,7 @@ namespace JalviNo.Dinner.WCT3.Client.Protector
 
             MainForm mf = new MainForm();
             Application.Run(mf);
+            GC.KeepAlive(mutex);
         }
 
     }
