@@ -1546,8 +1546,8 @@ vch_explain from t_m_parameter where vch_parameter ='vip_ic_password'");
                             num_num,
                             CONVERT(varchar(100), dt_begin, 23) as dt_begin,
                             CONVERT(varchar(100), dt_end, 23) as dt_end,
-                            CONVERT(varchar(100), dt_begin, 24) as dt_begintime,
-                            CONVERT(varchar(100), dt_end, 24) as dt_endtime,
+                            CONVERT(varchar(100), dt_begintime, 24) as dt_begintime,
+                            CONVERT(varchar(100), dt_endtime, 24) as dt_endtime,
                             a.ch_sun + a.ch_mon + a.ch_tues + a.ch_wed + a.ch_thurs + a.ch_friday + a.ch_sat as [weekDay]";
 
                     sql += @" FROM cyhq_bt_dish_present a inner join cyhq_bt_dish_present_branch b on  a.int_flowID = b.int_flowid
