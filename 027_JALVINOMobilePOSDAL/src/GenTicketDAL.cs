@@ -100,7 +100,7 @@ WHERE   '{0}' >= dt_begin_valid
                                 FROM    cybr_u_gen_ticket_use
                                 WHERE   ch_branchno = @ch_branchno )"
                                       , DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
-                                          , DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                                          , DateTime.Now.ToString("yyyy-MM-dd 00:00:00"));
 
                 IList<GenTicketAddtionModel> ls = _helper.FillTable(sqlText, new SqlParameter[] { new SqlParameter("@ch_branchno", branchNo ?? string.Empty) }).ToList<GenTicketAddtionModel>();
 
