@@ -65,15 +65,19 @@ namespace JALVINO.MobilePOS.DAL
             //转存所有开启的支付方式
             DataTable db = _helper.FillTable(@"select * from cybr_bt_mobilePos_paymode where LTrim(RTrim(ch_validflag_pos))='Y' and LTrim(RTrim(ch_validflag))='Y'");
 
-            //删除所有支付方式数据
-            _helper.Excute("delete from cybr_bt_mobilePos_paymode");
-
-            //从支付方式表重新导入数据
-            string sql = string.Format(@"insert into cybr_bt_mobilePos_paymode(ch_paymodeno,vch_paymode, ch_type, num_rate,ch_shortcut,num_maxface,ch_pointflag,ch_check,ch_ticketno,ch_validflag,
+            //删除所有支付方式数据，从支付方式表重新导入数据，并恢复开启状态（同一事务内完成）
+            string sql = string.Format(@"set xact_abort on;
+                                       begin tran;
+                                       select ch_paymodeno into #enabledPayMode from cybr_bt_mobilePos_paymode with (tablockx, holdlock) where LTrim(RTrim(ch_validflag_pos))='Y' and LTrim(RTrim(ch_validflag))='Y';
+                                       delete from cybr_bt_mobilePos_paymode;
+                                       insert into cybr_bt_mobilePos_paymode(ch_paymodeno,vch_paymode, ch_type, num_rate,ch_shortcut,num_maxface,ch_pointflag,ch_check,ch_ticketno,ch_validflag,
                                        ch_hang,ch_member,ch_bus,ch_incomeflag ,ch_ctrl,ch_free , ch_receivedflag ,ch_validflag_pos)
                                        select ch_paymodeno,vch_paymode, ch_type, num_rate, ch_shortcut,num_maxface,ch_pointflag,ch_check,ch_ticketno,ch_validflag,
                                        ch_hang,ch_member,ch_bus,ch_incomeflag ,ch_ctrl,ch_free ,ch_receivedflag ,ch_validflag_pos From cybr_bt_paymode as a 
-                                       where not exists(select ch_paymodeno From cybr_bt_mobilePos_paymode where LTrim(RTrim(ch_paymodeno))=LTrim(RTrim(a.ch_paymodeno)) and LTrim(RTrim(a.ch_validflag))='Y' or LTrim(RTrim(ch_paymodeno)) in('WP','DZ','UU'))");
+                                       where not exists(select ch_paymodeno From cybr_bt_mobilePos_paymode where LTrim(RTrim(ch_paymodeno))=LTrim(RTrim(a.ch_paymodeno)) and LTrim(RTrim(a.ch_validflag))='Y' or LTrim(RTrim(ch_paymodeno)) in('WP','DZ','UU'));
+                                       update cybr_bt_mobilePos_paymode set ch_validflag_pos='Y',ch_validflag='Y' where LTrim(RTrim(ch_paymodeno)) in(select LTrim(RTrim(ch_paymodeno)) from #enabledPayMode);
+                                       drop table #enabledPayMode;
+                                       commit tran;");
             _helper.Excute(sql);
 
             //初始化pos上可以使用的支付方式
