@@ -38,6 +38,19 @@ namespace JALVINO.MobilePOS.DAL
             return value ?? string.Empty;
         }
 
+        /// <summary>
+        /// 按序号顺延代金券单号（末5位为流水号）
+        /// </summary>
+        private static object NextTicketNo(object first, int offset)
+        {
+            if (offset == 0 || first == null)
+            {
+                return first;
+            }
+            string s = first.ToString();
+            return s.Substring(0, s.Length - 5) + (int.Parse(s.Substring(s.Length - 5)) + offset).ToString("D5");
+        }
+
 
         /// <summary>
         /// 根据卡号 获取会员信息
@@ -129,7 +142,7 @@ namespace JALVINO.MobilePOS.DAL
                                 LEFT JOIN dbo.t_hq_m_member b ON a.vch_memberno = b.vch_memberno
                                 WHERE   ch_branchno = @branchNo AND a.dt_operdate > b.dt_sendtime
                                 and {0}
-                                GROUP BY a.vch_memberno", isExact ? " a.vch_memberno = @cardID" : " a.vch_memberno LIKE '%' + @cardID + '%'"),
+                                GROUP BY a.vch_memberno", string.Format(" a.vch_memberno in ({0})", strmemeber)),
                     new SqlParameter[] { new SqlParameter("@branchNo", SqlValue(arg.branchNo)), new SqlParameter("@cardID", SqlValue(cardID)) });
 
                 List<VipMemberCuramountModel> amoutGroup = amountList.ToList();
@@ -242,7 +255,7 @@ namespace JALVINO.MobilePOS.DAL
                             }
                             else
                             {
-                                var r = typeUseGroup.Find(x => x.TypeNo == item.Typeno && x.Branchno == arg.branchNo && "1" == x.Flag.Trim());
+                                var r = typeUseGroup.Find(x => x.TypeNo == item.Typeno.Trim() && x.Branchno == arg.branchNo && "1" == x.Flag.Trim());
                                 if (r != null)
                                 {
                                     item.IsTrueUse = true;
@@ -913,6 +926,10 @@ namespace JALVINO.MobilePOS.DAL
 
                                     chType = dish.ChMcountflag.Equals("Y") ? "2" : "4";
                                     dish.NumMcount = dish.ChMcountflag.Equals("Y") ? dish.NumMcount : dish.NumMcount * -1;
+                                    if (chType == "4")
+                                    {
+                                        countMcount += Math.Abs(dish.NumMcount);
+                                    }
 
                                     var dishMemo = string.Equals(dish.ChMcountflag, "Y") ? string.Format("消费菜品：[{0}({1})]累计数量:{2}",
                                        dish.ChDishno, dish.ChDishName, dish.NumMcount) :
@@ -1376,13 +1393,14 @@ namespace JALVINO.MobilePOS.DAL
                                                                 + RIGHT(CONVERT(VARCHAR(8), GETDATE(), 112), 6)
                                                                 + '%'";
             object data = _helper.ExcuteForSingle(sql);
+            int ticketSeq = 0;
             foreach (var model in modelList)
             {
                 sql = "";
                 List<SqlParameter> parameters = new List<SqlParameter>();
                 //先添加主表
                 sql += "Insert into t_m_member_ticket_master (ch_ticketno,vch_ticketname,vch_operid,dt_operdate,ch_branchno,vch_payno) values (@ch_ticketno,@vch_ticketname,@vch_operid,@dt_operdate,@ch_branchno,@vch_payno);";
-                parameters.Add(new SqlParameter("@ch_ticketno", SqlValue(data)));
+                parameters.Add(new SqlParameter("@ch_ticketno", SqlValue(NextTicketNo(data, ticketSeq++))));
                 parameters.Add(new SqlParameter("@vch_ticketname", SqlValue(model.TicketName)));
                 parameters.Add(new SqlParameter("@vch_operid", SqlValue(operID)));
                 parameters.Add(new SqlParameter("@dt_operdate", DateTime.Now.ToString()));
