@@ -36,13 +36,16 @@ namespace JALVINO.MobilePOS.Actions.Services
         /// </summary>
         public bool GetLock()
         {
-            if (MobilePosConfig.Current.CashLock[MobilePosConfig.Current.LockNo] == null)
+            lock (_lockObj)
             {
-                MobilePosConfig.Current.CashLock.Insert(MobilePosConfig.Current.LockNo, _locked, null, DateTime.Now.AddSeconds(30), new TimeSpan());
-                return true;
-            }
+                if (MobilePosConfig.Current.CashLock[MobilePosConfig.Current.LockNo] == null)
+                {
+                    MobilePosConfig.Current.CashLock.Insert(MobilePosConfig.Current.LockNo, _locked, null, DateTime.Now.AddSeconds(30), new TimeSpan());
+                    return true;
+                }
 
-            return false;
+                return false;
+            }
         }
         /// <summary>
         /// 表台解锁
