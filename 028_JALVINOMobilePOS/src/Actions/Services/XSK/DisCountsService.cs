@@ -185,7 +185,7 @@ namespace JALVINO.MobilePOS.Actions.Services.XSK
                                     command2.CommandText = string.Format(@"Update cybr_u_tmp_orderdish Set num_price ={0} 
 			                                                           where int_flowid = {1}
 		                                                               and ch_presentflag = 'N' and ch_consult = '0' and ch_specialflag = 'N' 
-		                                                               and ch_faviurable = 'N' and ch_payno and (num_price + num_price_add) <> 0",
+		                                                               and ch_faviurable = 'N' and ifnull(ch_payno,'')='' and (num_price + num_price_add) <> 0",
                                                               Convert.ToDecimal(obj_new_price),
                                                               li_flowid);
                                     command2.ExecuteNonQuery();
