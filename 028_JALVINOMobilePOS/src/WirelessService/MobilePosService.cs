@@ -325,7 +325,15 @@ namespace JALVINO.MobilePOS.WirelessService
                 //只有权限控制时//检查是否有接入限制
                 if (MobilePosConfig.Current.EnableAccessControl)
                 {
-                    throw new ApplicationException("您的设备未被授权访问, 请联系系统管理员!");
+                    lock (OBJLOCK)
+                    {
+                        IList<t_ipad_register_info> devices = MobilePosConfig.Current.RegistedDevices;
+                        var device = devices.Where(x => x.iPadUid.Trim().Equals(info[0])).SingleOrDefault();
+                        if (device != null && device.HasRight == false)
+                        {
+                            throw new ApplicationException("您的设备未被授权访问, 请联系系统管理员!");
+                        }
+                    }
                 }
             }
             else
