@@ -100,7 +100,11 @@ namespace JALVINO.MobilePOS.Model.ServiceModel
                             break;
                         }
                     }
-                    // If no parent "P" line is found, orderDish is null and this throws.
+                    // If no parent "P" line is found, the item counts as 0.
+                    if (orderDish == null)
+                    {
+                        return 0.00M;
+                    }
                     return (orderDish.NumNum - orderDish.NumBack) * o.NumPrice * o.IntDiscount * 0.01M + o.NumPriceAdd;
 
                 }
