@@ -239,9 +239,9 @@ namespace JALVINO.MobilePOS.Model.ServiceModel
 
                     if(blflag == false)
                     {
-                        // The allowance is summed from OrderDishes, not from the filtered list, so
-                        // excluded lines still reduce the result.
-                        decimal num2 = OrderDishes.Where(x => x.ChAllowanceflag.IsTrue() && x.NumNum - x.NumBack > 0).Sum(o => o.NumAllowance);
+                        // The allowance is summed from the filtered list, so only qualifying lines
+                        // reduce the result.
+                        decimal num2 = lsttemp.Where(x => x.ChAllowanceflag.IsTrue() && x.NumNum - x.NumBack > 0).Sum(o => o.NumAllowance);
                         num = (num - lsttemp.CalcuateDiscountAmount() - lsttemp.CalcuatePresentAmount() - num2);
                     }
 
