@@ -62,6 +62,10 @@ namespace JALVINO.Screen.Install
             threadReBack.Start();
             listCheckList.EndUpdate();
         }
+        private void AddCheckItem(ListViewItem item, int progress)
+        {
+            this.Invoke(new MethodInvoker(delegate { listCheckList.Items.Add(item); progressBar.Value = progress; }));
+        }
         private void Check()
         {
             try
@@ -110,8 +114,7 @@ namespace JALVINO.Screen.Install
                 if (szState.Equals("未通过"))
                     isPass = false;
                 tItem.SubItems.Add("两路双核CPU2.0GHz或以上");
-                listCheckList.Items.Add(tItem);
-                progressBar.Value = 10;
+                AddCheckItem(tItem, 10);
 
                 //内存
                 szState = "";
@@ -128,8 +131,7 @@ namespace JALVINO.Screen.Install
                 if (szState.Equals("未通过"))
                     isPass = false;
                 tItem.SubItems.Add("4G或以上");
-                listCheckList.Items.Add(tItem);
-                progressBar.Value = 20;
+                AddCheckItem(tItem, 20);
 
 
                 //检测net framework
@@ -143,8 +145,7 @@ namespace JALVINO.Screen.Install
                 if (szState.Equals("未通过"))
                     isPass = false;
                 tItem.SubItems.Add(".Net framework 4.0 SP1");
-                listCheckList.Items.Add(tItem);
-                progressBar.Value = 40;
+                AddCheckItem(tItem, 40);
 
                 //检测数据库
                 szState = "";
@@ -157,8 +158,7 @@ namespace JALVINO.Screen.Install
                 if (szState.Equals("未通过"))
                     isPass = false;
                 tItem.SubItems.Add("SQL Sever 2008企业版或以上");
-                listCheckList.Items.Add(tItem);
-                progressBar.Value = 50;
+                AddCheckItem(tItem, 50);
                 //检测IIS服务器
 
                 szState = "";
@@ -171,8 +171,7 @@ namespace JALVINO.Screen.Install
                 if (szState.Equals("未通过"))
                     isPass = false;
                 tItem.SubItems.Add("IIS7.0或以上");
-                listCheckList.Items.Add(tItem);
-                progressBar.Value = 60;
+                AddCheckItem(tItem, 60);
 
                 //检测服务 World wide web publish service
 
@@ -186,8 +185,7 @@ namespace JALVINO.Screen.Install
                 if (szState.Equals("未通过"))
                     isPass = false;
                 tItem.SubItems.Add("必须安装");
-                listCheckList.Items.Add(tItem);
-                progressBar.Value = 70;
+                AddCheckItem(tItem, 70);
 
                 //检测IIS6兼容性元数据组件
                 szState = "";
@@ -200,8 +198,7 @@ namespace JALVINO.Screen.Install
                 if (szState.Equals("未通过"))
                     isPass = false;
                 tItem.SubItems.Add("选择安装：“Web管理工具”->“IIS 6管理兼容性”-> “IIS 元数据库和IIS 6配置兼容性”");
-                listCheckList.Items.Add(tItem);
-                progressBar.Value = 70;
+                AddCheckItem(tItem, 70);
 
 
                 //IE9.0
@@ -215,8 +212,7 @@ namespace JALVINO.Screen.Install
                 if (szState.Equals("未通过"))
                     isPass = false;
                 tItem.SubItems.Add("IE9.0及以上");
-                listCheckList.Items.Add(tItem);
-                progressBar.Value = 80;
+                AddCheckItem(tItem, 80);
 
                 //检测IE安全配置
                 szState = "";
@@ -236,8 +232,7 @@ namespace JALVINO.Screen.Install
                     if (szState.Equals("未通过"))
                         isPass = false;
                     tItem.SubItems.Add("关闭Internet Explorer增强的安全配置");
-                    listCheckList.Items.Add(tItem);
-                    progressBar.Value = 90;
+                    AddCheckItem(tItem, 90);
                 }
 
                 //检测杀毒软件
@@ -255,8 +250,7 @@ namespace JALVINO.Screen.Install
                     if (szState.Equals("未通过"))
                         isPass = false;
                     tItem.SubItems.Add("关闭杀毒软件");
-                    listCheckList.Items.Add(tItem);
-                    progressBar.Value = 90;
+                    AddCheckItem(tItem, 90);
                 }
 
 
@@ -275,14 +269,12 @@ namespace JALVINO.Screen.Install
                     if (szState.Equals("未通过"))
                         isPass = false;
                     tItem.SubItems.Add("关闭安全卫士");
-                    listCheckList.Items.Add(tItem);
-                    progressBar.Value = 100;
+                    AddCheckItem(tItem, 100);
                 }
 
-                // Set here as well because the final optional rows may be skipped.
-                progressBar.Value = 100;
-
                 this.BeginInvoke(new MethodInvoker(delegate {
+                    // Set here as well because the final optional rows may be skipped.
+                    progressBar.Value = 100;
                     btnPrevious.Enabled = true;
                     btnNext.Enabled = true;
 
@@ -330,9 +322,14 @@ namespace JALVINO.Screen.Install
             }
             catch (Exception ex)
             {
+                // An unfinished run is not a pass, unless the config skips the checks.
+                string ignore = ConfigurationManager.AppSettings["IgnoreEnviroumentCheck"];
+                isPass = ignore != null && ignore.ToLower() == "true";
                 // Re-enables both buttons so the user can retry after an error.
                 this.BeginInvoke(new MethodInvoker(delegate {
                     MessageBox.Show("检测出现错误：" + ex.Message, "错误");
+                    if (isPass)
+                        btnNext.Text = "下一步";
                     btnNext.Enabled = true;
                     btnPrevious.Enabled = true;
                 }));
