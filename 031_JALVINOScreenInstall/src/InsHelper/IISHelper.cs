@@ -126,7 +126,7 @@ namespace JALVINO.Screen.Install.InsHelper
             List<WebSiteModel> list = new List<WebSiteModel>();
             DirectoryEntry rootEntry = new DirectoryEntry("IIS://localhost/w3svc");
             // The enumeration is logged through the error channel before listing.
-            Logger.Error(JsonConvert.SerializeObject(rootEntry.Children));
+            Logger.Error(JsonConvert.SerializeObject(rootEntry.Children.Cast<DirectoryEntry>().Select(e => e.Name)));
             int nIndex = 0;
             // Each site is read in its own try block, so one unreadable entry is logged and
             // skipped rather than ending the listing.
