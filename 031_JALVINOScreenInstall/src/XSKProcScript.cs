@@ -308,7 +308,7 @@ namespace JALVINO.Screen.Install
                                                     GROUP BY a.ch_dishno) tb;
 
                               --3.查询当季销售排行
-                              SELECT @beginDayaSumUp = CONVERT(char(10),DATEADD(qq, DATEDIFF(qq, 0, GETDATE()), 0) ,23)
+                              SELECT @beginDayaSumUp = CONVERT(char(10),DATEADD(qq, DATEDIFF(qq, 0, @maxDayaSumUp), 0) ,23)
                               select @dtbegin=min(dt_begin),@dtend=max(dt_end) from cyhq_u_day_sumup where dt_date between @beginDayaSumUp and @maxDayaSumUp
                               --select @dtbegin,@dtend  
 
@@ -329,7 +329,7 @@ namespace JALVINO.Screen.Install
                                                     GROUP BY a.ch_dishno) tb;
 
                               --4.查询当年销售排行
-                              SELECT @beginDayaSumUp = CONVERT(char(5),getdate(),120)+'01-01'
+                              SELECT @beginDayaSumUp = CONVERT(char(5),@maxDayaSumUp,120)+'01-01'
                               select @dtbegin=min(dt_begin),@dtend=max(dt_end) from cyhq_u_day_sumup where dt_date between @beginDayaSumUp and @maxDayaSumUp
                               --select @dtbegin,@dtend  
 
@@ -781,7 +781,7 @@ namespace JALVINO.Screen.Install
                          FROM dbo.cyhq_u_orderdish o INNER JOIN v_bt_dish d ON d.ch_dishno = o.ch_dishno AND ISNULL(d.vch_spec,'') = ISNULL(o.vch_spec,'')
                         LEFT JOIN t_screen_dish_out do ON do.ch_dishno=o.ch_dishno AND ISNULL(do.vch_spec,'') = ISNULL(o.vch_spec,'')
                         inner join cyhq_bt_dish_special p on [p].[ch_dishno] = [d].[ch_dishno]  AND ISNULL([d].[vch_spec],'') = ISNULL([p].[vch_spec],'') LEFT join [cyhq_bt_dish_special_branch] [b] ON [b].[int_flowid] = [p].[int_flowID]
-                         WHERE ([b].[ch_branchno] = @branchno) AND o.dt_operdate BETWEEN @dtbegin AND @dtend  AND ([p].[ch_state] = 'N') 
+                         WHERE ([b].[ch_branchno] = @branchno) AND o.ch_branchno = @branchno AND o.dt_operdate BETWEEN @dtbegin AND @dtend  AND ([p].[ch_state] = 'N') 
                             AND [p].[dt_end] >= getdate() 
                             AND [p].[IsMemberDay] = 'N' AND [p].[MemberBirthday] = 'N' AND [p].[ch_m_typeno] = '' AND do.ch_dishno IS NULL 
                         GROUP BY o.ch_dishno,o.vch_spec ORDER BY num desc) tb
@@ -935,10 +935,10 @@ namespace JALVINO.Screen.Install
             // and every "today" figure uses the window from this store's latest day-end close up
             // to now. The average per bill and the average per person are computed from variables,
             // and a zero or null divisor yields 0 instead of a divide error. For example, an
-            // amount of 1000 over 8 bills gives 125. The month figure takes dt_begin from the
-            // day-end row dated the first of the latest day-end's month. That lookup is not
-            // filtered by store. If no such row exists, @dtbegin becomes null, BETWEEN matches
-            // nothing, and ISNULL turns the month total into 0.00.
+            // amount of 1000 over 8 bills gives 125. The month figure takes the earliest dt_begin
+            // among this store's day-end rows from the first of the latest day-end's month up to
+            // that day-end. If the store has no day-end rows, @dtbegin becomes null, BETWEEN
+            // matches nothing, and ISNULL turns the month total into 0.00.
             lstScript.Add(@"--门店信息
                         CREATE proc [dbo].[sp_screen_branch_statistics]
 	                        @branchno nvarchar(4) --门店编码
@@ -1004,7 +1004,7 @@ namespace JALVINO.Screen.Install
                           DECLARE @dtFirst datetime
                           select TOP 1 @dt = dt_date from cyhq_u_day_sumup where ch_branchno = @branchno ORDER BY dt_date DESC   
                           SELECT @dtFirst = CONVERT(char(8),@dt,120)+'01'
-                          select @dtbegin=dt_begin from cyhq_u_day_sumup where dt_date = @dtFirst
+                          select @dtbegin=min(dt_begin) from cyhq_u_day_sumup where ch_branchno = @branchno and dt_date between @dtFirst and @dt
                           --SELECT @dtbegin
 
                           insert into #tb 
