@@ -55,8 +55,8 @@ namespace JALVINO.Screen.Manage.Handlers
                     {
                         return new ResponseResult { Success = false, Message = "配置文件数据缺失！请联系管理员！" };
                     }
-                    // Set before the connection test, so ConnectionString is already non-empty
-                    // even if both attempts below then fail.
+                    // Set before the connection test; cleared again below if the connection
+                    // cannot be opened.
                     Config.Current.ConnectionString = string.Format("Data Source={0};Initial Catalog={1};User ID={2};Password={3};",dbServer.InnerText,dbName.InnerText, loginName.InnerText, password.InnerText);
                     // Logged without the password part.
                     Logger.RecordString("数据库连接字符串：" + string.Format("Data Source={0};Initial Catalog={1};User ID={2};", dbServer.InnerText, dbName.InnerText, loginName.InnerText));
@@ -108,6 +108,7 @@ namespace JALVINO.Screen.Manage.Handlers
             }
             catch (Exception ex)
             {
+                Config.Current.ConnectionString = string.Empty;
                 throw ex;
             }
         }
