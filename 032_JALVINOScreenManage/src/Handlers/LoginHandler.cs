@@ -122,7 +122,7 @@ namespace JALVINO.Screen.Manage.Handlers
         {
             try
             {
-                string url = string.Format("{0}/MemberTool/ValidateUserLogin?operid={1}&pwd={2}", Config.Current.Weburl, operid, pwd);
+                string url = string.Format("{0}/MemberTool/ValidateUserLogin?operid={1}&pwd={2}", Config.Current.Weburl, HttpUtility.UrlEncode(operid), HttpUtility.UrlEncode(pwd));
                 string result = WebHelper.InovkeQueryNew("", url, "get", "application/text");
                 if (!string.IsNullOrWhiteSpace(result))
                 {
