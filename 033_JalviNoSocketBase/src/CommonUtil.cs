@@ -15,16 +15,16 @@ namespace JalviNo.SocketBase
             string[] verionFroms = versionFrom.Split('.');
             string[] versionTos = versionTo.Split('.');
 
-            // Versions with different part counts, such as 1.2 and 1.2.0, skip the loop and report
+            // Versions with different part counts treat missing parts as 0, so 1.2 and 1.2.0 report
             // 0.
-            if (verionFroms.Length == versionTos.Length)
+            if (verionFroms.Length > 0 && versionTos.Length > 0)
             {
-                for (int i = 0; i < verionFroms.Length; i++)
+                for (int i = 0; i < Math.Max(verionFroms.Length, versionTos.Length); i++)
                 {
                     // Parts compare as numbers, so 1.10 is newer than 1.9. A non-numeric or empty
                     // part, as in 1..2, makes int.Parse throw.
-                    int iVersionFrom = int.Parse(verionFroms[i]);
-                    int iVersionTo = int.Parse(versionTos[i]);
+                    int iVersionFrom = i < verionFroms.Length ? int.Parse(verionFroms[i]) : 0;
+                    int iVersionTo = i < versionTos.Length ? int.Parse(versionTos[i]) : 0;
 
                     // The first unequal part decides the result.
                     if (iVersionFrom != iVersionTo)
