@@ -24,12 +24,15 @@ namespace JALVINO.MobilePOS.DAL
         /// </summary>
         public bool GetLock()
         {
-            if (MobilePosConfig.Current.CashLock[MobilePosConfig.Current.LockNo] == null)
+            lock (_lockObj)
             {
-                MobilePosConfig.Current.CashLock.Insert(MobilePosConfig.Current.LockNo, this._locked, null, DateTime.Now.AddSeconds(30.0), TimeSpan.Zero);
-                return true;
+                if (MobilePosConfig.Current.CashLock[MobilePosConfig.Current.LockNo] == null)
+                {
+                    MobilePosConfig.Current.CashLock.Insert(MobilePosConfig.Current.LockNo, this._locked, null, DateTime.Now.AddSeconds(30.0), TimeSpan.Zero);
+                    return true;
+                }
+                return false;
             }
-            return false;
         }
 
         public void ReleaseLock()
