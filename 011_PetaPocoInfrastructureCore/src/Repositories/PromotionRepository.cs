@@ -22,7 +22,7 @@ namespace PetaPoco.Infrastructure.Core.Repositories
             {
                 // BranchNo comes from the left-joined branch table, so once filtered, promotions
                 // with no branch row drop out.
-                sql = sql.Append("and BranchNo in (@0)", SplitBranchs(branchs));
+                sql = sql.Append("and b.BranchNo in (@0)", SplitBranchs(branchs));
             }
             return Query(sql).ToList();
         }
