@@ -301,7 +301,7 @@ namespace JalviNo.Dinner.KB.ClientService.Services
                     {
                         model.SynType = "update";
                     }
-                    else
+                    else if (model.SynType != "del")
                     {
                         model.SynType = "add";
                     }
