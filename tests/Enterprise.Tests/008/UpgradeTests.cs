@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using EVMETOR.DownLoad;
 using Xunit;
 
@@ -60,6 +62,26 @@ namespace Enterprise.Tests.DownLoad
             Assert.True(AppVersion.TryParse("1.2.3.4", false) != AppVersion.TryParse("1.2.3.5", false));
             Assert.Equal("0.0.0.0", AppVersion.TryParse("", false).ToString());
             Assert.Throws<FormatException>(() => AppVersion.TryParse("x", true));
+        }
+
+        [Fact]
+        public void AFileThatCannotBeOverwrittenFailsTheUpdate()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "temp", "Plugins"));
+            Directory.CreateDirectory(Path.Combine(root, "app"));
+            // a file where the Plugins folder should be: a.ini cannot be written there
+            File.WriteAllText(Path.Combine(root, "app", "Plugins"), "");
+            File.WriteAllText(Path.Combine(root, "temp", "Plugins", "a.ini"), "new");
+            var file = new UpdateFile() { Name = "a.ini", RelativePath = @"\Plugins\" };
+            file.CombinationFilePath(Path.Combine(root, "temp"), Path.Combine(root, "app"));
+            using (var frm = new FrmDownLoad() { DownBakFile = Path.Combine(root, "Down") })
+            {
+                var args = new object[] { "1.0.10.0", new List<UpdateFile> { file }, "" };
+                Assert.False((bool)typeof(FrmDownLoad).GetMethod("CopyFiles", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, args));
+                Assert.Contains("a.ini", (string)args[2]);
+            }
+            Directory.Delete(root, true);
         }
     }
 }

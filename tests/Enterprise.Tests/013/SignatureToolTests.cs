@@ -52,5 +52,15 @@ namespace Enterprise.Tests.ThirdAPIMiddleware
             foreach (var part in parts) all.AddRange(part);
             return all.ToArray();
         }
+
+        [Fact]
+        public void CallDataSurvivesTheFrameWithoutParameters()
+        {
+            var sent = new CallClientMessage { RequestID = "r1", CallMethod = "OrderConfirm", Data = "{\"bill_no\":\"B1\"}" };
+            var read = new CallClientMessage(sent.ToSocketString());
+            Assert.Equal("OrderConfirm", read.CallMethod);
+            Assert.Equal("{\"bill_no\":\"B1\"}", read.Data);
+            Assert.Empty(read.MethodParams);
+        }
     }
 }

@@ -141,5 +141,27 @@ namespace Enterprise.Tests.ServerManagement
             Assert.True(ServiceUtility.ShopRepair(ok, ref msg));
             Assert.Equal(Microsoft.Web.Administration.ObjectState.Started, pool.State);
         }
+
+        [Fact]
+        public void CheckThatThrowsIsNotReportedAsDone()
+        {
+            // Here ServiceController.GetServices is not implemented, so the soft-lock check throws.
+            var closer = new System.Windows.Forms.Timer { Interval = 200 };
+            closer.Tick += (s, e) => { foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()) f.Close(); };
+            using (var frm = new Form())
+            {
+                var uc = new UCHome3();
+                frm.Controls.Add(uc);
+                frm.Show();
+                closer.Start();
+                uc.StartCheck();
+                var worker = (System.ComponentModel.BackgroundWorker)Field(uc, "_backgroundWorker");
+                var end = DateTime.Now.AddSeconds(30);
+                do Pump(100); while (DateTime.Now < end && worker.IsBusy);
+                Pump(300);
+                closer.Stop();
+                Assert.Equal("检测失败", ((Label)Field(uc, "lbCurrentCheck")).Text);
+            }
+        }
     }
 }

@@ -163,5 +163,29 @@ insert into cybr_u_orderdish values ('B2612130002','T02','P2612130002',1,'0101',
                 Assert.Equal("没有需要落单的菜品！", err);
             }
         }
+
+        [Fact]
+        public void ACheckoutWithDishesOnAFreeTableOpensTheTableFirst()
+        {
+            // the head office's services as README starts them: it refuses to open a table
+            ClientConfig.Current.ServerWebAddr = "http://127.0.0.1:18217";
+            var headOffice = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HeadOffice.exe") + "\" 18217")
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            try
+            {
+                headOffice.StandardOutput.ReadLine();
+                var pay = new ThirdPayInfoModel
+                {
+                    table_no = "T02", dinner_person = 2,
+                    pay_details = new List<ThirdPayDetailInfoModel> { new ThirdPayDetailInfoModel { paymode_no = "ZW", real_amt = 2 } },
+                    dish_lst = new List<ThirdConfirmOrderDishModel> { new ThirdConfirmOrderDishModel { id = 1, dishno = "0102", num = 1, price = 2, price_org = 2 } }
+                };
+                Assert.Contains("开台失败", new ThirdAPIService().DoCheckout("0001", pay).Msg);
+            }
+            finally
+            {
+                headOffice.Kill();
+            }
+        }
     }
 }

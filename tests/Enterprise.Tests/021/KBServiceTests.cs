@@ -90,5 +90,36 @@ namespace Enterprise.Tests.KBClientService
             ClientContext.Current.ProductCode = "other";
             Assert.Throws<System.Exception>(() => DESHelper.MemAmountEncrypt(1m));
         }
+
+        [Fact]
+        public void AStoppedDishWhoseDeleteFailsIsNotAddedAgain()
+        {
+            Enterprise.Tests.MobileShop.MobileShopServiceTests.RunInDomain(DeleteStopped);
+        }
+
+        static void DeleteStopped()
+        {
+            string exe = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "StoreHelperCloud.exe");
+            using (var cloud = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 18397 18398")
+                { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true }))
+            {
+                try
+                {
+                    cloud.StandardOutput.ReadLine();
+                    var sync = KBTestServices.Sync;
+                    sync.Calls.Clear();
+                    var kb = ClientServiceContainer.Instance.GetService<IKBClientServicecs>();
+
+                    // The gateway holds no dish 999, so its delete fails, and so does the one retry.
+                    var stopped = kb.DishSync(new KbdishInfo { OutDishId = "D9", DishName = "停售菜", DishId = "999", Status = "stop", TypeBig = "single" }, "2088", "tok");
+                    Assert.False(stopped.State);
+                    Assert.Empty(sync.Calls);
+                }
+                finally
+                {
+                    cloud.Kill();
+                }
+            }
+        }
     }
 }

@@ -212,5 +212,23 @@ namespace Enterprise.Tests.MobileShop
             }
             Assert.True(done());
         }
+
+        [Fact]
+        public void ASecondUploadCallLeavesTheRunningUploadMarked()
+        {
+            RunInDomain(BusyUpload);
+        }
+
+        static void BusyUpload()
+        {
+            ClientServiceContainer.ServiceAssembly = typeof(ConfigController).Assembly;
+            GlobalSettings.IsUploadingDataFromShop = true;
+            GlobalSettings.UploadingDataProcess = "数据上传：1/3 菜品";
+            var busy = new ConfigController().NotifyShopUploadData("dev1", "pad", "");
+            Assert.False(busy.State);
+            Assert.Equal("数据上传：1/3 菜品", busy.Msg);
+            Assert.True(GlobalSettings.IsUploadingDataFromShop);
+            Assert.Equal("数据上传：1/3 菜品", GlobalSettings.UploadingDataProcess);
+        }
     }
 }

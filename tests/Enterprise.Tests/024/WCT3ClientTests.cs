@@ -133,5 +133,14 @@ namespace Enterprise.Tests.WCT3Client
             thread.IsBackground = true;
             thread.Start();
         }
+
+        [Fact]
+        public void CorsFilterLeavesAFailedActionToItsOwnError()
+        {
+            var failed = new System.Web.Http.Filters.HttpActionExecutedContext(new System.Web.Http.Controllers.HttpActionContext(), new InvalidOperationException("no store database"));
+            new CorsActionFilterAttribute().OnActionExecuted(failed);
+            Assert.Null(failed.Response);
+            Assert.Equal("no store database", failed.Exception.Message);
+        }
     }
 }

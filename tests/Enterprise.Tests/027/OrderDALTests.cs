@@ -123,6 +123,27 @@ namespace Enterprise.Tests.MobilePOS
         }
 
         [Fact]
+        public void PresentSetItemWithoutItsSetLineCountsNothing()
+        {
+            var item = new OrderDishModel { ChDishno = "D02", ChSuitflag = "Y", ChSuitno = "S01", ChPresentflag = "Y", NumNum = 1, NumPrice = 6m };
+            var gift = new OrderDishModel { ChDishno = "D03", ChPresentflag = "Y", NumNum = 1, NumPrice = 5m };
+
+            Assert.Equal(5m, new List<OrderDishModel> { item, gift }.CalcuatePresentAmount());
+        }
+
+        [Fact]
+        public void PromotionTakesOffOnlyTheAllowanceOfItsOwnLines()
+        {
+            var dish = new OrderDishModel { ChDishno = "D01", NumNum = 2, NumPrice = 50m, Dish = new DishModel { ChTypeno = "T1" } };
+            var drink = new OrderDishModel { ChDishno = "W01", NumNum = 1, NumPrice = 10m, ChAllowanceflag = "Y", NumAllowance = 10m, Dish = new DishModel { ChTypeno = "T2" } };
+            var order = new OrderMasterModel { Tables = new List<OrderTableModel> { new OrderTableModel { OrderDishes = new List<OrderDishModel> { dish, drink } } } };
+            var checkout = new CheckoutMasterModel { Promotion = new PromotionModel { Fav = "N", ExcludeTypes = new List<PromotionTypeModel> { new PromotionTypeModel { Typeno = "T2" } } } };
+
+            // the drink's type is excluded, so its allowance does not lower the dish's 100
+            Assert.Equal(100m, order.CalcuatePromotionSum(checkout));
+        }
+
+        [Fact]
         public void BaseDalLockAdmitsOneRequestUntilReleased()
         {
             MobilePos.UseSqlServer();

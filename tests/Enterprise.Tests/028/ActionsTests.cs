@@ -86,6 +86,31 @@ namespace Enterprise.Tests.MobilePOS
         }
 
         [Fact]
+        public void CancellingTheWholeBillDiscountResetsMemberSpecialPrices()
+        {
+            MobilePos.UseSqlite(
+                "create table cybr_u_tmp_orderdish(ch_billno text, ch_tableno text, ch_dishno text, int_flowid int, vch_spec text, num_num numeric, num_back numeric, num_price numeric, num_price_add numeric, num_price_org numeric, int_discount int, ch_presentflag text, ch_payno text, ch_consult text, ch_specialflag text, ch_specialflag_m text, ch_faviurable text, ch_alreadypay text, vch_memberno text, vch_reason text)",
+                "create table cybr_u_orderdish_log(int_orderflow int, ch_type text, vch_reason text, vch_memo text)",
+                "create table cybr_bt_dish(ch_dishno text, ch_curflag text, num_price1 numeric)",
+                "create table cybr_bt_dish_spec(ch_dishno text, vch_spec text, num_price1 numeric)",
+                "create table cybr_u_tmp_table(ch_billno text, ch_tableno text, num_cost numeric)",
+                "create table cybr_u_master(ch_billno text, vch_disproject text)",
+                "create table t_sys_journal(vch_module text, vch_function text, vch_description text, vch_billtype text, vch_billno text, vch_operid text, vch_powerid text, dt_operdate text, vch_computer text)",
+                "insert into cybr_u_tmp_orderdish values('B001', 'A1', 'D1', 1, '', 2, 0, 8, 0, 10, 100, 'N', null, '0', 'N', 'N', 'N', 'N', 'M1', '会员折扣')",
+                "insert into cybr_u_orderdish_log values(1, '2', '会员折扣', '会员特价8')",
+                "insert into cybr_bt_dish values('D1', 'N', 10)",
+                "insert into cybr_u_tmp_table values('B001', 'A1', 16)",
+                "insert into cybr_u_master values('B001', null)");
+
+            var json = new JALVINO.MobilePOS.Actions.Services.XSK.DisCountsService().Whole(Parse<Request<DisCountsWhole>>(
+                "{\"Data\":{\"billno\":\"B001\",\"tableno\":\"A1\",\"int_discount\":100,\"vch_operID\":\"1001\"}}"));
+
+            // the unpaid line gets its dish price back, so the bill costs 2 x 10
+            Assert.True(0 == (int)JObject.Parse(json)["Code"], json);
+            Assert.Equal(20m, Convert.ToDecimal(new SqliteHelper(MobilePosConfig.Current.ConnectionString).ExecuteQueryAsSingle("select num_cost from cybr_u_tmp_table")));
+        }
+
+        [Fact]
         public void ComprehensiveReportOnPostgresThroughTheHostsHooks()
         {
             MobilePos.UseSqlServer();

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using System.Xml;
 using ICSharpCode.SharpZipLib.Zip;
 using JALVINO.Screen.Install;
@@ -86,6 +88,25 @@ namespace Enterprise.Tests.ScreenInstall
             finally
             {
                 Directory.Delete(site, true);
+            }
+        }
+
+        [Fact]
+        public void CheckThatThrowsDoesNotPass()
+        {
+            // Here the CPU probe needs kernel32, so every run ends in the error path.
+            int boxes = 0;
+            var closer = new Timer { Interval = 200 };
+            closer.Tick += (s, e) => { foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()) { f.Close(); boxes++; } };
+            using (var frm = new FrmCheck())
+            {
+                closer.Start();
+                frm.Show();
+                for (var end = DateTime.Now.AddSeconds(20); boxes == 0 && DateTime.Now < end; )
+                    Application.DoEvents();
+                closer.Stop();
+                Assert.Equal(1, boxes);
+                Assert.False((bool)typeof(FrmCheck).GetField("isPass", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(frm));
             }
         }
     }

@@ -176,5 +176,23 @@ namespace Enterprise.Tests.ScreenManage
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void AFailedConnectionLeavesTheConfigToBeReadAgain()
+        {
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "JALVINO.Screen.config");
+            try
+            {
+                File.WriteAllText(path, "<Configuration><DbAddress>127.0.0.1,1</DbAddress><DbName>xsk3</DbName><LoginName>sa;Connect Timeout=1</LoginName><Password>sa</Password><ProductName>XSK3</ProductName></Configuration>");
+                Use("XSK3", connection: null);
+                var (json, _) = Call(new LoginHandler(), "action=Login", "={\"username\":\"1001\",\"password\":\"\"}");
+                Assert.StartsWith("登录失败:数据库连接失败！", (string)json["Message"]);
+                Assert.True(string.IsNullOrEmpty(Config.Current.ConnectionString));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }
