@@ -1445,15 +1445,15 @@ namespace JalviNo.Dinner.MobileShop.ClientService.ClientController
             }
 
             int billIntId = 1;  //流水内码从1开始
-            string billNo = "Q000";  //开单号固定为Q000
-            string wayNo = "";  //外卖流水号固定为空
+            string tableNo = "Q000";  //台号固定为快餐台Q000
+            string billNo = "";  //单号固定为空
 
             var convertOrderList = new List<ConvertOfflineOrderModel>();
             foreach (var model in orderList)
             {
                 var dishList = new List<cybr_u_tmp_orderdish>();
                 var memos = new List<cybr_u_orderdish_memo>();
-                OnlineModelConvertOffline(model.order_info.Data, billNo, wayNo, billIntId, dishList, memos);
+                OnlineModelConvertOffline(model.order_info.Data, tableNo, billNo, billIntId, dishList, memos);
                 convertOrderList.Add(new ConvertOfflineOrderModel
                 {
                     branch_no = model.branch_no,
