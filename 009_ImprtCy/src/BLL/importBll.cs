@@ -61,7 +61,7 @@ namespace ImprtCy.BLL
                     list.Add(" set IDENTITY_INSERT " + tablename + " ON ");
                     break;
             }
-            object obj2;
+            object cellValue;
             foreach (DataRow row in insertdt.Rows)
             {
                 // strValue is reused across rows and must be cleared for each one, or values from
@@ -77,62 +77,62 @@ namespace ImprtCy.BLL
                 // num stays 0 for every other table, so all of their rows are inserted.
                 if (num <= 100)
                 {
-                    foreach (DataColumn column2 in insertdt.Columns)
+                    foreach (DataColumn column in insertdt.Columns)
                     {
-                        if (column2.DataType == typeof(DateTime))
+                        if (column.DataType == typeof(DateTime))
                         {
-                            obj2 = SICommFunc.ConverToDateTime(row[column2.ColumnName]);
-                            if (obj2 == null)
+                            cellValue = SICommFunc.ConverToDateTime(row[column.ColumnName]);
+                            if (cellValue == null)
                                 strValue.Append("null,");
                             else
                             {
-                                DateTime time = (DateTime)obj2;
+                                DateTime time = (DateTime)cellValue;
                                 // Dates are written as 'yyyy-MM-dd HH:mm:ss', for example
                                 // '2024-03-05 14:07:09'. A null from ConverToDateTime becomes SQL
                                 // NULL instead of a quoted string.
                                 strValue.AppendFormat("'{0}',", time.ToString("yyyy-MM-dd HH:mm:ss"));
                             }
                         }
-                        else if (column2.DataType == typeof(decimal))
+                        else if (column.DataType == typeof(decimal))
                         {
                             // Numbers are written without quotes, using the current culture's
                             // ToString. The numeric converters return a value for every input, so
                             // these columns never produce NULL.
-                            strValue.AppendFormat("{0},", SICommFunc.ConverToDecimal(row[column2.ColumnName]).ToString());
+                            strValue.AppendFormat("{0},", SICommFunc.ConverToDecimal(row[column.ColumnName]).ToString());
                         }
-                        else if (column2.DataType == typeof(int))
+                        else if (column.DataType == typeof(int))
                         {
-                            strValue.AppendFormat("{0},", SICommFunc.ConverToInt(row[column2.ColumnName]).ToString());
+                            strValue.AppendFormat("{0},", SICommFunc.ConverToInt(row[column.ColumnName]).ToString());
                         }
-                        else if (column2.DataType == typeof(float))
+                        else if (column.DataType == typeof(float))
                         {
-                            strValue.AppendFormat("{0},", SICommFunc.ConverToFloat(row[column2.ColumnName]).ToString());
+                            strValue.AppendFormat("{0},", SICommFunc.ConverToFloat(row[column.ColumnName]).ToString());
                         }
-                        else if (column2.DataType == typeof(double))
+                        else if (column.DataType == typeof(double))
                         {
-                            strValue.AppendFormat("{0},", SICommFunc.ConverToDouble(row[column2.ColumnName]).ToString());
+                            strValue.AppendFormat("{0},", SICommFunc.ConverToDouble(row[column.ColumnName]).ToString());
                         }
                         else
                         {
                             // approve_flag on both sheet-master tables is always inserted as '0',
                             // whatever the file says. The UPDATE after the loop then sets every
                             // row in the table to '1'.
-                            if ((tablename == "t_pm_sheet_master") && (column2.ColumnName == "approve_flag"))
+                            if ((tablename == "t_pm_sheet_master") && (column.ColumnName == "approve_flag"))
                             {
-                                obj2 = 0;
+                                cellValue = 0;
                             }
-                            else if (((tablename == "t_wm_sheet_master") && (column2.ColumnName == "approve_flag")))
+                            else if (((tablename == "t_wm_sheet_master") && (column.ColumnName == "approve_flag")))
                             {
-                                obj2 = 0;
+                                cellValue = 0;
                             }
                             else
                             {
-                                obj2 = SICommFunc.ConverToString(row[column2.ColumnName]);
+                                cellValue = SICommFunc.ConverToString(row[column.ColumnName]);
                             }                                
-                            if (obj2 == null)
+                            if (cellValue == null)
                                 strValue.Append("null,");
                             else
-                                strValue.AppendFormat("'{0}',", obj2.ToString().Replace("'", "''"));
+                                strValue.AppendFormat("'{0}',", cellValue.ToString().Replace("'", "''"));
                         }
                     }
                     // TrimEnd removes the trailing comma left by the loops. If the table has no
@@ -215,7 +215,7 @@ namespace ImprtCy.BLL
             string values = string.Empty;
             string fieldName = string.Empty;
             string sql = string.Empty;
-            object obj2;
+            object cellValue;
             foreach (DataColumn column in insertdt.Columns)
             {
                 fieldName = fieldName + QuoteColumnName(column.ColumnName.Trim()) + ",";
@@ -226,44 +226,44 @@ namespace ImprtCy.BLL
             foreach (DataRow row in insertdt.Rows)
             {
                 values = string.Empty;
-                foreach (DataColumn column2 in insertdt.Columns)
+                foreach (DataColumn column in insertdt.Columns)
                 {
-                    if (column2.DataType == typeof(DateTime))
+                    if (column.DataType == typeof(DateTime))
                     {
-                        obj2 = SICommFunc.ConverToDateTime(row[column2.ColumnName]);
-                        if (obj2 == null)
+                        cellValue = SICommFunc.ConverToDateTime(row[column.ColumnName]);
+                        if (cellValue == null)
                             values = values + "null,";
                         else
                         {
-                            DateTime time = (DateTime)obj2;
+                            DateTime time = (DateTime)cellValue;
                             // This overload formats dates with '/' separators, unlike the '-' used
                             // by InsertData above.
                             values = values + "'" + time.ToString("yyyy/MM/dd HH:mm:ss") + "',";
                         }
                     }
-                    else if (column2.DataType == typeof(decimal))
+                    else if (column.DataType == typeof(decimal))
                     {
-                        values = values + SICommFunc.ConverToDecimal(row[column2.ColumnName]).ToString() + ",";
+                        values = values + SICommFunc.ConverToDecimal(row[column.ColumnName]).ToString() + ",";
                     }
-                    else if (column2.DataType == typeof(int))
+                    else if (column.DataType == typeof(int))
                     {
-                        values = values + SICommFunc.ConverToInt(row[column2.ColumnName]).ToString() + ",";
+                        values = values + SICommFunc.ConverToInt(row[column.ColumnName]).ToString() + ",";
                     }
-                    else if (column2.DataType == typeof(float))
+                    else if (column.DataType == typeof(float))
                     {
-                        values = values + SICommFunc.ConverToFloat(row[column2.ColumnName]).ToString() + ",";
+                        values = values + SICommFunc.ConverToFloat(row[column.ColumnName]).ToString() + ",";
                     }
-                    else if (column2.DataType == typeof(double))
+                    else if (column.DataType == typeof(double))
                     {
-                        values = values + SICommFunc.ConverToDouble(row[column2.ColumnName]).ToString() + ",";
+                        values = values + SICommFunc.ConverToDouble(row[column.ColumnName]).ToString() + ",";
                     }
                     else
                     {
-                        obj2 = SICommFunc.ConverToString(row[column2.ColumnName]);
-                        if (obj2 == null)
+                        cellValue = SICommFunc.ConverToString(row[column.ColumnName]);
+                        if (cellValue == null)
                             values = values + "null,";
                         else
-                            values = values + "'" + obj2.ToString().Replace("'", "''") + "',";
+                            values = values + "'" + cellValue.ToString().Replace("'", "''") + "',";
                     }
                 }
                 // With zero columns, values is empty here and Substring(0, -1) throws.
@@ -326,16 +326,14 @@ namespace ImprtCy.BLL
                 {
                     using (StreamReader reader = new StreamReader(stream, Encoding.GetEncoding("GB2312")))
                     {
-                        string text1 = string.Empty;
+                        string line = string.Empty;
 
                         // Reading stops at the first blank or whitespace-only line, not just at
                         // end of file, so any lines after a blank line are ignored.
-                        while (!string.IsNullOrWhiteSpace(text1 = reader.ReadLine()))
+                        while (!string.IsNullOrWhiteSpace(line = reader.ReadLine()))
                         {
-                            object[] obj2;
-                            object[] objArray = text1.Split(new char[] { '\t' });
-                            obj2 = objArray;
-                            object[] objArray2 = new object[importDt.Columns.Count];
+                            object[] fields = line.Split(new char[] { '\t' });
+                            object[] rowValues = new object[importDt.Columns.Count];
                             for (int i = 0; i < importDt.Columns.Count; i++)
                             {
                                 if (importDt.Columns[i].DataType == typeof(DateTime))
@@ -343,74 +341,74 @@ namespace ImprtCy.BLL
                                     // Fields missing from a short line get defaults: DateTime.Now
                                     // for dates, 0 for numbers, and an empty string for text.
                                     // Extra fields beyond importDt's columns are dropped.
-                                    if (i >= obj2.Length)
+                                    if (i >= fields.Length)
                                     {
-                                        objArray2[i] = DateTime.Now;
+                                        rowValues[i] = DateTime.Now;
                                     }
                                     else
                                     {
-                                        objArray2[i] = SICommFunc.ConverToDateTime(obj2[i]);
+                                        rowValues[i] = SICommFunc.ConverToDateTime(fields[i]);
                                     }
                                 }
                                 else if (importDt.Columns[i].DataType == typeof(decimal))
                                 {
-                                    if (i >= obj2.Length)
+                                    if (i >= fields.Length)
                                     {
-                                        objArray2[i] = SICommFunc.ConverToDecimal(0);
+                                        rowValues[i] = SICommFunc.ConverToDecimal(0);
                                     }
                                     else
                                     {
-                                        objArray2[i] = SICommFunc.ConverToDecimal(obj2[i]);
+                                        rowValues[i] = SICommFunc.ConverToDecimal(fields[i]);
                                     }
                                 }
                                 else if (importDt.Columns[i].DataType == typeof(int))
                                 {
-                                    if (i >= obj2.Length)
+                                    if (i >= fields.Length)
                                     {
-                                        objArray2[i] = SICommFunc.ConverToInt(0);
+                                        rowValues[i] = SICommFunc.ConverToInt(0);
                                     }
                                     else
                                     {
-                                        objArray2[i] = SICommFunc.ConverToInt(obj2[i]);
+                                        rowValues[i] = SICommFunc.ConverToInt(fields[i]);
                                     }
                                 }
                                 else if (importDt.Columns[i].DataType == typeof(float))
                                 {
-                                    if (i >= obj2.Length)
+                                    if (i >= fields.Length)
                                     {
-                                        objArray2[i] = SICommFunc.ConverToFloat(0);
+                                        rowValues[i] = SICommFunc.ConverToFloat(0);
                                     }
                                     else
                                     {
-                                        objArray2[i] = SICommFunc.ConverToFloat(obj2[i]);
+                                        rowValues[i] = SICommFunc.ConverToFloat(fields[i]);
                                     }
                                 }
                                 else if (importDt.Columns[i].DataType == typeof(double))
                                 {
-                                    if (i >= obj2.Length)
+                                    if (i >= fields.Length)
                                     {
-                                        objArray2[i] = SICommFunc.ConverToDouble(0);
+                                        rowValues[i] = SICommFunc.ConverToDouble(0);
                                     }
                                     else
                                     {
-                                        objArray2[i] = SICommFunc.ConverToDouble(obj2[i]);
+                                        rowValues[i] = SICommFunc.ConverToDouble(fields[i]);
                                     }
                                 }
                                 else
                                 {
-                                    if (i >= obj2.Length)
+                                    if (i >= fields.Length)
                                     {
-                                        objArray2[i] = string.Empty;
+                                        rowValues[i] = string.Empty;
                                     }
                                     else
                                     {
                                         // TrimStart and TrimEnd with an empty char array trim
                                         // whitespace.
-                                        objArray2[i] = obj2[i] != null ? obj2[i].ToString().TrimStart(new char[0]).TrimEnd(new char[0]) : obj2[i];
+                                        rowValues[i] = fields[i] != null ? fields[i].ToString().TrimStart(new char[0]).TrimEnd(new char[0]) : fields[i];
                                     }
                                 }
                             }
-                            importDt.Rows.Add(objArray2);
+                            importDt.Rows.Add(rowValues);
                         }
                     }
                 }
