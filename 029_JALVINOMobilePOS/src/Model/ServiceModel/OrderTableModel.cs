@@ -241,8 +241,8 @@ namespace JALVINO.MobilePOS.Model.ServiceModel
                     {
                         // The allowance is summed from the filtered list, so only qualifying lines
                         // reduce the result.
-                        decimal num2 = lsttemp.Where(x => x.ChAllowanceflag.IsTrue() && x.NumNum - x.NumBack > 0).Sum(o => o.NumAllowance);
-                        num = (num - lsttemp.CalcuateDiscountAmount() - lsttemp.CalcuatePresentAmount() - num2);
+                        decimal allowance = lsttemp.Where(x => x.ChAllowanceflag.IsTrue() && x.NumNum - x.NumBack > 0).Sum(o => o.NumAllowance);
+                        num = (num - lsttemp.CalcuateDiscountAmount() - lsttemp.CalcuatePresentAmount() - allowance);
                     }
 
 
