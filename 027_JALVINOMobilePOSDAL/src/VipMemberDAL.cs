@@ -135,6 +135,7 @@ namespace JALVINO.MobilePOS.DAL
                 memberSql = String.Format(memberSql, strmemeber, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                 IList<VipDishTicketModel> dishTickets = _helper.FillTable(memberSql).ToList<VipDishTicketModel>();
                 //会员消费记录
+                var memberNos = resultList.Select((x, i) => new SqlParameter("@memberNo" + i, SqlValue(x.Memberno))).ToList();
                 var payAmunt = _helper.FillTable(string.Format(@"
                                 SELECT  a.vch_memberno ,
                                         SUM(num_pay) AS PayAmount
@@ -142,8 +143,8 @@ namespace JALVINO.MobilePOS.DAL
                                 LEFT JOIN dbo.t_hq_m_member b ON a.vch_memberno = b.vch_memberno
                                 WHERE   ch_branchno = @branchNo AND a.dt_operdate > b.dt_sendtime
                                 and {0}
-                                GROUP BY a.vch_memberno", string.Format(" a.vch_memberno in ({0})", strmemeber)),
-                    new SqlParameter[] { new SqlParameter("@branchNo", SqlValue(arg.branchNo)), new SqlParameter("@cardID", SqlValue(cardID)) });
+                                GROUP BY a.vch_memberno", string.Format(" a.vch_memberno in ({0})", string.Join(",", memberNos.Select(x => x.ParameterName)))),
+                    new SqlParameter[] { new SqlParameter("@branchNo", SqlValue(arg.branchNo)), new SqlParameter("@cardID", SqlValue(cardID)) }.Concat(memberNos).ToArray());
 
                 List<VipMemberCuramountModel> amoutGroup = amountList.ToList();
                 memberSql = @"SELECT [ch_typeno] as Typeno,[vch_typename] as Typename,[ch_attribute] as Attribute,[ch_favourable] as Favourable,[ch_pricekind] as Pricekind,[int_discount] as Discount,[ch_projectno] as Projectno,[ch_calc] as Ch_calc,[ch_calc_type] as CalcType,[int_calc_unit] as CalcUnit,[int_backcash_rate] as BackcashRate,[int_card_baseamount] as CardBaseamount,[ch_area_flag] as AreaFlag,[dt_lastupdatetime] as Lastupdatetime,[num_level_point] as LevelPoint,[num_defamt] as Defamt,[num_point_change] as PointChange,[int_calc] as Int_calc,[ch_favourable_sn] as FavourableSn,[ch_pricekind_sn] as PricekindSn,[int_discount_sn] as DiscountSn,[ch_projectno_sn] as ProjectnoSn,[ch_area] as Area,[ch_count_present] as CountPresent,[ch_count_pointchange] as CountPointchange,[ch_count_priceoff] as CountPriceoff,[ch_count_double] as CountDouble,[ch_count_special] as CountSpecial,[ch_count_allowance] as CountAllowance,[ch_count_faviurable] as CountFaviurable FROM dbo.t_hq_m_member_type ";
