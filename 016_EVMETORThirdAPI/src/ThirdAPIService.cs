@@ -58,6 +58,32 @@ namespace EVMETOR.ThirdAPI
         private static Dictionary<string, int> _wct_checkout_lock_refs = new Dictionary<string, int>();
 
         /// <summary>
+        /// Counts one more request on key's lock object; called under the lock of its dictionary.
+        /// </summary>
+        private static void AddLockRef(Dictionary<string, int> refs, string key)
+        {
+            int count;
+            refs.TryGetValue(key, out count);
+            refs[key] = count + 1;
+        }
+
+        /// <summary>
+        /// Ends a request on key's lock object; the last one removes the object, so a request
+        /// still waiting keeps locking the same object as the one that holds it.
+        /// </summary>
+        private static void ReleaseLockRef(Dictionary<string, string> locks, Dictionary<string, int> refs, string key)
+        {
+            lock (locks)
+            {
+                if (--refs[key] == 0)
+                {
+                    locks.Remove(key);
+                    refs.Remove(key);
+                }
+            }
+        }
+
+        /// <summary>
         /// 转义SQL字符串中的单引号
         /// </summary>
         private static string EscapeSql(string value)
@@ -1200,9 +1226,7 @@ namespace EVMETOR.ThirdAPI
                     _wctlocks.Add(tableno, Guid.NewGuid().ToString()); //init
                 }
                 table_lock = _wctlocks[tableno];
-                int refs;
-                _wctlock_refs.TryGetValue(tableno, out refs);
-                _wctlock_refs[tableno] = refs + 1;
+                AddLockRef(_wctlock_refs, tableno);
             }
 
             var deal_lock = false;
@@ -1247,14 +1271,7 @@ namespace EVMETOR.ThirdAPI
                     Logger.WriteThirdApiLog($"【C004】Confirm落单执行完成，解锁，餐桌号：{tableno}");
                     Monitor.Exit(table_lock);
                 }
-                lock (_wctlocks)
-                {
-                    if (--_wctlock_refs[tableno] == 0)
-                    {
-                        _wctlocks.Remove(tableno);
-                        _wctlock_refs.Remove(tableno);
-                    }
-                }
+                ReleaseLockRef(_wctlocks, _wctlock_refs, tableno);
             }
 
             return result;
@@ -1904,9 +1921,7 @@ namespace EVMETOR.ThirdAPI
                     _wct_checkout_locks.Add(lock_key, Guid.NewGuid().ToString()); //init
                 }
                 checkout_lock = _wct_checkout_locks[lock_key];
-                int refs;
-                _wct_checkout_lock_refs.TryGetValue(lock_key, out refs);
-                _wct_checkout_lock_refs[lock_key] = refs + 1;
+                AddLockRef(_wct_checkout_lock_refs, lock_key);
             }
 
             var deal_lock = false;
@@ -2043,14 +2058,7 @@ namespace EVMETOR.ThirdAPI
                     Logger.WriteWCT3Log($"【CheckOutSum #016】结账执行完成，解锁，KEY：{lock_key}");
                     Monitor.Exit(checkout_lock);
                 }
-                lock (_wct_checkout_locks)
-                {
-                    if (--_wct_checkout_lock_refs[lock_key] == 0)
-                    {
-                        _wct_checkout_locks.Remove(lock_key);
-                        _wct_checkout_lock_refs.Remove(lock_key);
-                    }
-                }
+                ReleaseLockRef(_wct_checkout_locks, _wct_checkout_lock_refs, lock_key);
             }
 
             return result;
