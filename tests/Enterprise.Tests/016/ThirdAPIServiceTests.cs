@@ -101,16 +101,24 @@ insert into cybr_u_orderdish values ('B2612130002','T02','P2612130002',1,'0101',
             Assert.Contains("#202", service.DoCheckout("0001", fast).Msg);
         }
 
+        /// <summary>
+        /// The head office's services as README starts them, on port: no data for this store, no table opened.
+        /// </summary>
+        private static Process StartHeadOffice(int port)
+        {
+            ClientConfig.Current.ServerWebAddr = "http://127.0.0.1:" + port;
+            var headOffice = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HeadOffice.exe") + "\" " + port)
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            headOffice.StandardOutput.ReadLine();
+            return headOffice;
+        }
+
         [Fact]
         public void AConfirmFailedOnALockedTableIsRetriedOnceAndReachesTheTableOrderAndCost()
         {
-            // the head office's services as README starts them: no data for this store, no table opened
-            ClientConfig.Current.ServerWebAddr = "http://127.0.0.1:18216";
-            var headOffice = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HeadOffice.exe") + "\" 18216")
-                { UseShellExecute = false, RedirectStandardOutput = true });
+            var headOffice = StartHeadOffice(18216);
             try
             {
-                headOffice.StandardOutput.ReadLine();
                 var service = new ThirdAPIService();
                 var confirm = new ThirdConfirmOrderParamModel
                 {
@@ -167,13 +175,10 @@ insert into cybr_u_orderdish values ('B2612130002','T02','P2612130002',1,'0101',
         [Fact]
         public void ACheckoutWithDishesOnAFreeTableOpensTheTableFirst()
         {
-            // the head office's services as README starts them: it refuses to open a table
-            ClientConfig.Current.ServerWebAddr = "http://127.0.0.1:18217";
-            var headOffice = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HeadOffice.exe") + "\" 18217")
-                { UseShellExecute = false, RedirectStandardOutput = true });
+            // the head office refuses to open a table
+            var headOffice = StartHeadOffice(18217);
             try
             {
-                headOffice.StandardOutput.ReadLine();
                 var pay = new ThirdPayInfoModel
                 {
                     table_no = "T02", dinner_person = 2,

@@ -42,16 +42,24 @@ namespace Enterprise.Tests.KBClientService
             Enterprise.Tests.MobileShop.MobileShopServiceTests.RunInDomain(Upload);
         }
 
+        /// <summary>
+        /// The cloud stand-in as README starts it, once it listens; the tests' App.config points AopGatewayUrl at its port.
+        /// </summary>
+        static Process StartCloud()
+        {
+            string exe = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "StoreHelperCloud.exe");
+            var cloud = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 18397 18398")
+                { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true });
+            cloud.StandardOutput.ReadLine(); // "cloud on ...": it listens
+            return cloud;
+        }
+
         static void Upload()
         {
-            // The cloud stand-in as README starts it; the tests' App.config points AopGatewayUrl at its port.
-            string exe = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "StoreHelperCloud.exe");
-            using (var cloud = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 18397 18398")
-                { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true }))
+            using (var cloud = StartCloud())
             {
                 try
                 {
-                    cloud.StandardOutput.ReadLine(); // "cloud on ...": it listens
                     var sync = KBTestServices.Sync;
                     sync.Calls.Clear();
                     var kb = ClientServiceContainer.Instance.GetService<IKBClientServicecs>();
@@ -99,13 +107,10 @@ namespace Enterprise.Tests.KBClientService
 
         static void DeleteStopped()
         {
-            string exe = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "StoreHelperCloud.exe");
-            using (var cloud = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 18397 18398")
-                { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true }))
+            using (var cloud = StartCloud())
             {
                 try
                 {
-                    cloud.StandardOutput.ReadLine();
                     var sync = KBTestServices.Sync;
                     sync.Calls.Clear();
                     var kb = ClientServiceContainer.Instance.GetService<IKBClientServicecs>();
