@@ -783,6 +783,10 @@ namespace JALVINO.MobilePOS.DAL
                 status = "N";
                 errMsg = "取消异常：" + ex.ToString();
             }
+            finally
+            {
+                this.ReleaseLock();
+            }
         }
 
         /// <summary>

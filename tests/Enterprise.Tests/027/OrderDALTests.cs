@@ -144,6 +144,19 @@ namespace Enterprise.Tests.MobilePOS
         }
 
         [Fact]
+        public void CancellingASettlementReleasesTheLockEvenWhenItFails()
+        {
+            MobilePos.UseSqlServer();
+            var dal = new CheckoutDAL();
+            var request = new Request<SettleAccountCancel> { Data = new SettleAccountCancel { billNo = "T1", tableNo = "A1", optId = "1001" } };
+
+            dal.Cancel(request);
+            var second = JObject.Parse(dal.Cancel(request));
+
+            Assert.StartsWith("取消异常：", (string)second["Message"]);
+        }
+
+        [Fact]
         public void BaseDalLockAdmitsOneRequestUntilReleased()
         {
             MobilePos.UseSqlServer();
