@@ -132,6 +132,18 @@ namespace Enterprise.Tests.MobilePOS
         }
 
         [Fact]
+        public void SetItemWithoutSetNumberCountsNothingInTheDiscountedAndGiftTotals()
+        {
+            var item = new OrderDishModel { ChDishno = "D02", ChSuitflag = "Y", ChPresentflag = "Y", NumNum = 1, NumPrice = 6m, IntDiscount = 100 };
+            var dish = new OrderDishModel { ChDishno = "D01", NumNum = 2, NumPrice = 10m, IntDiscount = 90 };
+            var dishes = new List<OrderDishModel> { item, dish };
+
+            Assert.Equal(20m, dishes.CalcuateCostAmount());
+            Assert.Equal(18m, dishes.CalcuateCostAmountWithoutDiscount());
+            Assert.Equal(0m, dishes.CalcuatePresentAmount());
+        }
+
+        [Fact]
         public void PromotionTakesOffOnlyTheAllowanceOfItsOwnLines()
         {
             var dish = new OrderDishModel { ChDishno = "D01", NumNum = 2, NumPrice = 50m, Dish = new DishModel { ChTypeno = "T1" } };

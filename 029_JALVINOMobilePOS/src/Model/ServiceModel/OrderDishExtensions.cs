@@ -49,8 +49,7 @@ namespace JALVINO.MobilePOS.Model.ServiceModel
 
         /// <summary>
         /// Same as the cost total, but the price part is scaled by IntDiscount percent before the
-        /// allowance is added. Example: a base of 100 at 90 gives 90. A set item with a null
-        /// ChSuitno throws here, unlike the cost total.
+        /// allowance is added. Example: a base of 100 at 90 gives 90.
         /// </summary>
         public static decimal CalcuateCostAmountWithoutDiscount(this IEnumerable<OrderDishModel> orderDishes)
         {
@@ -61,7 +60,7 @@ namespace JALVINO.MobilePOS.Model.ServiceModel
                     OrderDishModel orderDish = null;
                     for (int i = orderDishes.Count() - 1; i >= 0; i--)
                     {
-                        if (orderDishes.ToList()[i].ChDishno.Trim().Equals(o.ChSuitno.Trim()) && orderDishes.ToList()[i].ChSuitflag.Equals("P"))
+                        if (orderDishes.ToList()[i].ChDishno.Trim().Equals(string.IsNullOrWhiteSpace(o.ChSuitno) ? "" : o.ChSuitno.Trim()) && orderDishes.ToList()[i].ChSuitflag.Equals("P"))
                         {
                             orderDish = orderDishes.ToList()[i];
                             break;
@@ -94,7 +93,7 @@ namespace JALVINO.MobilePOS.Model.ServiceModel
                     OrderDishModel orderDish = null;
                     for (int i = orderDishes.Count() - 1; i >= 0; i--)
                     {
-                        if (orderDishes.ToList()[i].ChDishno.Trim().Equals(o.ChSuitno.Trim()) && orderDishes.ToList()[i].ChSuitflag.Equals("P"))
+                        if (orderDishes.ToList()[i].ChDishno.Trim().Equals(string.IsNullOrWhiteSpace(o.ChSuitno) ? "" : o.ChSuitno.Trim()) && orderDishes.ToList()[i].ChSuitflag.Equals("P"))
                         {
                             orderDish = orderDishes.ToList()[i];
                             break;
