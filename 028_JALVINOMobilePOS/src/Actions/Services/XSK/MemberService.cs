@@ -221,11 +221,11 @@ namespace JALVINO.MobilePOS.Actions.Services.XSK
                     return response.ToSuccess("未查询到菜品券信息");
                 }
 
-                string billno = (request.Data.billno ?? string.Empty).Replace("'", "''");
-                string tableno = (request.Data.tableno ?? string.Empty).Replace("'", "''");
+                string billno = request.Data.billno ?? string.Empty;
+                string tableno = request.Data.tableno ?? string.Empty;
 
                 //查询点菜信息
-                string sql = string.Format(@" SELECT   
+                string sql = @" SELECT   
                                               d.int_flowID AS flowid, --  点菜流水
                                               D.ch_billno AS billno,     --点单号
                                               d.ch_tableNo AS tableno,    --餐桌
@@ -242,8 +242,8 @@ namespace JALVINO.MobilePOS.Actions.Services.XSK
                                               dt_operdate AS opertime,--点菜时间
                                               vch_memo as memo
                                               from cybr_u_tmp_orderdish D,cybr_bt_dish F 
-                                              where   D.ch_billno ='{0}'
-                                              and  D.ch_tableno like '{1}'
+                                              where   D.ch_billno = @billno
+                                              and  D.ch_tableno like @tableno
                                               AND rtrim(d.ch_dishno) = rtrim(F.ch_dishno)
                                               and ch_consult <> 'A'
                                               and ch_consult <> '4'
@@ -255,14 +255,14 @@ namespace JALVINO.MobilePOS.Actions.Services.XSK
                                               and ch_consult <> 'F'
                                           
                                               and d.ch_suitflag <> 'Y'
-                                              and d.num_num - d.num_back >0", billno, tableno);
+                                              and d.num_num - d.num_back >0";
 
                 if (MobilePosConfig.Current.ClientType != "0")
                 {
                     sql = sql.Replace("ifnull", "coalesce");
                 }
 
-                var dt = _dbHelper.ExecuteQueryAsDataTable(sql, CommandType.Text);
+                var dt = _dbHelper.ExecuteQueryAsDataTable(sql, CommandType.Text, new[] { _dbHelper.CreateParameter("@billno", billno), _dbHelper.CreateParameter("@tableno", tableno) });
                 var orderDishes =
                     Newtonsoft.Json.JsonConvert.DeserializeObject<List<MemberDishTicketOderdish>>(
                         Newtonsoft.Json.JsonConvert.SerializeObject(dt));
