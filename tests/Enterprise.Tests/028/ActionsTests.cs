@@ -111,6 +111,17 @@ namespace Enterprise.Tests.MobilePOS
         }
 
         [Fact]
+        public void ClearAllFormatEmptiesTheMenuPageLayouts()
+        {
+            var db = MobilePos.UseSqlite("create table t_ipad_page_layout(pkid int)", "create table t_ipad_page_detail(pkid int)",
+                "insert into t_ipad_page_layout values(1)", "insert into t_ipad_page_detail values(1)");
+
+            new JALVINO.MobilePOS.Business.XSK.CookbookFormatService().ClearAllFormat();
+
+            Assert.Equal(0L, db.ExecuteQueryAsSingle("select (select count(*) from t_ipad_page_layout) + (select count(*) from t_ipad_page_detail)"));
+        }
+
+        [Fact]
         public void ComprehensiveReportOnPostgresThroughTheHostsHooks()
         {
             MobilePos.UseSqlServer();

@@ -12,13 +12,15 @@ namespace JALVINO.MobilePOS.Business.XSK
     public class CookbookFormatService : ICookbookFormatService
     {
         /// <summary>
-        /// Nothing shown assigns _dbHelper, and the constructor does not set it; it must be set
-        /// before ClearAllFormat runs or that call throws.
+        /// The store database, opened by the constructor as ServiceBase opens it: SQLite when
+        /// ClientType is "0", PostgreSQL otherwise.
         /// </summary>
         private IDatabaseHelper _dbHelper;
 
         public CookbookFormatService()
         {
+            var config = MobilePosConfig.Current;
+            _dbHelper = config.ClientType == "0" ? (IDatabaseHelper)new SqliteHelper(config.ConnectionString) : new PGSqlHelper(config.ConnectionString);
         }
 
         /// <summary>
