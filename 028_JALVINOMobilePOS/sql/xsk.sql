@@ -13,6 +13,7 @@ create table if not exists cybr_cp_material (ch_no varchar(10), ch_materialno va
 create table if not exists cybr_sys_company (vch_servername varchar(60), vch_database varchar(40), vch_logid varchar(20), vch_logpass varchar(40));
 create table if not exists cybr_sys_emp (vch_empno varchar(10), vch_empname varchar(20));
 create table if not exists cybr_sys_operator (vch_operid varchar(10), int_discount int, num_free numeric(13,2), ch_free_mode char(1), int_discount_free int);
+create table if not exists cybr_sys_oper_purview (vch_operid varchar(10), ch_purviewno varchar(10));
 create table if not exists cybr_sys_parameter (vch_parameter varchar(40), vch_value varchar(100));
 create table if not exists cybr_u_day_sumup (dt_date timestamp, dt_begin timestamp, dt_end timestamp);
 create table if not exists cybr_u_orderdish_log (int_orderflow int, ch_type char(1), vch_impower varchar(10), vch_reason varchar(40), vch_memo varchar(100));

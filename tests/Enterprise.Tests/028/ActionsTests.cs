@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using EVMETOR.Core.Data;
 using JALVINO.MobilePOS.Actions;
+using JALVINO.MobilePOS.Actions.Services;
 using JALVINO.MobilePOS.Common;
 using JALVINO.MobilePOS.ServiceModel;
 using Newtonsoft.Json;
@@ -119,6 +120,25 @@ namespace Enterprise.Tests.MobilePOS
             new JALVINO.MobilePOS.Business.XSK.CookbookFormatService().ClearAllFormat();
 
             Assert.Equal(0L, db.ExecuteQueryAsSingle("select (select count(*) from t_ipad_page_layout) + (select count(*) from t_ipad_page_detail)"));
+        }
+
+        [Fact]
+        public void OperatorRightsComeFromTheOperatorPurviewTable()
+        {
+            var db = MobilePos.UseSqlite("create table cybr_sys_oper_purview(vch_operID text, ch_purviewno text)",
+                "insert into cybr_sys_oper_purview values('1001 ', '0902')");
+
+            Assert.True(db.CheckHasPermission("1001", "0902"));
+            Assert.False(db.CheckHasPermission("1001", "0901"));
+            Assert.False(db.CheckHasPermission("1002", "0902"));
+            Assert.True(db.CheckHasPermission("0000", "0901"));
+            using (var transaction = db.BeginTransaction())
+            {
+                var command = transaction.Connection.CreateCommand();
+                command.Transaction = transaction;
+                Assert.True(command.CheckHasPermission("1001", "0902"));
+                Assert.False(command.CheckHasPermission("1002", "0902"));
+            }
         }
 
         [Fact]

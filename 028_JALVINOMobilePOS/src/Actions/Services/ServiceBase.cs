@@ -93,13 +93,30 @@ namespace JALVINO.MobilePOS.Actions.Services
                 command.Parameters.Add(item);
             }
         }
+        /// <summary>
+        /// 操作员权限（cybr_sys_oper_purview，同 027 CommonDAL.CheckHasPermission）：0000 有全部权限；该表不分明细，detailFlag 不参与
+        /// </summary>
+        private const string PermissionSql = "select count(1) from cybr_sys_oper_purview where LTrim(RTrim(vch_operID)) = @operId and ch_purviewno = @menuId";
+
         public static bool CheckHasPermission(this System.Data.IDbCommand command, string operId, string menuId, string detailFlag = "Y")
         {
-            return true;
+            using (var check = command.Connection.CreateCommand())
+            {
+                check.Transaction = command.Transaction;
+                check.CommandText = PermissionSql;
+                foreach (var item in new[] { new[] { "@operId", operId }, new[] { "@menuId", menuId } })
+                {
+                    var parameter = check.CreateParameter();
+                    parameter.ParameterName = item[0];
+                    parameter.Value = item[1];
+                    check.Parameters.Add(parameter);
+                }
+                return operId == "0000" || Convert.ToInt32(check.ExecuteScalar()) > 0;
+            }
         }
         public static bool CheckHasPermission(this IDatabaseHelper dbHelper, string operId, string menuId, string detailFlag = "Y")
         {
-            return true;
+            return operId == "0000" || Convert.ToInt32(dbHelper.ExecuteQueryAsSingle(PermissionSql, System.Data.CommandType.Text, new[] { dbHelper.CreateParameter("@operId", operId), dbHelper.CreateParameter("@menuId", menuId) })) > 0;
         }
 
     }
