@@ -89,6 +89,10 @@ namespace JALVINO.Screen.Manage.Handlers
                 {
                     return new ResponseResult { Success = false, Message = "食通天8不能用0000账号登录！" };
                 }
+                else
+                {
+                    msg = ValidateUserLogin(username, password);
+                }
                 if (msg == "成功")
                 {
                     HttpCookie cookie = new HttpCookie("username");

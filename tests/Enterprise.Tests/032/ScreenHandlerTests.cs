@@ -89,11 +89,14 @@ namespace Enterprise.Tests.ScreenManage
             var (json, _) = Call(new LoginHandler(), "action=Login", "={\"username\":\"0000\",\"password\":\"\"}");
             Assert.Equal("食通天8不能用0000账号登录！", (string)json["Message"]);
 
-            // XSK3 with no member service listening: the failure comes back as the message.
-            Use("XSK3", weburl: "http://127.0.0.1:1");
-            (json, _) = Call(new LoginHandler(), "action=Login", "={\"username\":\"\",\"password\":\"\"}");
-            Assert.False((bool)json["Success"]);
-            Assert.StartsWith("用户名或密码验证时发生异常！", (string)json["Message"]);
+            // XSK3, and STT8 with another account, with no member service listening: the failure comes back as the message.
+            foreach (var product in new[] { "XSK3", "STT8" })
+            {
+                Use(product, weburl: "http://127.0.0.1:1");
+                (json, _) = Call(new LoginHandler(), "action=Login", "={\"username\":\"1001\",\"password\":\"\"}");
+                Assert.False((bool)json["Success"]);
+                Assert.StartsWith("用户名或密码验证时发生异常！", (string)json["Message"]);
+            }
         }
 
         [Fact]
