@@ -52,6 +52,7 @@ namespace JALVINO.Screen.Manage.Handlers
                 aCookie = new System.Web.HttpCookie("username");
                 aCookie.Expires = DateTime.Now.AddDays(-1);
                 context.Response.Cookies.Add(aCookie);
+                context.Session.Remove("username");
                 return new ResponseResult { Success = true };
             }
             catch (Exception exp)
@@ -95,6 +96,8 @@ namespace JALVINO.Screen.Manage.Handlers
                 }
                 if (msg == "成功")
                 {
+                    // The login is kept in the session; the cookie only names the user to the pages.
+                    context.Session["username"] = username;
                     HttpCookie cookie = new HttpCookie("username");
                     cookie.Value = username;
                     context.Response.Cookies.Add(cookie);

@@ -14,7 +14,7 @@ namespace JALVINO.Screen.Manage.Handlers
         public void ProcessRequest(HttpContext context)
         {
             ResponseResult result = new ResponseResult();
-            if (context.Request.Cookies["username"] == null|| string.IsNullOrEmpty(context.Request.Cookies["username"].Value))
+            if (string.IsNullOrEmpty(context.Session["username"] as string))
             {
                 JObject dictInfo = (JObject)JsonHelper.JsonToObject<object>(HttpUtility.UrlDecode(context.Request.Form.ToString()));
                 string url = "/Login.html";

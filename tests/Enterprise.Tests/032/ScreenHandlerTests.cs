@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Hosting;
+using System.Web.SessionState;
 using JALVINO.Screen.Manage.Handlers;
 using JALVINO.Screen.Model;
 using Newtonsoft.Json.Linq;
@@ -40,10 +41,16 @@ namespace Enterprise.Tests.ScreenManage
             }
         }
 
-        static (JObject json, HttpResponse response) Call(IHttpHandler handler, string query, string body = null, string cookie = null)
+        static HttpSessionStateContainer NewSession()
+        {
+            return new HttpSessionStateContainer("s", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
+        }
+
+        static (JObject json, HttpResponse response) Call(IHttpHandler handler, string query, string body = null, string cookie = null, HttpSessionStateContainer session = null)
         {
             var output = new StringWriter();
             var context = new HttpContext(new Request("Handlers/X.ashx", query, body, cookie, output));
+            SessionStateUtility.AddHttpSessionStateToContext(context, session ?? NewSession());
             handler.ProcessRequest(context);
             context.Response.Flush();
             string text = output.ToString();
@@ -73,13 +80,22 @@ namespace Enterprise.Tests.ScreenManage
                 ctx.Response.Close();
             });
             Use("XSK3", weburl: "http://127.0.0.1:18732");
-            var (json, response) = Call(new LoginHandler(), "action=Login", "={\"username\":\"1001\",\"password\":\"123\"}");
+            var session = NewSession();
+            var (json, response) = Call(new LoginHandler(), "action=Login", "={\"username\":\"1001\",\"password\":\"123\"}", session: session);
             await serve;
             listener.Stop();
             Assert.Equal("/MemberTool/ValidateUserLogin?operid=1001&pwd=123", asked);
             Assert.True((bool)json["Success"]);
             Assert.Equal("/pages/Main.html", (string)json["Data"]);
             Assert.Equal("1001", response.Cookies["username"].Value);
+
+            // The session holds the login: the registration check reads the database.
+            (json, _) = Call(new RegisterHandler(), "", "", session: session);
+            Assert.False((bool)json["Success"]);
+            Assert.Equal("查询注册信息失败", (string)json["Message"]);
+            Call(new LoginHandler(), "action=Logout", session: session);
+            (json, _) = Call(new RegisterHandler(), "", "", session: session);
+            Assert.Equal("NoCookie", (string)json["Data"]);
         }
 
         [Fact]
@@ -100,16 +116,16 @@ namespace Enterprise.Tests.ScreenManage
         }
 
         [Fact]
-        public void RegisterWithoutCookieKeepsTheUrlElseReadsTheDatabase()
+        public void RegisterWithoutLoginKeepsTheUrl()
         {
             Use("XSK3");
             var (json, response) = Call(new RegisterHandler(), "", "={\"url\":\"/pages/Screen.html\"}");
             Assert.Equal("NoCookie", (string)json["Data"]);
             Assert.Equal("/pages/Screen.html", response.Cookies["url"].Value);
 
+            // A username cookie alone is no login.
             (json, _) = Call(new RegisterHandler(), "", "", "username=1001");
-            Assert.False((bool)json["Success"]);
-            Assert.Equal("查询注册信息失败", (string)json["Message"]);
+            Assert.Equal("NoCookie", (string)json["Data"]);
         }
 
         [Fact]
