@@ -130,7 +130,8 @@ namespace EVMETOR.ServerManagement.UC
         /// <summary>
         /// Anything other than exactly 正常 is treated as stopped and starts IIS. After a start that
         /// reports success the service is checked again, and only a checked status containing 正常
-        /// shows the open image; msg carries the text shown on failure.
+        /// shows the open image; msg carries the text shown on failure. Confirming the close stops
+        /// the W3SVC service, as the other icons stop theirs.
         /// </summary>
         private void picIIS_Click(object sender, EventArgs e)
         {
@@ -161,6 +162,15 @@ namespace EVMETOR.ServerManagement.UC
             {
                 if (MessageBox.Show("当前已经正常启动,是否关闭？", "提示", MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
                 {
+                    System.ServiceProcess.ServiceController svc = ServiceController.GetServices().Where(s => { return s.ServiceName == "W3SVC"; }).FirstOrDefault();
+                    if (svc == null)
+                    {
+                        MessageBox.Show("服务不存在，操作失败！");
+                        return;
+                    }
+                    svc.Stop();
+                    svc.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped, new TimeSpan(0, 0, 30));
+                    ManageConfig.IISService = "停止";
                     picIIS.Image = Properties.Resources.p_Close;
                 }
             }
