@@ -52,6 +52,7 @@ namespace JALVINO.Screen.Manage.Handlers
                 aCookie = new System.Web.HttpCookie("username");
                 aCookie.Expires = DateTime.Now.AddDays(-1);
                 context.Response.Cookies.Add(aCookie);
+                context.Session.Remove("username");
                 return new ResponseResult { Success = true };
             }
             catch (Exception exp)
@@ -89,8 +90,14 @@ namespace JALVINO.Screen.Manage.Handlers
                 {
                     return new ResponseResult { Success = false, Message = "食通天8不能用0000账号登录！" };
                 }
+                else
+                {
+                    msg = ValidateUserLogin(username, password);
+                }
                 if (msg == "成功")
                 {
+                    // The login is kept in the session; the cookie only names the user to the pages.
+                    context.Session["username"] = username;
                     HttpCookie cookie = new HttpCookie("username");
                     cookie.Value = username;
                     context.Response.Cookies.Add(cookie);
