@@ -4,7 +4,7 @@ namespace JalviNo.Dinner.KB.ClientService.Wx
 {
     public class WxRedPackMgr
     {
-        public static void SendRedPack(string appid, string openid, int amount, string redpackText, string actionName, string remark)
+        public static bool SendRedPack(string appid, string openid, int amount, string redpackText, string actionName, string remark)
         {
             var senderName = "";
             var mchId = "";
@@ -33,6 +33,7 @@ namespace JalviNo.Dinner.KB.ClientService.Wx
                        out returnCode,
                        billno
                        );
+            return returnCode == "SUCCESS";
         }
     }
 }

@@ -100,6 +100,12 @@ namespace Enterprise.Tests.KBClientService
         }
 
         [Fact]
+        public void ARedPackTheGatewayRefusesIsReportedAsNotSent()
+        {
+            Assert.False(JalviNo.Dinner.KB.ClientService.Wx.WxRedPackMgr.SendRedPack("wx1", "o1", 100, "text", "action", "remark"));
+        }
+
+        [Fact]
         public void AStoppedDishWhoseDeleteFailsIsNotAddedAgain()
         {
             Enterprise.Tests.MobileShop.MobileShopServiceTests.RunInDomain(DeleteStopped);
