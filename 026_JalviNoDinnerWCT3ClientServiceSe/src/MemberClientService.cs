@@ -404,9 +404,9 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
 
                 if (ClientContext.Current.Isplazav5)
                 {
-                    // branch_no was already added to par above, so this reset changes only the
-                    // logged value and the caller's model, not what the procedure receives.
+                    // The procedure receives the neutral branch too: Add replaces branch_no in par.
                     loginViewModel.BranchNo = "0000";//不计部门积分
+                    par.Add("branch_no", loginViewModel.BranchNo);
 
                     // card_type and vip_pass are sent only for Isplazav5.
                     par.Add("card_type", "WX");
