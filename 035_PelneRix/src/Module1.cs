@@ -13,20 +13,23 @@ partial class Module1
         int privateLength;
         int publicLength;
         // Each ctrl result is used both as the number of bytes to read and as the index of the
-        // terminator. The caller's buffers are not checked against dwSizePriKey or dwSizePubKey,
-        // so each must hold the whole PEM text plus one byte.
+        // terminator. Each buffer must hold the whole PEM text plus one byte (dwSizePriKey,
+        // dwSizePubKey); where one is smaller, nothing is copied and the method returns 0.
         privateLength = BIO_ctrl(privateBio, 10, 0, null);
         publicLength = BIO_ctrl(publicBio, 10, 0, null);
-        BIO_read(privateBio, lpszPrivateKey, privateLength);
-        BIO_read(publicBio, lpszPublicKey, publicLength);
-        lpszPrivateKey[privateLength] = 0;
-        lpszPublicKey[publicLength] = 0;
-        // The key and both memory BIOs are freed only after the PEM text has been copied out. The
-        // method always returns 1.
+        bool fits = (uint)privateLength < dwSizePriKey && (uint)publicLength < dwSizePubKey;
+        if (fits)
+        {
+            BIO_read(privateBio, lpszPrivateKey, privateLength);
+            BIO_read(publicBio, lpszPublicKey, publicLength);
+            lpszPrivateKey[privateLength] = 0;
+            lpszPublicKey[publicLength] = 0;
+        }
+        // The key and both memory BIOs are freed only after the PEM text has been copied out.
         RSA_free(key);
         BIO_free_all(publicBio);
         BIO_free_all(privateBio);
-        return 1;
+        return fits ? 1 : 0;
     }
 
     static unsafe sbyte* ConvertAnsiString(COpensslTool* a, sbyte* lpszANSI)
@@ -922,9 +925,9 @@ partial class Module1
 
     static unsafe int SafeAddInt(int* ptResult, int tLeft, int tRight)
     {
-        // Sums that would pass int.MaxValue return the overflow HRESULT and leave *ptResult
-        // unchanged.
-        if (0x7FFFFFFF - tLeft < tRight)
+        // Sums that would pass int.MaxValue or int.MinValue return the overflow HRESULT and leave
+        // *ptResult unchanged.
+        if (tRight > 0 ? tLeft > 0x7FFFFFFF - tRight : tLeft < -2147483648 - tRight)
         {
             return -2147024362;
         }
