@@ -27,8 +27,16 @@ namespace JALVINO.MobilePOS.Actions.Services
 
         public ServiceBase()
         {
+            _dbHelper = OpenStoreDatabase();
+        }
+
+        /// <summary>
+        /// 门店数据库：ClientType 为 0 时 SQLite，否则 PostgreSQL
+        /// </summary>
+        internal static IDatabaseHelper OpenStoreDatabase()
+        {
             var config = MobilePosConfig.Current;
-            _dbHelper = config.ClientType == "0" ? (IDatabaseHelper)new SqliteHelper(config.ConnectionString) : new PGSqlHelper(config.ConnectionString);
+            return config.ClientType == "0" ? (IDatabaseHelper)new SqliteHelper(config.ConnectionString) : new PGSqlHelper(config.ConnectionString);
         }
 
         /// <summary>

@@ -19,8 +19,7 @@ namespace JALVINO.MobilePOS.Business.XSK
 
         public CookbookFormatService()
         {
-            var config = MobilePosConfig.Current;
-            _dbHelper = config.ClientType == "0" ? (IDatabaseHelper)new SqliteHelper(config.ConnectionString) : new PGSqlHelper(config.ConnectionString);
+            _dbHelper = Actions.Services.ServiceBase.OpenStoreDatabase();
         }
 
         /// <summary>
