@@ -1572,7 +1572,7 @@ namespace JALVINO.MobilePOS.DAL
                     vch_cardno = member.Cardno,
                     vch_password = string.IsNullOrEmpty(member.Password) ? string.Empty : member.Password,
                     int_basedata = Convert.ToInt32(member.Basedata),
-                    vch_sex = Convert.ToChar(member.Sex),
+                    vch_sex = string.IsNullOrEmpty(member.Sex) ? default(char) : member.Sex[0],
                     bth_flag = member.BthFlag,
                     vch_liking = member.Liking,
                     vch_memo1 = member.Memo1,
